@@ -1,0 +1,30 @@
+using UnityEngine;
+using TMPro;
+using DG.Tweening;
+
+/// <summary>
+/// A building with no production, battle cry or sell effect of its own.
+/// </summary>
+public class Commander_29_Pump : Building
+{
+    protected override void BuildingSpecialAwake()
+    {
+
+    }
+    protected override void BuildingSpecialProduce()
+    {
+
+    }
+    protected override void BuildingSpecialBattleCry()
+    {
+
+    }
+    protected override void BuildingSpecialSell()
+    {
+        SellEffect();
+    }
+    private void SellEffect()
+    {
+
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Commander_5_Ent : Unit
+{
+    protected override void UnitSpecialStart()
+    {
+    }
+
+    /// <summary>
+    /// Plain melee unit with no special behaviour.
+    /// </summary>
+    protected override void UnitSpecialUpdate()
+    {
+        SoldierAI();
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Melee elf unit using only the shared soldier AI.
+/// </summary>
+public class Elf_Warrior : Unit
+{
+    protected override void UnitSpecialStart()
+    {
+
+    }
+
+    protected override void UnitSpecialUpdate()
+    {
+        SoldierAI();
+    }
+
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Aiming marker for the spell: follows the cursor and casts on a left click.
+/// </summary>
+public class FireBallPre : MonoBehaviour
+{
+    public GameObject fireBallPrefab;
+    
+    void Start()
+    {
+        
+    }
+
+    private void Awake()
+    {
+        if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
+        {
+            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+            Vector3 g = transform.localScale;
+            g.x = blueFire.currentScale;
+            g.y = blueFire.currentScale;
+            transform.localScale = g;
+        }
+    }
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            // Clicks over UI are ignored so button presses don't also cast the spell.
+            if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
+            {
+                return;
+            }
+            Instantiate(fireBallPrefab, transform.position, Quaternion.identity);
+            CommanderManager.instance.CommanderSkillUsed();
+            // The marker removes itself after one cast, so each marker casts once.
+            Destroy(gameObject);
+        }
+    }
+}

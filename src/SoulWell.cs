@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SoulWell : Building
+{
+    public int addSoul;
+    protected override void BuildingSpecialSacrifice() // 献祭
+    {
+
+    }
+
+    protected override void BuildingSpecialSurge() // 立即聚集
+    {
+        int soulMany = addSoul;
+
+        #region 列有空地+4
+        // Relic 113 adds 4 per open, empty cell in this building's lineY; two such cells add 8.
+        if (RelicManager.instance.CheckRelicActive(113))
+        {
+            foreach (Cell cell in CellManager.Instance.GetCellsByY(currentCell.lineY))
+            {
+                if (cell.isOpen && cell.currentCellBuilding == null)
+                {
+                    soulMany += 4;
+                }
+            }
+        }
+        #endregion
+
+        List<Building> building = GetBuildingsInLine();
+
+        //添加魂
+        if (building == null)
+        {
+            Debug.Log("空的");
+            return;
+        }
+
+        // Every building in the line gets the same amount, this one included.
+        foreach (Building building1 in building)
+        {
+            if (building1 != null)
+            {
+                Debug.Log(building1.name);
+                building1.AddSoul(soulMany);
+            }
+        }
+    }
+}
