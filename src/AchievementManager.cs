@@ -46,7 +46,7 @@ public class AchievementManager : MonoBehaviour
         return achievements.Find(achievement => achievement.id == id); // 查找指定 ID 的成就
     }
 
-    public void AddAchievementProgress(int achievementId, int progress)
+    public void AddAchievementProgress(int achievementId, int progress = 1)
     {
         GameAchievement achievement = achievements.Find(a => a.id == achievementId); // 查找指定 ID 的成就
         // Completed achievements ignore further progress; a missing ID and an already completed

@@ -550,7 +550,7 @@ public class Building : MonoBehaviour
 
     }
 
-    public void AddSoul(int soulCount,bool floatnumber=true)
+    public void AddSoul(int soulCount,bool floatnumber=true, bool flyToUI = true)
     {
         // The amount may be negative, and UpdateSoulText clamps the result. A floating number
         // appears only for gains, and only when floatnumber is true.

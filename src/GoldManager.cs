@@ -95,7 +95,7 @@ public class GoldManager : MonoBehaviour
     }
 
 
-    public void AddGold(int point, bool showText = true)
+    public void AddGold(int point, bool showText = true, bool blockTreasure = false)
     {
         if (point == 0)
         {

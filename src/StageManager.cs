@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Rules;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -524,7 +524,7 @@ public class Unit : MonoBehaviour
         }
     }
 
-    public void TakeDamage(float damage, bool playSound = true, bool floatNumber = true, bool forceKill = false)
+    public void TakeDamage(float damage, bool playSound = true, bool floatNumber = true, bool forceKill = false, bool isBlackHole = false, bool noRenekton = false, bool isharm = false, bool isCrit = false, bool canProc = true)
     {
 
         if (isLuggage)
@@ -628,7 +628,7 @@ public class Unit : MonoBehaviour
         }
     }
 
-    public void RecoverHP(float healCount, bool spawnEffect = true, bool floatNumber = true)
+    public void RecoverHP(float healCount, bool spawnEffect = true, bool floatNumber = true, bool isaffectedByRelic = false, bool showHPVFX = true, bool weakBoost = false, bool statsBoost = false)
     {
         if (currentHP <= 0f)
         {
@@ -655,7 +655,7 @@ public class Unit : MonoBehaviour
         }
         UpdateHealthBar();
 
-        if (spawnEffect)
+        if (spawnEffect && showHPVFX)
         {
             HealNumberController.instance.SpawnHealEffect(transform.position);
         }

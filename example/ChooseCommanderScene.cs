@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class ChooseCommanderScene
+    {
+        public static void Build()
+        {
+            new SceneKit();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class GameScene
+    {
+        public static void Build()
+        {
+            new SceneKit();
+        }
+    }
+}
