@@ -22,14 +22,20 @@ namespace Example
 
         static readonly Type[] assetTypes = { typeof(AudioClip), typeof(Sprite), typeof(Texture2D), typeof(Material) };
 
-        /// <summary>Fills every empty UI/art field of <paramref name="component"/> with a blank under <paramref name="holder"/>.</summary>
-        public static void Fill(Component component, Transform holder)
+        // The game's own widgets a panel holds (tip hovers, gear slots and cards): made with blank UI of their own.
+        static readonly Type[] widgetTypes = { typeof(ButtonTipManager), typeof(ButtonTipManager_2), typeof(GearSlotButton), typeof(GearCard), typeof(RelicTipManager) };
+
+        /// <summary>Fills every empty UI/art field of <paramref name="component"/> with a blank under
+        /// <paramref name="holder"/>; with <paramref name="artOnly"/> (units, buildings, projectiles), not the
+        /// Transform fields, which there are run-time targets.</summary>
+        public static void Fill(Component component, Transform holder, bool artOnly = false)
         {
             for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (artOnly && typeof(Transform).IsAssignableFrom(f.FieldType)) continue;
                     object value = f.GetValue(component);
                     Type ft = f.FieldType;
                     if (value is System.Collections.IList list && list.Count == 0 && ft.IsGenericType && IsBlankable(ft.GetGenericArguments()[0]))
@@ -46,7 +52,7 @@ namespace Example
 
         static bool IsNull(object value) => value == null || (value is UnityEngine.Object o && o == null);
 
-        static bool IsBlankable(Type t) => Array.IndexOf(uiTypes, t) >= 0 || Array.IndexOf(assetTypes, t) >= 0;
+        static bool IsBlankable(Type t) => Array.IndexOf(uiTypes, t) >= 0 || Array.IndexOf(assetTypes, t) >= 0 || Array.IndexOf(widgetTypes, t) >= 0;
 
         /// <summary>A blank object of type <paramref name="t"/> (a GameObject, a component on a new child of <paramref name="holder"/>, or an asset).</summary>
         public static object Make(Type t, string name, Transform holder)
@@ -62,7 +68,10 @@ namespace Example
             if (t == typeof(GameObject)) return go;
             if (t == typeof(Transform) || t == typeof(RectTransform)) return go.transform;
             Type concrete = t == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : t;
-            return Engine.AddComponent(go, concrete);
+            Component c = Engine.AddComponent(go, concrete);
+            if (Array.IndexOf(widgetTypes, t) >= 0) Fill(c, go.transform);
+            if (c is ButtonTipManager || c is ButtonTipManager_2) go.AddComponent<Button>();
+            return c;
         }
 
         /// <summary>A child of <paramref name="parent"/> named <paramref name="name"/>.</summary>

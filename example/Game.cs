@@ -60,7 +60,19 @@ namespace Example
             if (ActiveScene != "ChooseCommander") ToChooseCommander();
             Click(GameObject.Find("MainCanvas/StartButton").GetComponent<Button>());
             if (!RunUntil(() => ActiveScene == "GameScene")) throw new InvalidOperationException("GameScene did not load");
-            Engine.Step(FrameTime);
+            Engine.Run(0.5f, FrameTime);
+            // A first match opens with the tutorial, paused; the player closes it.
+            TutorialManager tutorial = UnityEngine.Object.FindObjectOfType<TutorialManager>();
+            if (tutorial != null) Click(tutorial.closeBtn.GetComponent<Button>());
+        }
+
+        /// <summary>One line on the match: the commander, gold, buildings, units of each side.</summary>
+        public static string MatchSummary()
+        {
+            if (CommanderManager.instance == null) return "";
+            return "Commander " + CommanderManager.instance.currentCommander.id + ", gold " + GoldManager.Instance.currentGold +
+                   ", buildings " + BuildingManager.instance.buildingList.Count + ", army units " + UnitManager.instance.armyUnitList.Count +
+                   ", enemy units " + UnitManager.instance.enemyUnitList.Count + ".";
         }
     }
 
@@ -76,7 +88,7 @@ namespace Example
             else if (scene == "GameScene") Game.ToGameScene();
             else if (scene != "StartScene") throw new ArgumentException("Unknown scene " + scene);
             Engine.Run(seconds, Game.FrameTime);
-            Console.WriteLine("Ran " + seconds + " s of " + Game.ActiveScene + ".");
+            Console.WriteLine("Ran " + seconds + " s of " + Game.ActiveScene + ". " + Game.MatchSummary());
             return 0;
         }
     }

@@ -115,7 +115,7 @@ namespace Example
             Child(root.transform, "Circle/BlueCircle");
             SliderAt(root.transform, "Canvas/Slider");
             Child(root.transform, "FirePoint");
-            Blanks.Fill(main, root.transform);
+            Blanks.Fill(main, root.transform, true);
             return root;
         }
 
@@ -146,7 +146,7 @@ namespace Example
             Wire(Child<Button>(buttons, "Button1_stop"), interaction, "TurnToShutDown");
             Wire(Child<Button>(buttons, "Button2_run"), interaction, "TurnToRunning");
             Wire(Child<Button>(buttons, "Button2_over"), interaction, "TurnToOverdrive");
-            Blanks.Fill(main, root.transform);
+            Blanks.Fill(main, root.transform, true);
             return root;
         }
 
@@ -157,7 +157,7 @@ namespace Example
         public static GameObject MakeCommander(Type type)
         {
             GameObject root = Root(type.Name, type, out Component main);
-            Blanks.Fill(main, root.transform);
+            Blanks.Fill(main, root.transform, true);
             return root;
         }
 
@@ -170,7 +170,7 @@ namespace Example
             collider.radius = radius;
             collider.isTrigger = true;
             T main = root.AddComponent<T>();
-            Blanks.Fill(main, root.transform);
+            Blanks.Fill(main, root.transform, true);
             byName[name] = root;
             return main;
         }

@@ -17,6 +17,7 @@ namespace Example
             ConfigureUnits();
             ConfigureBuildings();
             ConfigureCommanders();
+            ConfigureUi();
         }
 
         static partial void MapUnitTypes();
