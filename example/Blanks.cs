@@ -71,6 +71,9 @@ namespace Example
             Component c = Engine.AddComponent(go, concrete);
             if (Array.IndexOf(widgetTypes, t) >= 0) Fill(c, go.transform);
             if (c is ButtonTipManager || c is ButtonTipManager_2) go.AddComponent<Button>();
+            if (c is ButtonTipManager tip) tip.tooltipPrefab.SetActive(false);      // a tip panel shows only on hover
+            if (c is ButtonTipManager_2 tip2) tip2.tooltipPrefab.SetActive(false);
+            if (c is TMP_Dropdown dropdown) dropdown.captionText = Child<TextMeshProUGUI>(go.transform, "Caption");
             return c;
         }
 

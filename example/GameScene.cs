@@ -22,6 +22,7 @@ namespace Example
             SceneKit kit = new SceneKit();
             CameraController cameraController = kit.camera.gameObject.AddComponent<CameraController>();
             Blanks.Fill(cameraController, kit.blanks);
+            cameraController.cameraCenter.position = kit.camera.transform.position;   // Q returns to the opening view
             kit.Manager<AudioManager>();
             kit.Manager<SteamAchieveManager>();
             kit.Loading();
@@ -51,10 +52,15 @@ namespace Example
             UnitManager units = kit.Manager<UnitManager>();
             PortalManager portal = kit.Manager<PortalManager>();
             portal.siphonSoulPrefab = Prefabs.Get<Demon_SiphonSoul>("SiphonSoul");
+            // The portal itself stands at portalPosition: the Portal tooltip marker, on layer Unit.
+            portal.portalPosition.gameObject.layer = LayerMask.NameToLayer("Unit");
+            portal.portalPosition.gameObject.AddComponent<Portal>();
+            portal.portalPosition.gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
             LuggageManager luggage = kit.Manager<LuggageManager>();
             BuildingManager buildings = kit.Manager<BuildingManager>();
             RewardCardManager rewards = kit.Manager<RewardCardManager>();
             for (int i = 0; i < 5; i++) rewards.rewardCards.Add(NewCard(kit, "RewardCard" + i, c => c.isRewardCard = true));
+            rewards.commander22_station = Prefabs.Get<Building>("Commander_22_Station");
             RelicManager relics = kit.Manager<RelicManager>();
             WhimManager whims = kit.Manager<WhimManager>();
             LevelManager level = kit.Manager<LevelManager>();
@@ -64,7 +70,9 @@ namespace Example
             relicPanel.btn3 = RelicButton(kit, relicPanel, 3);
             relicPanel.gameObject.SetActive(false);
             CellManager cellManager = kit.Manager<CellManager>();
-            kit.Manager<HandManager>().putEffect = Prefabs.Effect("PutEffect");
+            HandManager hand = kit.Manager<HandManager>();
+            hand.putEffect = Prefabs.Effect("PutEffect");
+            hand.currentSkillPreCast = null; // a run-time slot, empty until a skill is aimed (Blanks filled it)
             commander_25_package package = kit.Manager<commander_25_package>();
             package.positions.Add(Blanks.Child(package.transform, "Position").transform);
             CommanderManager commanders = kit.Manager<CommanderManager>();
@@ -78,6 +86,7 @@ namespace Example
             units.achievementManager = achievements;
             buildings.portalManager = portal;
             buildings.luggageManager = luggage;
+            buildings.MaxOverdriveBuildings = 1;
             relics.rewardCardManager = rewards;
             relics.portalManager = portal;
             whims.stageManager = stages;
@@ -87,6 +96,7 @@ namespace Example
             level.timeOnLevel.AddRange(new[] { 0f, 10f, 15f, 20f, 25f, 30f });
             units.armyUnitLimit = 40;
             units.enemyUnitLimit = 60;
+            units.unitLimitText.AddComponent<TMPro.TextMeshProUGUI>();   // the limit alert writes its text
             luggage.luggageLifeTime = 120f;
             relics.basicRerollCost = 50;
             level.commanderManager = commanders;
@@ -108,17 +118,30 @@ namespace Example
             game.tutorialUI = kit.Manager<TutorialManager>("Tutorial");
             game.tutorialUI.gameObject.SetActive(false);
             game.tutorialUI.closeBtn.AddComponent<Button>().onClick.AddListener(game.tutorialUI.CloseAndStart);
+            TutorialManager tutorial = game.tutorialUI;
+            tutorial.nextBtn.AddComponent<Button>().onClick.AddListener(tutorial.GoToNext);
+            tutorial.backBtn.AddComponent<Button>().onClick.AddListener(tutorial.GoBack);
+            tutorial.raceButton_1.AddComponent<Button>().onClick.AddListener(tutorial.ClickRaceButton_1);
+            tutorial.raceButton_2.AddComponent<Button>().onClick.AddListener(tutorial.ClickRaceButton_2);
+            tutorial.raceButton_3.AddComponent<Button>().onClick.AddListener(tutorial.ClickRaceButton_3);
             game.pauseUI.SetActive(false);
             game.menuUI.SetActive(false);
             game.codexUI.SetActive(false);
-            Blanks.Fill(kit.Manager<MenuUI>(), kit.blanks);
+            Blanks.Child<Button>(game.menuUI.transform, "CodexButton").onClick.AddListener(game.ShowCodexUI);
+            Blanks.Child<Button>(game.menuUI.transform, "SettingsButton").onClick.AddListener(game.OpenSettings);
+            Blanks.Child<Button>(game.menuUI.transform, "TutorialButton").onClick.AddListener(game.ShowTurorial);
+            MenuUI menu = game.menuUI.AddComponent<MenuUI>();
+            Blanks.Fill(menu, menu.transform);
+            MatchButtons(kit, game, level, relics, relicPanel, menu);
 
             PartsManager parts = kit.Manager<PartsManager>();
+            parts.currentPartsLimit = 100; // the dwarves' starting parts limit (the class leaves it 0, which stores no parts)
             for (int x = 1; x <= Columns; x++)
             {
                 Dwalf_SwitchButton button = Blanks.Child<Dwalf_SwitchButton>(kit.canvas, "SwitchX" + x);
                 button.x = x;
                 Blanks.Fill(button, button.transform);
+                button.gameObject.AddComponent<Button>().onClick.AddListener(button.OnClick);
                 parts.XswitchButtons.Add(button);
             }
             for (int y = 1; y <= Rows; y++)
@@ -126,6 +149,7 @@ namespace Example
                 Dwalf_SwitchButton button = Blanks.Child<Dwalf_SwitchButton>(parts.switchButtons.transform, "SwitchY" + y);
                 button.y = y;
                 Blanks.Fill(button, button.transform);
+                button.gameObject.AddComponent<Button>().onClick.AddListener(button.OnClick);
             }
 
             CardShopManager shop = kit.Manager<CardShopManager>();
@@ -135,6 +159,7 @@ namespace Example
             shop.card3 = NewCard(kit, "ShopCard3", c => c.isShopCard = true);
             shop.card4 = NewCard(kit, "ShopCard4", c => c.isShopCard = true);
             PrefabList.WireShop(shop);
+            shop.refreshUI.AddComponent<Button>().onClick.AddListener(shop.BuyRefresh);
 
             EnemySpawnerNew spawner = kit.Manager<EnemySpawnerNew>();
             spawner.minSpawn = new GameObject("MinSpawn").transform;
@@ -149,6 +174,9 @@ namespace Example
             {
                 EnemyAlertButton alert = Blanks.Child<EnemyAlertButton>(kit.canvas, "EnemyAlert" + i);
                 Blanks.Fill(alert, alert.transform);
+                alert.gameObject.AddComponent<Button>().onClick.AddListener(alert.Click);
+                alert.alertTextGO.SetActive(false);
+                alert.gameObject.SetActive(false);   // shown by the spawner when its enemy type first arrives
                 spawner.enemyAlertButtons.Add(alert);
             }
             stages.enemySpawner = spawner;
@@ -166,20 +194,9 @@ namespace Example
 
         static void BuildMap(SceneKit kit, GameMapManager map, CellManager cellManager, int m)
         {
-            GameObject grid = new GameObject("GridGroup_" + m);
-            for (int x = 1; x <= Columns; x++)
-            {
-                for (int y = 1; y <= Rows; y++)
-                {
-                    Cell cell = Blanks.Child<Cell>(grid.transform, "Cell_" + x + "_" + y);
-                    cell.lineX = x;
-                    cell.lineY = y;
-                    cell.transform.position = CellPosition(x, y);
-                    cell.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.9f, 1.9f);
-                    Blanks.Fill(cell, cell.transform);
-                    if (m == 1) cellManager.cells.Add(cell);
-                }
-            }
+            // The cells are one grid for every map (CellManager.cells); a map's grid group is its art.
+            if (m == 1) BuildCells(cellManager);
+            GameObject grid = Blanks.Child(kit.blanks, "GridGroup_" + m);
             GameObject mines = new GameObject("MineGroup_" + m);
             Mine first = NewMine(mines.transform, new Vector3(12f, 3f, 0f), true, m);
             Mine second = NewMine(mines.transform, new Vector3(12f, -3f, 0f), false, m);
@@ -202,6 +219,25 @@ namespace Example
             }
         }
 
+        static void BuildCells(CellManager cellManager)
+        {
+            GameObject grid = new GameObject("Grid");
+            for (int x = 1; x <= Columns; x++)
+            {
+                for (int y = 1; y <= Rows; y++)
+                {
+                    Cell cell = Blanks.Child<Cell>(grid.transform, "Cell_" + x + "_" + y);
+                    cell.lineX = x;
+                    cell.lineY = y;
+                    cell.transform.position = CellPosition(x, y);
+                    cell.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.9f, 1.9f);
+                    Blanks.Fill(cell, cell.transform);
+                    cell.greenMask.SetActive(false); // shown only while a building is in hand
+                    cellManager.cells.Add(cell);
+                }
+            }
+        }
+
         // A gold mine on every map; the second point differs by map: a spring (cells), a market
         // (reward cards), a dragon lair, a crystal (relics).
         static Mine NewMine(Transform parent, Vector3 position, bool gold, int m)
@@ -220,6 +256,8 @@ namespace Example
             mine.produceGold = gold ? 30 : 0;
             PrefabList.WireMine(mine);
             Blanks.Fill(mine, mine.transform);
+            mine.blue.SetActive(false);                       // unheld: grey, no production bar
+            mine.progressBar.gameObject.SetActive(false);
             GameObject sub = Blanks.Child(mine.transform, "MineSub");
             sub.layer = LayerMask.NameToLayer("Unit");
             sub.AddComponent<MineSub>().mine = mine;
@@ -249,7 +287,10 @@ namespace Example
         {
             Card card = Blanks.Child<Card>(kit.canvas, name);
             kind(card);
-            Blanks.Fill(card, card.transform);
+            // The texts sit in a group of their own: Card hides a text's parent row (e.g. the type
+            // line), which must not be the card itself.
+            Blanks.Fill(card, Blanks.Child(card.transform, "Info").transform);
+            card.gameObject.AddComponent<Button>().onClick.AddListener(card.Onclick);
             return card;
         }
 
@@ -262,6 +303,32 @@ namespace Example
             Blanks.Fill(card, card.transform);
             button.card = card;
             return button;
+        }
+
+        // The match's buttons: level up, the relic choice (open, pick, reroll, defer) and the active relic
+        // icons, the GM console, pause and the speeds, the menu and its surrender question, and the way
+        // back from the end screens.
+        static void MatchButtons(SceneKit kit, GameManager game, LevelManager level, RelicManager relics, ChooseRelicPanel relicPanel, MenuUI menu)
+        {
+            level.lvUpButton.AddComponent<Button>().onClick.AddListener(level.ButtonLevelUp);
+            level.chooseRelicButton.onClick.AddListener(level.OpenChooseRelicPanel);
+            foreach (ChooseRelicBtn choice in new[] { relicPanel.btn1, relicPanel.btn2, relicPanel.btn3 })
+                choice.gameObject.AddComponent<Button>().onClick.AddListener(choice.SelectRelic);
+            Blanks.Child<Button>(relicPanel.transform, "RerollButton").onClick.AddListener(relics.ClickRerollButton);
+            Blanks.Child<Button>(relicPanel.transform, "HideButton").onClick.AddListener(level.HideRelicPanel);
+            foreach (Image icon in relics.activeRelicUI) Blanks.Fill(icon.gameObject.AddComponent<RelicTipManager>(), icon.transform);
+            kit.Button("GMButton").onClick.AddListener(relics.GMExecuteRelic);
+            game.speed_0_Button.AddComponent<Button>().onClick.AddListener(game.Pause);
+            game.continueButton.onClick.AddListener(game.Continue);
+            kit.Button("SpeedButton_1").onClick.AddListener(game.NormalSpeed);
+            kit.Button("SpeedButton_2").onClick.AddListener(game.DoubleSpeed);
+            kit.Button("SpeedButton_3").onClick.AddListener(game.TripleSpeed);
+            kit.Button("MenuButton").onClick.AddListener(game.ShowMenu);
+            Blanks.Child<Button>(menu.transform, "SurrenderButton").onClick.AddListener(menu.ClickSurrenderButton);
+            Blanks.Child<Button>(menu.surrenderUI.transform, "ConfirmButton").onClick.AddListener(menu.Confirm);
+            Blanks.Child<Button>(menu.surrenderUI.transform, "CancelButton").onClick.AddListener(menu.Cancle);
+            Blanks.Child<Button>(game.winUI.panel.transform, "RestartButton").onClick.AddListener(game.ReStart);
+            Blanks.Child<Button>(game.failUI.panel.transform, "RestartButton").onClick.AddListener(game.ReStart);
         }
 
         static T Panel<T>(SceneKit kit, string name) where T : MonoBehaviour

@@ -15,6 +15,8 @@ namespace Example
             LoadingManager loading = kit.Loading();
             SettingsManager settings = kit.Manager<SettingsManager>("Settings");
             Blanks.Fill(settings.gameObject.AddComponent<DisplaySettingsManager>(), kit.blanks);
+            Blanks.Child<UnityEngine.UI.Button>(settings.transform, "ApplyButton").onClick.AddListener(settings.Apply);
+            Blanks.Child<UnityEngine.UI.Button>(settings.transform, "CancelButton").onClick.AddListener(settings.Cancel);
             kit.Button("StartButton").onClick.AddListener(() => loading.LoadScene("ChooseCommander"));
         }
     }

@@ -129,6 +129,14 @@ namespace Example
                 return b;
             }
 
+            /// <summary>The child the building fires from (its right side faces the enemy).</summary>
+            static Transform Muzzle(Component root, string name, float x, float y)
+            {
+                Transform t = root.transform.Find(name) ?? Blanks.Child(root.transform, name).transform;
+                t.localPosition = new Vector3(x, y, 0f);
+                return t;
+            }
+
             static GameObject Effect(string name, float life = 1f) => Prefabs.Has(name) ? Prefabs.Get(name) : Prefabs.Effect(name, life);
 
             /// <summary>A Bullet_Blast (hits every enemy in its circle once, 25 damage by default).</summary>
@@ -415,18 +423,22 @@ namespace Example
                 Commander_25_Gun gun = Dwarf(B<Commander_25_Gun>("Commander_25_Gun"), 2);
                 if (gun != null)
                 {
+                    gun.position1 = Muzzle(gun, "position1", 0.6f, 0.3f);
+                    gun.position2 = Muzzle(gun, "position2", 0.6f, -0.3f);
                     gun.bullet = shot;
                     gun.atk = 5;
                 }
                 Commander_25_Laser laser = Dwarf(B<Commander_25_Laser>("Commander_25_Laser"), 2);
                 if (laser != null)
                 {
+                    laser.position = Muzzle(laser, "position", 1.6f, 0f);
                     laser.blastPrefab = blast25;
                     laser.atk = 20;
                 }
                 Commander_25_Missile missiles = Dwarf(B<Commander_25_Missile>("Commander_25_Missile"), 2);
                 if (missiles != null)
                 {
+                    missiles.position = Muzzle(missiles, "position", 0.6f, 0f);
                     missiles.bullet = missile;
                     missiles.atk = 20;
                 }

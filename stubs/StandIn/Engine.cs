@@ -122,6 +122,7 @@ namespace StandIn
             Resources.Clear();
             Time.Reset();
             Input.Reset();
+            Screen.Reset();
             PointerOverUI = false;
             activeSceneName = "";
             fixedAccumulator = 0f;
@@ -140,12 +141,6 @@ namespace StandIn
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && !go.transform.root.gameObject.isAsset) yield return go;
-        }
-
-        internal static IEnumerable<Component> LiveComponents()
-        {
-            foreach (Component c in components.ToArray())
-                if (!c.destroyed && c.gameObject.IsLive) yield return c;
         }
 
         internal static T FindObjectOfType<T>() where T : Object
@@ -177,12 +172,6 @@ namespace StandIn
             else
                 foreach (Component c in added)
                     if (!c.destroyed && c.gameObject.IsLive) Wake(c);
-        }
-
-        internal static void AdoptTree(GameObject root)
-        {
-            // An asset tree taken into the scene (not used by prefabs themselves).
-            if (!objects.Contains(root)) objects.Add(root);
         }
 
         static void WakePending()
@@ -441,15 +430,8 @@ namespace StandIn
 
         // ---- destruction ----
 
-        internal static void ScheduleDestroy(Object obj, float delay)
-        {
-            if (delay <= 0f && !inFrame)
-            {
-                pendingDestroys.Add((obj, -1f));
-                return;
-            }
+        internal static void ScheduleDestroy(Object obj, float delay) =>
             pendingDestroys.Add((obj, delay <= 0f ? -1f : Time.time + delay));
-        }
 
         static void FlushDestroys()
         {

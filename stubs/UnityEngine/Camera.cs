@@ -7,16 +7,14 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
+        static readonly System.Collections.Generic.List<Camera> active = new System.Collections.Generic.List<Camera>();
+
         // The first enabled, active camera (the scene builder makes the main one first).
-        public static Camera main
-        {
-            get
-            {
-                foreach (Component c in StandIn.Engine.LiveComponents())
-                    if (c is Camera cam && cam.enabled) return cam;
-                return null;
-            }
-        }
+        public static Camera main => active.Count > 0 ? active[0] : null;
+
+        void OnEnable() => active.Add(this);
+
+        void OnDisable() => active.Remove(this);
 
         public Vector3 ScreenToWorldPoint(Vector3 screen)
         {

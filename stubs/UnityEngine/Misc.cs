@@ -59,6 +59,9 @@ namespace UnityEngine
             height = h;
             fullScreenMode = mode;
         }
+
+        // A fresh engine starts with the default screen (StandIn.Engine.Reset).
+        internal static void Reset() => SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
     }
 
     public enum CursorMode

@@ -1,0 +1,124 @@
+// J14 (JOBS.md): units seek the nearest enemy, walk to it and attack at their cooldown, in melee or
+// with projectiles; armour and anti-armour; the enemy towers and base fire back; a fallen tower
+// offers a relic; losing the last building loses the match. Also the floating damage and heal numbers.
+using System.Linq;
+using Example;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class CombatTests
+{
+    /// <summary>A unit of Prefabs/Army/<paramref name="name"/> at <paramref name="at"/>, on the player's side (as a camp makes it) or the enemy's (as a wave does).</summary>
+    static Unit Spawn(string name, Vector3 at, bool enemy)
+    {
+        Unit unit = Object.Instantiate(Prefabs.Get<Unit>("Army/" + name), at, Quaternion.identity);
+        if (enemy)
+        {
+            unit.SetFactionEnemy();
+            UnitManager.instance.AddToEnemyList(unit);
+        }
+        else
+        {
+            UnitManager.instance.UnitInitialize(unit);
+        }
+        return unit;
+    }
+
+    [Fact]
+    public void ASoldierWalksToTheNearestTowerAndFellsItUnderItsFireAndTheTowerOffersARelic()
+    {
+        TestGame.Match();
+        Vector3 start = new Vector3(15.5f, 3f, 0f);
+        Unit tower = GameManager.Instance.enemyTower.OrderBy(t => Vector3.Distance(t.transform.position, start)).First();
+        Unit soldier = Spawn("Soldier", start, false);
+        tower.currentHP = 35f;   // four of the soldier's blows
+        LevelManager level = LevelManager.instance;
+        int relics = level.relicChooseAvailableTimes;
+
+        TestGame.Run(0.4f);
+        Assert.Same(tower.transform, soldier.target);
+        Assert.True(soldier.transform.position.x > start.x);   // on its way
+        Assert.True(Example.Game.RunUntil(() => tower.currentHP <= 0f, 10f));
+        Assert.True(soldier.currentHP < soldier.maxHP);      // the tower shot back
+        Assert.Equal(0f, (soldier.maxHP - soldier.currentHP) % tower.currentAtk);
+
+        TestGame.Run(0.1f);
+        Assert.Equal(relics + 1, level.relicChooseAvailableTimes);
+        Assert.True(level.chooseRelicButton.gameObject.activeSelf);
+        Assert.DoesNotContain(tower, UnitManager.instance.allUnitListIncludingBuildings);
+        TestGame.Run(1.1f);
+        Assert.True(tower == null);
+    }
+
+    [Fact]
+    public void ArmourTakesItsValueOffEachBlowAndArrowButNotAnAntiArmourBolt()
+    {
+        TestGame.Match();
+        // Each attacker faces its own golem (armour 5, 500 HP) far from the others and the towers.
+        (Unit attacker, Unit golem)[] pairs =
+        {
+            (Spawn("Soldier", new Vector3(3.2f, 2f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, 2f, 0f), true)),
+            (Spawn("Archer", new Vector3(0f, -2f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, -2f, 0f), true)),
+            (Spawn("CrossBow", new Vector3(0f, 6f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, 6f, 0f), true)),
+        };
+        float[] firstBlow = new float[pairs.Length];
+        Assert.True(Example.Game.RunUntil(() =>
+        {
+            for (int i = 0; i < pairs.Length; i++)
+                if (firstBlow[i] == 0f) firstBlow[i] = pairs[i].golem.maxHP - pairs[i].golem.currentHP;
+            return firstBlow.All(d => d > 0f);
+        }, 5f));
+        Assert.Equal(new[] { 10f - 5f, 8f - 5f, 12f }, firstBlow);   // sword, arrow, anti-armour bolt
+    }
+
+    [Fact]
+    public void TheEnemyBaseFiresAtAPlayerUnitInItsRange()
+    {
+        TestGame.Match();
+        Unit enemyBase = GameManager.Instance.enemyBase;
+        Unit soldier = Spawn("Soldier", enemyBase.transform.position + new Vector3(-4f, 0f, 0f), false);
+        Assert.True(Example.Game.RunUntil(() => soldier.currentHP < soldier.maxHP, 3f));
+        Assert.Same(soldier.transform, enemyBase.target);
+        Assert.Equal(soldier.maxHP - enemyBase.currentAtk, soldier.currentHP);
+    }
+
+    [Fact]
+    public void LosingTheLastBuildingEndsTheMatchInALoss()
+    {
+        TestGame.Match();
+        GameManager game = GameManager.Instance;
+        Building[] buildings = BuildingManager.instance.buildingList.ToArray();
+        buildings[0].GetComponent<Unit>().TakeDamage(10000f);
+        Assert.False(game.isGameEnd);
+        Assert.Equal(1f, Time.timeScale);
+        foreach (Building b in buildings.Skip(1)) b.GetComponent<Unit>().TakeDamage(10000f);
+        Assert.Empty(BuildingManager.instance.buildingList);
+        Assert.True(game.isGameEnd);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(game.failUI.panel.activeSelf);
+        Assert.False(game.winUI.panel.activeSelf);
+    }
+
+    [Fact]
+    public void HitsAndHealsShowRoundedNumbersAboveTheUnitThatGoAway()
+    {
+        TestGame.Match();
+        Unit soldier = Spawn("Soldier", new Vector3(0f, 8f, 0f), false);
+        soldier.TakeDamage(12.6f);
+        soldier.RecoverHP(4.4f);
+        TextMeshProUGUI damage = DamageNumberController.instance.numberCanvas.GetComponentsInChildren<TextMeshProUGUI>().Single(t => t.gameObject.activeSelf);
+        HealNumber heal = HealNumberController.instance.numberCanvas.GetComponentsInChildren<HealNumber>().Single();
+        Assert.Equal("13", damage.text);
+        Assert.Equal("+4", heal.text.text);
+        Assert.Equal(soldier.transform.position + new Vector3(0f, 0.3f, 0f), damage.transform.position);
+        Assert.Equal(soldier.transform.position + new Vector3(0f, 0.3f, 0f), heal.transform.position);
+
+        TestGame.Run(1f);
+        Assert.False(damage.gameObject.activeSelf);
+        Assert.False(heal.gameObject.activeSelf);
+        soldier.TakeDamage(5f);   // the next number reuses the pooled one
+        Assert.True(damage.gameObject.activeSelf);
+        Assert.Equal("5", damage.text);
+    }
+}

@@ -1,0 +1,186 @@
+// Jobs J3 (choose a commander), J4 (choose a stage) and J9 (codex), played through ChooseCommander's
+// buttons; a saved game (written before ChooseCommander loads) stands for the progress a player has.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Example;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CommanderAndStageTests
+{
+    static Button Ui(string name) => GameObject.Find("MainCanvas/" + name).GetComponent<Button>();
+    static Button Tip(ButtonTipManager tip) => tip.GetComponent<Button>();
+    static CommanderButton CommanderButton(int id) => CommanderSelection.instance.buttons.First(b => b.commander.id == id);
+
+    [Fact]
+    public void RaceTabAndCommanderButtonChooseTheCommanderTheMatchStartsWith()
+    {
+        TestGame.ChooseCommander();
+        CommanderSelection selection = CommanderSelection.instance;
+        Game.Click(Ui("RaceButton_3"));
+        Assert.True(selection.commanderGroup_3.activeSelf);
+        Assert.False(selection.commanderGroup_1.activeSelf);
+        Assert.Equal(21, selection.currentChosenCommander.id);
+
+        Game.Click(CommanderButton(22).GetComponent<Button>());   // locked: shown, but no start
+        CommanderInfo info = selection.commanderInfo;
+        Assert.Equal(LanguageDynamic.CombineText("CommanderName_22"), info.nameText.text);
+        Assert.Equal(CommanderButton(22).commander.specialBuilding_2, info.card_1.building);
+        Assert.True(info.commanderLockUI.activeSelf);
+        Assert.False(selection.startButton.activeSelf);
+
+        Game.Click(CommanderButton(21).GetComponent<Button>());
+        Commander c21 = selection.currentChosenCommander;
+        Assert.Equal(LanguageDynamic.CombineText(c21.skillNameKey), info.SkillNameText.text);
+        Assert.Equal(c21.skillCoolDown + "s", info.skillCDText.text);
+        Assert.Equal(c21.skillMaxCount.ToString(), info.skillStorageText.text);
+        Assert.True(selection.startButton.activeSelf);
+
+        Game.ToGameScene();
+        Assert.Equal(21, PlayerPrefs.GetInt("CommanderID"));
+        Assert.Equal(21, CommanderManager.instance.currentCommander.id);
+    }
+
+    [Fact]
+    public void ACommanderIsLockedUntilTheAchievementItNeedsIsComplete()
+    {
+        TestGame.ChooseCommander();
+        Assert.False(CommanderButton(12).commander.isUnlock);
+        Assert.True(CommanderButton(12).lockUI.activeSelf);
+
+        int achievement = CommanderButton(12).commander.unlockNeedAchievementID;
+        SavedGame.ChooseCommander(d => d.achievements.Add(new SaveData.AchievementInfo { id = achievement, isCompleted = true }));
+        Assert.True(CommanderButton(12).commander.isUnlock);
+        Assert.False(CommanderButton(12).lockUI.activeSelf);
+        Game.Click(CommanderButton(12).GetComponent<Button>());
+        Assert.True(CommanderSelection.instance.startButton.activeSelf);
+    }
+
+    [Fact]
+    public void ARaceTabKeepsThePickWithinItsRaceAndMovesToTheDefaultOtherwise()
+    {
+        TestGame.ChooseCommander();
+        Game.Click(CommanderButton(5).GetComponent<Button>());
+        Game.Click(Ui("RaceButton_1"));
+        Assert.Equal(5, CommanderSelection.instance.currentChosenCommander.id);
+        Game.Click(Ui("RaceButton_2"));
+        Assert.Equal(11, CommanderSelection.instance.currentChosenCommander.id);
+    }
+
+    [Fact]
+    public void StageButtonsPickTheStageWhoseWhimsHpMapAndEnemiesTheMatchGets()
+    {
+        SavedGame.ChooseCommander(d => d.maxCompleteStageID = 10012);
+        StageManager stages = StageManager.instance;
+        Game.Click(Tip(stages.buttontipManager_DifficultyBtn_3));
+        Game.Click(Tip(stages.buttontipManager_chapterBtn_3));
+        Assert.Equal(303, stages.currentChosenStage.id);
+
+        Game.Click(Ui("DifficultyButton_4"));                  // the first brutal level not yet cleared
+        Assert.Equal(10013, stages.currentChosenStage.id);
+        Assert.True(stages.brutalUIGroup.activeSelf);
+        Game.Click(stages.Button_minus_10);
+        Assert.Equal(10003, stages.currentChosenStage.id);
+        Assert.Equal(LanguageDynamic.CombineText("ChooseStage_EnemyHP", 9), stages.currentHPText.text);
+        Assert.Contains(LanguageDynamic.CombineText("WhimName_3"), stages.currentWhimText.text);
+
+        Game.ToGameScene();
+        Stage stage = StageManager.instance.currentChosenStage;
+        Assert.Equal(10003, stage.id);
+        Assert.Equal(3, stage.mapID);
+        Assert.Same(GameObject.FindObjectOfType<GameMapManager>().enemyBase_3, GameManager.Instance.enemyBase);
+        Assert.Equal(stage.enemyBase_HP, GameManager.Instance.enemyBase.maxHP);
+        Assert.Equal(stage.enemyTower_1_HP, GameManager.Instance.enemyTower[0].maxHP);
+        Assert.Equal(99999, StageManager.instance.GetRandomEnemyGroupID());   // whim 3 sends its own group
+    }
+
+    [Fact]
+    public void LockedDifficultiesAndChaptersCannotBeChosen()
+    {
+        TestGame.ChooseCommander();
+        StageManager stages = StageManager.instance;
+        Game.Click(Tip(stages.buttontipManager_DifficultyBtn_2));
+        Game.Click(Ui("DifficultyButton_4"));
+        Game.Click(Tip(stages.buttontipManager_chapterBtn_2));
+        Assert.Equal(101, stages.currentChosenStage.id);
+        Assert.True(stages.chapterLockMast_2.activeSelf);
+
+        SavedGame.ChooseCommander(d => { d.maxCompleteStageID = 201; d.currentStageID = 201; });
+        stages = StageManager.instance;
+        Assert.Equal(202, stages.currentChosenStage.id);          // back on the stage after the cleared one
+        Game.Click(Tip(stages.buttontipManager_chapterBtn_4));     // 204 locked: chapter 1
+        Assert.Equal(201, stages.currentChosenStage.id);
+    }
+
+    [Fact]
+    public void BrutalStepButtonsShowOnlyWithinTheClearedRange()
+    {
+        SavedGame.ChooseCommander(d => { d.maxCompleteStageID = 10012; d.currentStageID = 10012; });
+        StageManager stages = StageManager.instance;
+        Assert.Equal(10013, stages.currentChosenStage.id);
+        Assert.False(stages.Button_plus_1.gameObject.activeSelf);
+        Assert.False(stages.Button_plus_10.gameObject.activeSelf);
+        Assert.True(stages.brutalPeakText.activeSelf);
+        Game.Click(stages.Button_minus_1);
+        Game.Click(stages.Button_minus_10);
+        Assert.Equal(10002, stages.currentChosenStage.id);
+        Assert.False(stages.Button_minus_10.gameObject.activeSelf);
+        Assert.True(stages.Button_plus_10.gameObject.activeSelf);
+        Game.Click(stages.Button_plus_10);
+        Game.Click(stages.Button_plus_1);
+        Assert.Equal(10013, stages.currentChosenStage.id);
+    }
+
+    [Fact]
+    public void CodexOpensFromCommanderSelectAndFromTheMatchMenuWhereItPausesAndEscCloses()
+    {
+        TestGame.ChooseCommander();
+        CommanderSelection selection = CommanderSelection.instance;
+        Assert.False(selection.codexUI.activeSelf);
+        Game.Click(Ui("CodexButton"));
+        Assert.True(selection.codexUI.activeSelf);
+        Game.Click(selection.codexUI.transform.Find("Commander_15").GetComponent<Button>());
+        Assert.Equal(LanguageDynamic.CombineText("CommanderName_15"), selection.commanderInfo.nameText.text);
+        Assert.Equal(2, selection.currentChosenCommander.id);       // viewing selects nothing
+        Game.Click(selection.codexUI.transform.Find("CloseButton").GetComponent<Button>());
+        Assert.False(selection.codexUI.activeSelf);
+
+        Game.ToGameScene();
+        GameManager game = GameManager.Instance;
+        Game.Click(Ui("MenuButton"));
+        Game.Click(game.menuUI.transform.Find("CodexButton").GetComponent<Button>());
+        Assert.True(game.codexUI.activeSelf);
+        Assert.False(game.menuUI.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Step(Game.FrameTime);
+        Assert.False(game.codexUI.activeSelf);
+    }
+}
+
+/// <summary>ChooseCommander reached from a fresh start over a save that <c>setup</c> fills (the progress a player has).</summary>
+internal static class SavedGame
+{
+    public static void ChooseCommander(Action<SaveData.PlayerData> setup)
+    {
+        TestGame.Start();
+        SaveData.PlayerData data = new SaveData.PlayerData
+        {
+            commanderInfos = new List<SaveData.CommanderInfo>(),
+            achievements = new List<SaveData.AchievementInfo>()
+        };
+        setup(data);
+        Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "SaveData"));
+        File.WriteAllText(FilePath, JsonUtility.ToJson(data));
+        Game.ToChooseCommander();
+    }
+
+    public static string FilePath => Path.Combine(Application.persistentDataPath, "SaveData", "PlayerData.json");
+
+    /// <summary>The save as the game last wrote it.</summary>
+    public static SaveData.PlayerData Read() => JsonUtility.FromJson<SaveData.PlayerData>(File.ReadAllText(FilePath));
+}

@@ -1,0 +1,335 @@
+// Level up, the relic choice, whims and the GM console in a match (JOBS.md J17, J19, J20, J30),
+// played through the example's GameScene buttons.
+using System.IO;
+using System.Linq;
+using Example;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelRelicWhimTests
+{
+    static Button ChildButton(Component parent, string name) => parent.transform.Find(name).GetComponent<Button>();
+
+    static int[] Offer() => RelicManager.instance.RandomedRelics.Select(r => r.id).ToArray();
+
+    // Opens the relic panel through its button, as the player does (the panel starts on the next frame).
+    static ChooseRelicPanel OpenRelicPanel()
+    {
+        Game.Click(LevelManager.instance.chooseRelicButton);
+        Engine.Step(Game.FrameTime);
+        return LevelManager.instance.chooseRelicPanel;
+    }
+
+    static void GM(string code)
+    {
+        RelicManager.instance.GMInputField.text = code;
+        Game.Click(GameObject.Find("MainCanvas/GMButton").GetComponent<Button>());
+    }
+
+    [Fact]
+    public void LevelUpButtonPaysThenAfterItsTimerOpensCellsOffersARelicAndAddsAnOverdriveSlot()
+    {
+        TestGame.Match();
+        LevelManager level = LevelManager.instance;
+        GoldManager.Instance.AddGold(1000, showText: false);
+        int gold = GoldManager.Instance.currentGold;
+        int open = CellManager.Instance.cells.Count(c => c.isOpen);
+        int overdrive = BuildingManager.instance.MaxOverdriveBuildings;
+
+        Game.Click(level.lvUpButton.GetComponent<Button>());
+        Assert.Equal(gold - 200, GoldManager.Instance.currentGold);
+        Assert.False(level.lvUpButton.activeSelf);
+        TestGame.Run(9f);
+        Assert.Equal(1, level.currentLevel);
+        TestGame.Run(1.5f);
+
+        Assert.Equal(2, level.currentLevel);
+        Assert.Equal(400, level.currentCost);
+        Assert.True(level.lvUpButton.activeSelf);
+        Assert.Equal(open + 7, CellManager.Instance.cells.Count(c => c.isOpen));
+        Assert.Equal(overdrive + 1, BuildingManager.instance.MaxOverdriveBuildings);
+        Assert.Equal(1, level.relicChooseAvailableTimes);
+        Assert.True(level.chooseRelicButton.gameObject.activeSelf);
+        Assert.Equal(3, RelicManager.instance.RandomedRelics.Count);
+    }
+
+    [Fact]
+    public void LevelUpWithoutTheGoldItCostsDoesNothing()
+    {
+        TestGame.Match();
+        LevelManager level = LevelManager.instance;
+        GoldManager.Instance.currentGold = 199;
+        Game.Click(level.lvUpButton.GetComponent<Button>());
+        Assert.Equal(199, GoldManager.Instance.currentGold);
+        Assert.False(level.isProgessing);
+        Assert.True(level.lvUpButton.activeSelf);
+    }
+
+    [Fact]
+    public void WhimsChangeTheLevelUpRefundNoRelicAndADragon()
+    {
+        TestGame.Match();
+        // Whim 30 gives back half the gold left after paying; 25 takes away the relic; 17 sends a black dragon.
+        StageManager.instance.currentChosenStage.whimID = new[] { 30, 25, 17 };
+        GoldManager.Instance.currentGold = 1000;
+        Game.Click(LevelManager.instance.lvUpButton.GetComponent<Button>());
+        Assert.Equal(1200, GoldManager.Instance.currentGold);
+        TestGame.Run(10.5f);
+        Assert.Equal(2, LevelManager.instance.currentLevel);
+        Assert.Equal(0, LevelManager.instance.relicChooseAvailableTimes);
+        Assert.False(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
+        Assert.Contains(UnitManager.instance.armyUnitList, u => u is BlackDragon);
+    }
+
+    [Fact]
+    public void TheLevelGatesTheShopRareAndTheRelicPool()
+    {
+        TestGame.Match();
+        RelicManager relics = RelicManager.instance;
+        foreach (Relic r in relics.allRelics) r.shopLevels = new[] { r.id == 1 ? 1 : 2 };
+        GoldManager.Instance.AddGold(100000, showText: false);
+
+        relics.RandomRelics();
+        Assert.Equal(new[] { 1, 1, 1 }, Offer());
+        for (int i = 0; i < 10; i++)
+        {
+            CardShopManager.instance.BuyRefresh();
+            Assert.All(new[] { CardShopManager.instance.card1, CardShopManager.instance.card2, CardShopManager.instance.card3, CardShopManager.instance.card4 },
+                c => Assert.True(c.building.rare <= 1));
+        }
+
+        LevelManager.instance.currentLevel = 2;
+        relics.RandomRelics();
+        Assert.DoesNotContain(1, Offer());
+        bool rare2 = false;
+        for (int i = 0; i < 30 && !rare2; i++)
+        {
+            CardShopManager.instance.BuyRefresh();
+            rare2 = new[] { CardShopManager.instance.card1, CardShopManager.instance.card2, CardShopManager.instance.card3, CardShopManager.instance.card4 }.Any(c => c.building.rare == 2);
+        }
+        Assert.True(rare2);
+    }
+
+    [Fact]
+    public void TheRelicButtonPausesAndOffersThreeRelicsAndPickingOneAppliesItAndContinues()
+    {
+        TestGame.Match();
+        LevelManager.instance.AddNewRelic();
+        ChooseRelicPanel panel = OpenRelicPanel();
+        Assert.True(GameManager.Instance.isPause);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.False(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
+        Relic chosen = panel.btn2.relic;
+        Assert.Equal(Offer(), new[] { panel.btn1.relic.id, panel.btn2.relic.id, panel.btn3.relic.id });
+        Assert.Equal(LanguageDynamic.CombineText(chosen.nameKey), panel.btn2.nameText.text);
+
+        Game.Click(panel.btn2.GetComponent<Button>());
+
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { chosen }, RelicManager.instance.activeRelics);
+        Image icon = RelicManager.instance.activeRelicUI[0];
+        Assert.True(icon.gameObject.activeSelf);
+        Assert.Same(chosen, icon.GetComponent<RelicTipManager>().relic);
+        Assert.False(RelicManager.instance.activeRelicUI[1].gameObject.activeSelf);
+        Assert.False(GameManager.Instance.isPause);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, LevelManager.instance.relicChooseAvailableTimes);
+        Assert.False(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PickingWithAnotherChoiceLeftRollsANewOfferAndKeepsTheButton()
+    {
+        TestGame.Match();
+        LevelManager.instance.AddNewRelic();
+        LevelManager.instance.AddNewRelic();
+        Assert.Equal("2", LevelManager.instance.relicCountText.text);
+        ChooseRelicPanel panel = OpenRelicPanel();
+        Relic chosen = panel.btn1.relic;
+        Game.Click(panel.btn1.GetComponent<Button>());
+        Assert.Equal(1, LevelManager.instance.relicChooseAvailableTimes);
+        Assert.True(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
+        Assert.DoesNotContain(chosen.id, Offer());
+    }
+
+    [Fact]
+    public void RerollPaysRedrawsAndDoublesTheCostWhileTheGoldLasts()
+    {
+        TestGame.Match();
+        LevelManager.instance.AddNewRelic();
+        ChooseRelicPanel panel = OpenRelicPanel();
+        Button reroll = ChildButton(panel, "RerollButton");
+        GoldManager.Instance.currentGold = 160;
+        int[] first = Offer();
+
+        Game.Click(reroll);
+        Assert.Equal(110, GoldManager.Instance.currentGold);
+        Assert.Equal(100, RelicManager.instance.currentRerollCost);
+        Assert.NotEqual(first, Offer());
+        Assert.Equal(Offer()[0], panel.btn1.relic.id);
+
+        Game.Click(reroll);
+        Assert.Equal(10, GoldManager.Instance.currentGold);
+        Assert.Equal(200, RelicManager.instance.currentRerollCost);
+        int[] last = Offer();
+        Game.Click(reroll);
+        Assert.Equal(10, GoldManager.Instance.currentGold);
+        Assert.Equal(last, Offer());
+    }
+
+    [Fact]
+    public void HidingThePanelDefersTheChoiceAndKeepsItsOffer()
+    {
+        TestGame.Match();
+        LevelManager.instance.AddNewRelic();
+        ChooseRelicPanel panel = OpenRelicPanel();
+        int[] offer = Offer();
+        Game.Click(ChildButton(panel, "HideButton"));
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.True(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
+        Assert.False(GameManager.Instance.isPause);
+        Assert.Equal(1f, Time.timeScale);
+
+        LevelManager.instance.AddNewRelic();
+        Assert.Equal(2, LevelManager.instance.relicChooseAvailableTimes);
+        OpenRelicPanel();
+        Assert.Equal(offer, Offer());
+        Assert.Empty(RelicManager.instance.activeRelics);
+    }
+
+    [Fact]
+    public void OffersFollowTheRaceCommanderGearAndSelectionRulesWithTheFillerWhenFewAreLeft()
+    {
+        TestGame.Match(2);
+        RelicManager relics = RelicManager.instance;
+        Commander commander = CommanderManager.instance.currentCommander;
+        relics.allRelics.First(r => r.id == 2).blockCommanderID = new[] { commander.id };
+        relics.ExecuteRelicEffect(relics.GetRelicById(3));
+        Relic onGear = relics.allRelics.First(r => !r.canStack && r.raceID.Contains(commander.race) && r.id > 3);
+        commander.currentGear_1 = new Gear { isRelicGear = true, masteryID_Relic = 10000 + onGear.id };
+        for (int i = 0; i < 30; i++)
+        {
+            relics.RandomRelics();
+            Assert.Equal(3, Offer().Distinct().Count());
+            Assert.All(relics.RandomedRelics, r => Assert.Contains(commander.race, r.raceID));
+            Assert.DoesNotContain(2, Offer());
+            Assert.DoesNotContain(3, Offer());
+            Assert.DoesNotContain(onGear.id, Offer());
+        }
+
+        foreach (Relic r in relics.allRelics.Where(r => r.id > 6)) r.raceID = new[] { 9 };
+        relics.RandomRelics();
+        Assert.Equal(new[] { 1, 1, 1 }, Offer());
+    }
+
+    [Fact]
+    public void ARelicGivesItsRewardBuildingsAndWhimOneAppliesTheWholeOffer()
+    {
+        TestGame.Match();
+        RelicManager.instance.ExecuteRelicEffect(new Relic { id = 9999, nameKey = "R", descKey = "D", raceID = new[] { 1 }, rewardBuilding = RelicManager.instance.commander_1_3, rewardBuildingCount = 2 });
+        Assert.Equal(2, RewardCardManager.Instance.rewardCards.Count(c => c.gameObject.activeSelf));
+
+        StageManager.instance.currentChosenStage.whimID = new[] { 1 };
+        LevelManager.instance.AddNewRelic();
+        ChooseRelicPanel panel = OpenRelicPanel();
+        int[] offer = Offer();
+        Game.Click(panel.btn3.GetComponent<Button>());
+        Assert.Equal(new[] { 9999 }.Concat(offer), RelicManager.instance.activeRelics.Select(r => r.id));
+    }
+
+    [Fact]
+    public void RelicsCheckedEachFrameOrWithCheckRelicActiveTakeEffect()
+    {
+        TestGame.Match();
+        RelicManager relics = RelicManager.instance;
+        // Relic 155: a reroll costs a fixed 500 and no longer doubles.
+        relics.ExecuteRelicEffect(relics.GetRelicById(155));
+        GoldManager.Instance.AddGold(1000, showText: false);
+        int before = GoldManager.Instance.currentGold;
+        relics.ClickRerollButton();
+        Assert.Equal(before - 500, GoldManager.Instance.currentGold);
+        Assert.Equal(500, relics.currentRerollCost);
+
+        // Relic 49, polled each frame: every 20 s each open empty cell pays 10 gold.
+        relics.ExecuteRelicEffect(relics.GetRelicById(49));
+        TestGame.Run(19.5f);
+        int empty = CellManager.Instance.cells.Count(c => c.isOpen && c.currentCellBuilding == null);
+        int gold = GoldManager.Instance.currentGold;
+        TestGame.Run(1f);
+        Assert.True(GoldManager.Instance.currentGold - gold >= 10 * empty, gold + " -> " + GoldManager.Instance.currentGold + ", empty cells " + empty);
+    }
+
+    [Fact]
+    public void TheChosenStagesWhimsAreActiveAndShownInTheMatch()
+    {
+        TestGame.Start();
+        string dir = Path.Combine(Application.persistentDataPath, "SaveData");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "PlayerData.json"), "{\"commanderInfos\":[],\"achievements\":[],\"maxCompleteStageID\":304}");
+        Game.ToChooseCommander();
+        StageManager stages = StageManager.instance;
+        Game.Click(stages.buttontipManager_DifficultyBtn_2.GetComponent<Button>());
+        Game.Click(stages.buttontipManager_chapterBtn_2.GetComponent<Button>());
+        Assert.Equal(202, stages.currentChosenStage.id);
+        Game.ToGameScene();
+
+        stages = StageManager.instance;
+        Assert.Equal(new[] { 9 }, stages.currentChosenStage.whimID);
+        Assert.True(WhimManager.instance.CheckWhimActive(9));
+        Assert.True(stages.whimEffectGroup.gameObject.activeSelf);
+        Assert.Contains(LanguageDynamic.CombineText("WhimDesc_9"), stages.whimEffectTips.text);
+        // Whim 9: the match starts with 1000 more gold (500 without it).
+        Assert.Equal(1500, GoldManager.Instance.currentGold);
+    }
+
+    [Fact]
+    public void AStageWithoutWhimsHidesTheWhimPanel()
+    {
+        TestGame.Match();
+        Assert.Equal(101, StageManager.instance.currentChosenStage.id);
+        Assert.False(StageManager.instance.whimEffectGroup.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void WhimStartEffectsFireAfterOneSecondAndTimedEffectsRepeat()
+    {
+        TestGame.Match();
+        // Whim 34 offers four relic choices at the start; whim 32 takes 1% of the gold every second.
+        StageManager.instance.currentChosenStage.whimID = new[] { 34, 32 };
+        GoldManager.Instance.currentGold = 10_000_000;
+        TestGame.Run(1.05f);
+        Assert.Equal(4, LevelManager.instance.relicChooseAvailableTimes);
+        Assert.InRange(GoldManager.Instance.currentGold, 9_900_000, 9_900_100);
+        TestGame.Run(1f);
+        Assert.InRange(GoldManager.Instance.currentGold, 9_801_000, 9_801_200);
+        TestGame.Run(2f);
+        Assert.Equal(4, LevelManager.instance.relicChooseAvailableTimes);
+    }
+
+    [Fact]
+    public void TheGMConsoleGivesGoldAndPartsResetsSteamSilentlyAndAppliesRelicN()
+    {
+        TestGame.Match();
+        int gold = GoldManager.Instance.currentGold;
+        GM("1111");
+        Assert.Equal(gold + 100000, GoldManager.Instance.currentGold);
+
+        int parts = PartsManager.instance.currentPartsAmount, limit = PartsManager.instance.currentPartsLimit;
+        GM("2222");
+        Assert.Equal(parts + 70000, PartsManager.instance.currentPartsAmount);
+        Assert.Equal(limit + 80000, PartsManager.instance.currentPartsLimit);
+
+        GM("4444");
+        GM("not a code");
+        Assert.Empty(RelicManager.instance.activeRelics);
+
+        gold = GoldManager.Instance.currentGold;
+        GM("2");
+        Assert.Equal(new[] { 2 }, RelicManager.instance.activeRelics.Select(r => r.id));
+        Assert.Equal(gold + 2000, GoldManager.Instance.currentGold);
+        Assert.False(GameManager.Instance.isGameEnd);
+    }
+}
