@@ -136,11 +136,6 @@ namespace Example
             Blanks.Child<UnityEngine.UI.Button>(forge.forgePanel.transform, "Close").onClick.AddListener(forge.ClosePanel);
         }
 
-        static Card DisplayCard(SceneKit kit, string name)
-        {
-            Card card = Blanks.Child<Card>(kit.canvas, name);
-            Blanks.Fill(card, card.transform);
-            return card;
-        }
+        static Card DisplayCard(SceneKit kit, string name) => kit.Card(kit.canvas, name, c => c.isDisplayCard = true);
     }
 }

@@ -283,25 +283,13 @@ namespace Example
             (whims.duckSpawnPoint = new GameObject("DuckSpawn").transform).position = new Vector3(32f, 2f, 0f);
         }
 
-        static Card NewCard(SceneKit kit, string name, System.Action<Card> kind)
-        {
-            Card card = Blanks.Child<Card>(kit.canvas, name);
-            kind(card);
-            // The texts sit in a group of their own: Card hides a text's parent row (e.g. the type
-            // line), which must not be the card itself.
-            Blanks.Fill(card, Blanks.Child(card.transform, "Info").transform);
-            card.gameObject.AddComponent<Button>().onClick.AddListener(card.Onclick);
-            return card;
-        }
+        static Card NewCard(SceneKit kit, string name, System.Action<Card> kind) => kit.Card(kit.canvas, name, kind);
 
         static ChooseRelicBtn RelicButton(SceneKit kit, ChooseRelicPanel panel, int i)
         {
             ChooseRelicBtn button = Blanks.Child<ChooseRelicBtn>(panel.transform, "RelicButton" + i);
             Blanks.Fill(button, button.transform);
-            Card card = Blanks.Child<Card>(button.transform, "RelicCard");
-            card.isRelicCard = true;
-            Blanks.Fill(card, card.transform);
-            button.card = card;
+            button.card = kit.Card(button.transform, "RelicCard", c => c.isRelicCard = true);
             return button;
         }
 

@@ -30,6 +30,18 @@ namespace Example
             return c;
         }
 
+        /// <summary>A card under <paramref name="parent"/>, of the kind <paramref name="kind"/> sets, clickable.</summary>
+        public Card Card(Transform parent, string name, System.Action<Card> kind)
+        {
+            Card card = Blanks.Child<Card>(parent, name);
+            kind(card);
+            // The texts sit in a group of their own: Card hides a text's parent row (e.g. the type
+            // line), which must not be the card itself.
+            Blanks.Fill(card, Blanks.Child(card.transform, "Info").transform);
+            card.gameObject.AddComponent<Button>().onClick.AddListener(card.Onclick);
+            return card;
+        }
+
         /// <summary>A button on the canvas.</summary>
         public Button Button(string name) => Blanks.Child<Button>(canvas, name);
 

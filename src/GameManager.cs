@@ -893,8 +893,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// OGRE from a loss. The first minute pays 1 per full 10 s, so 59 s gives 5. After that the
-    /// formula is 6 + 10 * (min - 1): 3 min gives 26. Past 5 min it is 46 * 1.2^(min - 5), so 10
-    /// min gives about 114. The result is capped at 1000.
+    /// formula is 6 + 10 * (min - 1): 3 min gives 26. Past 5 min it is 6 + 40 * 1.2^(min - 5), so
+    /// 10 min gives 105. The result is capped at 1000.
     /// </summary>
     public void AddOGRE()
     {

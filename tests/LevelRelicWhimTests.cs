@@ -122,11 +122,13 @@ public class LevelRelicWhimTests
         Assert.Equal(0f, Time.timeScale);
         Assert.True(panel.gameObject.activeSelf);
         Assert.False(LevelManager.instance.chooseRelicButton.gameObject.activeSelf);
-        Relic chosen = panel.btn2.relic;
         Assert.Equal(Offer(), new[] { panel.btn1.relic.id, panel.btn2.relic.id, panel.btn3.relic.id });
-        Assert.Equal(LanguageDynamic.CombineText(chosen.nameKey), panel.btn2.nameText.text);
+        // Any pick but relic 151, which draws three more relics of its own.
+        ChooseRelicBtn pick = new[] { panel.btn1, panel.btn2, panel.btn3 }.First(b => b.relic.id != 151);
+        Relic chosen = pick.relic;
+        Assert.Equal(LanguageDynamic.CombineText(chosen.nameKey), pick.nameText.text);
 
-        Game.Click(panel.btn2.GetComponent<Button>());
+        Game.Click(pick.GetComponent<Button>());
 
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(new[] { chosen }, RelicManager.instance.activeRelics);
@@ -237,7 +239,11 @@ public class LevelRelicWhimTests
         ChooseRelicPanel panel = OpenRelicPanel();
         int[] offer = Offer();
         Game.Click(panel.btn3.GetComponent<Button>());
-        Assert.Equal(new[] { 9999 }.Concat(offer), RelicManager.instance.activeRelics.Select(r => r.id));
+        // All three apply, whichever was clicked (relic 151, if offered, draws three more of its own).
+        int[] active = RelicManager.instance.activeRelics.Select(r => r.id).ToArray();
+        Assert.Equal(9999, active[0]);
+        Assert.True(active.Length >= 4);
+        Assert.All(offer, id => Assert.Contains(id, active));
     }
 
     [Fact]
