@@ -9,29 +9,13 @@ using Xunit;
 
 public class CombatTests
 {
-    /// <summary>A unit of Prefabs/Army/<paramref name="name"/> at <paramref name="at"/>, on the player's side (as a camp makes it) or the enemy's (as a wave does).</summary>
-    static Unit Spawn(string name, Vector3 at, bool enemy)
-    {
-        Unit unit = Object.Instantiate(Prefabs.Get<Unit>("Army/" + name), at, Quaternion.identity);
-        if (enemy)
-        {
-            unit.SetFactionEnemy();
-            UnitManager.instance.AddToEnemyList(unit);
-        }
-        else
-        {
-            UnitManager.instance.UnitInitialize(unit);
-        }
-        return unit;
-    }
-
     [Fact]
     public void ASoldierWalksToTheNearestTowerAndFellsItUnderItsFireAndTheTowerOffersARelic()
     {
         TestGame.Match();
         Vector3 start = new Vector3(15.5f, 3f, 0f);
         Unit tower = GameManager.Instance.enemyTower.OrderBy(t => Vector3.Distance(t.transform.position, start)).First();
-        Unit soldier = Spawn("Soldier", start, false);
+        Unit soldier = TestGame.Spawn("Soldier", start, false);
         tower.currentHP = 35f;   // four of the soldier's blows
         LevelManager level = LevelManager.instance;
         int relics = level.relicChooseAvailableTimes;
@@ -58,9 +42,9 @@ public class CombatTests
         // Each attacker faces its own golem (armour 5, 500 HP) far from the others and the towers.
         (Unit attacker, Unit golem)[] pairs =
         {
-            (Spawn("Soldier", new Vector3(3.2f, 2f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, 2f, 0f), true)),
-            (Spawn("Archer", new Vector3(0f, -2f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, -2f, 0f), true)),
-            (Spawn("CrossBow", new Vector3(0f, 6f, 0f), false), Spawn("Elf_Golem", new Vector3(4f, 6f, 0f), true)),
+            (TestGame.Spawn("Soldier", new Vector3(3.2f, 2f, 0f), false), TestGame.Spawn("Elf_Golem", new Vector3(4f, 2f, 0f), true)),
+            (TestGame.Spawn("Archer", new Vector3(0f, -2f, 0f), false), TestGame.Spawn("Elf_Golem", new Vector3(4f, -2f, 0f), true)),
+            (TestGame.Spawn("CrossBow", new Vector3(0f, 6f, 0f), false), TestGame.Spawn("Elf_Golem", new Vector3(4f, 6f, 0f), true)),
         };
         float[] firstBlow = new float[pairs.Length];
         Assert.True(Example.Game.RunUntil(() =>
@@ -77,7 +61,7 @@ public class CombatTests
     {
         TestGame.Match();
         Unit enemyBase = GameManager.Instance.enemyBase;
-        Unit soldier = Spawn("Soldier", enemyBase.transform.position + new Vector3(-4f, 0f, 0f), false);
+        Unit soldier = TestGame.Spawn("Soldier", enemyBase.transform.position + new Vector3(-4f, 0f, 0f), false);
         Assert.True(Example.Game.RunUntil(() => soldier.currentHP < soldier.maxHP, 3f));
         Assert.Same(soldier.transform, enemyBase.target);
         Assert.Equal(soldier.maxHP - enemyBase.currentAtk, soldier.currentHP);
@@ -104,7 +88,7 @@ public class CombatTests
     public void HitsAndHealsShowRoundedNumbersAboveTheUnitThatGoAway()
     {
         TestGame.Match();
-        Unit soldier = Spawn("Soldier", new Vector3(0f, 8f, 0f), false);
+        Unit soldier = TestGame.Spawn("Soldier", new Vector3(0f, 8f, 0f), false);
         soldier.TakeDamage(12.6f);
         soldier.RecoverHP(4.4f);
         TextMeshProUGUI damage = DamageNumberController.instance.numberCanvas.GetComponentsInChildren<TextMeshProUGUI>().Single(t => t.gameObject.activeSelf);

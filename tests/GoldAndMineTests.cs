@@ -9,21 +9,6 @@ using Xunit;
 
 public class GoldAndMineTests
 {
-    static Unit Spawn(string name, Vector3 at, bool enemy)
-    {
-        Unit unit = Object.Instantiate(Prefabs.Get<Unit>("Army/" + name), at, Quaternion.identity);
-        if (enemy)
-        {
-            unit.SetFactionEnemy();
-            UnitManager.instance.AddToEnemyList(unit);
-        }
-        else
-        {
-            UnitManager.instance.UnitInitialize(unit);
-        }
-        return unit;
-    }
-
     // Stage 101 plays map 1, whose first mine pays gold.
     static Mine GoldMine => Object.FindObjectOfType<GameMapManager>().mine1_1;
 
@@ -36,7 +21,7 @@ public class GoldAndMineTests
         Assert.True(mine.grey.activeSelf);
         Assert.False(mine.blue.activeSelf);
 
-        Spawn("Soldier", mine.transform.position, false);   // walks on towards the towers
+        TestGame.Spawn("Soldier", mine.transform.position, false);   // walks on towards the towers
         TestGame.Run(1.5f);
         Assert.True(mine.isControlledByPlayer);
         Assert.True(mine.blue.activeSelf);
@@ -61,15 +46,15 @@ public class GoldAndMineTests
     {
         TestGame.Match();
         Mine mine = GoldMine;
-        Unit friend = Spawn("Soldier", mine.transform.position, false);
-        Unit foe = Spawn("Soldier", mine.transform.position + new Vector3(0.5f, 0f, 0f), true);
+        Unit friend = TestGame.Spawn("Soldier", mine.transform.position, false);
+        Unit foe = TestGame.Spawn("Soldier", mine.transform.position + new Vector3(0.5f, 0f, 0f), true);
         TestGame.Run(1.1f);
         Assert.False(mine.isControlledByPlayer);
 
         foe.TakeDamage(1000f, floatNumber: false);
         TestGame.Run(1.1f);
         Assert.True(mine.isControlledByPlayer);
-        Spawn("Soldier", mine.transform.position, true);
+        TestGame.Spawn("Soldier", mine.transform.position, true);
         TestGame.Run(1.1f);
         Assert.False(mine.isControlledByPlayer);
         Assert.True(mine.lostFloat.activeSelf);

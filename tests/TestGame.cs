@@ -33,4 +33,20 @@ public static class TestGame
     }
 
     public static void Run(float seconds) => Engine.Run(seconds, Game.FrameTime);
+
+    /// <summary>A unit of Prefabs/Army/<paramref name="name"/> at <paramref name="at"/>, on the player's side (as a camp makes it) or the enemy's (as a wave does).</summary>
+    public static Unit Spawn(string name, Vector3 at, bool enemy)
+    {
+        Unit unit = UnityEngine.Object.Instantiate(Prefabs.Get<Unit>("Army/" + name), at, Quaternion.identity);
+        if (enemy)
+        {
+            unit.SetFactionEnemy();
+            UnitManager.instance.AddToEnemyList(unit);
+        }
+        else
+        {
+            UnitManager.instance.UnitInitialize(unit);
+        }
+        return unit;
+    }
 }
