@@ -79,6 +79,7 @@ namespace Example
             commanders.commanderList = ChooseCommanderScene.Commanders();
             commanders.cellManager = cellManager;
             commanders.package = package;
+            kit.Button("SkillButton").onClick.AddListener(commanders.UseCommanderSkill);   // the skill icon's button (the E key's twin)
 
             units.navMeshManager = nav;
             units.portalManager = portal;

@@ -17,7 +17,7 @@ namespace Example
             camera = cam.AddComponent<Camera>();
             cam.transform.position = new Vector3(0f, 0f, -10f);
             cam.AddComponent<FixedResolutionManager>();
-            canvas = new GameObject("MainCanvas").transform;
+            canvas = new GameObject("MainCanvas").AddComponent<Canvas>().transform;   // a Canvas: the commanders' skill effects look for one
             middle = Blanks.Child(canvas, "Middle").transform;
             blanks = new GameObject("Blanks").transform;
         }

@@ -509,7 +509,7 @@ namespace Example
             // ---- the commanders ----
 
             // Start buildings: slot 0 unused; 1..5 go to cells (1,4),(1,3),(2,4),(2,3),(3,3) (null slots
-            // are skipped). Every commander starts with its race's basic resource building and unit camp
+            // are skipped). Every commander starts with its race's basic unit camp and resource building
             // and one building of its own.
             static readonly string[][] raceStart =
             {
@@ -549,10 +549,9 @@ namespace Example
                 c.image.sprite = Prefabs.Blank<Sprite>("Commander_" + id);
                 c.skillIcon.sprite = Prefabs.Blank<Sprite>("Skill_" + id);
 
-                // (1,4) the resource building, (1,3) the commander's own one (none for 2), (2,4) the camp:
-                // the camp sits right of the resource building in its row, so a demon camp siphons the
-                // soul well on its left and the well's surge fills both.
-                c.startBuildings = new List<Building> { null, B(raceStart[race][1]), ownStart != null ? B(ownStart) : null, B(raceStart[race][0]) };
+                // (1,4) the camp, (1,3) the resource building, (2,4) the commander's own one (none for 2).
+                c.startBuildings = new List<Building> { null, B(raceStart[race][0]), B(raceStart[race][1]) };
+                if (ownStart != null) c.startBuildings.Add(B(ownStart));
 
                 // Specials 2..5 are the ones the commander panel shows; each is added to the shop pool
                 // (no replaced building).
