@@ -31,8 +31,13 @@ namespace Example
             Engine.Step(FrameTime);
         }
 
-        /// <summary>Clicks a button: its onClick runs, as the EventSystem does for a click.</summary>
-        public static void Click(Button button) => button.onClick.Invoke();
+        /// <summary>Clicks a button: its onClick runs, as the EventSystem does for a click on a shown, interactable button.</summary>
+        public static void Click(Button button)
+        {
+            if (!button.gameObject.activeInHierarchy || !button.interactable)
+                throw new InvalidOperationException("Button " + button.name + " can't be clicked: it is hidden or not interactable");
+            button.onClick.Invoke();
+        }
 
         /// <summary>Runs frames until <paramref name="done"/> holds (at most <paramref name="seconds"/>).</summary>
         public static bool RunUntil(Func<bool> done, float seconds = 10f)
@@ -61,9 +66,11 @@ namespace Example
             Click(GameObject.Find("MainCanvas/StartButton").GetComponent<Button>());
             if (!RunUntil(() => ActiveScene == "GameScene")) throw new InvalidOperationException("GameScene did not load");
             Engine.Run(0.5f, FrameTime);
-            // A first match opens with the tutorial, paused; the player closes it.
+            // A first match opens with the tutorial, paused; the player pages to its end and closes it.
             TutorialManager tutorial = UnityEngine.Object.FindObjectOfType<TutorialManager>();
-            if (tutorial != null) Click(tutorial.closeBtn.GetComponent<Button>());
+            if (tutorial == null) return;
+            while (!tutorial.closeBtn.activeInHierarchy) Click(tutorial.nextBtn.GetComponent<Button>());
+            Click(tutorial.closeBtn.GetComponent<Button>());
         }
 
         /// <summary>One line on the match: the commander, gold, buildings, units of each side.</summary>

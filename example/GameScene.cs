@@ -87,7 +87,6 @@ namespace Example
             units.achievementManager = achievements;
             buildings.portalManager = portal;
             buildings.luggageManager = luggage;
-            buildings.MaxOverdriveBuildings = 1;
             relics.rewardCardManager = rewards;
             relics.portalManager = portal;
             whims.stageManager = stages;

@@ -15,7 +15,12 @@ public class BuildingInteractionTests
 
     static Building At(int x, int y) => BoardInput.Cell(x, y).currentCellBuilding;
 
-    static Button CanvasButton(Building b, string name) => b.transform.Find("ButtonCanvas/" + name).GetComponent<Button>();
+    // A button of the building's menu; a click on the building opens the menu first, as a player does.
+    static Button CanvasButton(Building b, string name)
+    {
+        if (!b.interaction.GetComponent<BuildingInteraction>().buttonCanvas.activeSelf) BoardInput.Click(b.currentCell);
+        return b.transform.Find("ButtonCanvas/" + name).GetComponent<Button>();
+    }
 
     static void AssertRunning(Building b)
     {

@@ -56,6 +56,7 @@ public class CommanderAndStageTests
         SavedGame.ChooseCommander(d => d.achievements.Add(new SaveData.AchievementInfo { id = achievement, isCompleted = true }));
         Assert.True(CommanderButton(12).commander.isUnlock);
         Assert.False(CommanderButton(12).lockUI.activeSelf);
+        Game.Click(Ui("RaceButton_2"));
         Game.Click(CommanderButton(12).GetComponent<Button>());
         Assert.True(CommanderSelection.instance.startButton.activeSelf);
     }
@@ -105,15 +106,14 @@ public class CommanderAndStageTests
         StageManager stages = StageManager.instance;
         Game.Click(Tip(stages.buttontipManager_DifficultyBtn_2));
         Game.Click(Ui("DifficultyButton_4"));
-        Game.Click(Tip(stages.buttontipManager_chapterBtn_2));
+        Assert.False(Tip(stages.buttontipManager_chapterBtn_2).interactable);
         Assert.Equal(101, stages.currentChosenStage.id);
         Assert.True(stages.chapterLockMast_2.activeSelf);
 
         SavedGame.ChooseCommander(d => { d.maxCompleteStageID = 201; d.currentStageID = 201; });
         stages = StageManager.instance;
         Assert.Equal(202, stages.currentChosenStage.id);          // back on the stage after the cleared one
-        Game.Click(Tip(stages.buttontipManager_chapterBtn_4));     // 204 locked: chapter 1
-        Assert.Equal(201, stages.currentChosenStage.id);
+        Assert.False(Tip(stages.buttontipManager_chapterBtn_4).interactable);   // 204 locked
     }
 
     [Fact]

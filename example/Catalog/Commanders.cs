@@ -588,16 +588,13 @@ namespace Example
                     c1.timeOnLevel = new List<float> { 0f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f, 60f };
                 }
 
-                // 2: blue fireball (aimed); the new-save default. No buildings of its own: the panel shows
-                // four human shop buildings, each "replacing" itself in the pool (no change).
+                // 2: blue fireball (aimed); the new-save default. Its buildings are the four crystals
+                // (Building/Other, outside the shop folders): Crystal_1 raises the fireball's damage,
+                // Crystal_2 its size, Crystal_3 pays killGold per kill, Crystal_4 drops fireballs.
                 Commander_2 c2 = C<Commander_2>(2);
-                Base(c2, 2, null, "Barracks", "ArcherCamp", "House", "Bank");
+                Base(c2, 2, "Crystal_1", "Crystal_1", "Crystal_2", "Crystal_3", "Crystal_4");
                 if (c2 != null)
                 {
-                    c2.replacedBuilding_2 = c2.specialBuilding_2;
-                    c2.replacedBuilding_3 = c2.specialBuilding_3;
-                    c2.replacedBuilding_4 = c2.specialBuilding_4;
-                    c2.replacedBuilding_5 = c2.specialBuilding_5;
                     c2.basicAtk = 50f;
                     c2.basicSacle = 1f;
                     c2.killGold = 5;            // FireBall's comment: crystals with killGold 5
