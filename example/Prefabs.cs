@@ -5,7 +5,6 @@
 // references between prefabs and the inspector values. Art is blank.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -195,8 +194,6 @@ namespace Example
         }
 
         public static T Blank<T>(string name) where T : UnityEngine.Object => (T)Blanks.Make(typeof(T), name, art);
-
-        public static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
     }
 
     /// <summary>Stands in for a particle system's "destroy when done": the effect object goes after its time.</summary>

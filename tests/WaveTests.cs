@@ -36,7 +36,7 @@ public class WaveTests
 
         TestGame.Run(arrival - Spawner.firstWaveTimer - 1f);
         Assert.Empty(UnitManager.instance.enemyUnitList);
-        TestGame.Run(1.2f);
+        Assert.True(Game.RunUntil(() => UnitManager.instance.enemyUnitList.Count > 0, 1.2f));   // checked in the frame they come, before they walk off
         UnitsToSpawn group = Spawner.selectedWaves[1].unitsToSpawn.Single();
         Assert.Equal(group.UnitCount, UnitManager.instance.enemyUnitList.Count);
         Assert.All(UnitManager.instance.enemyUnitList, u =>

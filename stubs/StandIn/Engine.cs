@@ -23,7 +23,7 @@ namespace StandIn
         static readonly List<Component> pendingWake = new List<Component>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
-        static int nextSeq, deferDepth;
+        static int deferDepth;
         static float fixedAccumulator;
         internal static int currentSceneId;
         internal static string activeSceneName = "";
@@ -153,7 +153,6 @@ namespace StandIn
         internal static void ComponentAdded(Component c)
         {
             Cloner.InitSerializedDefaults(c);
-            c.seq = nextSeq++;
             if (c.gameObject.transform.root.gameObject.isAsset) return;
             components.Add(c);
             if (deferDepth > 0) pendingWake.Add(c);
@@ -163,11 +162,7 @@ namespace StandIn
         // Called when a whole cloned tree is ready: its components wake in order.
         internal static void TreeAdded(List<Component> added)
         {
-            foreach (Component c in added)
-            {
-                c.seq = nextSeq++;
-                components.Add(c);
-            }
+            components.AddRange(added);
             if (deferDepth > 0) pendingWake.AddRange(added);
             else
                 foreach (Component c in added)
@@ -443,9 +438,6 @@ namespace StandIn
             }
         }
 
-        /// <summary>Destroys what Destroy(obj) asked for outside a frame (tests that call game code directly).</summary>
-        public static void FlushPendingDestroys() => FlushDestroys();
-
         internal static void DestroyNow(Object obj)
         {
             if (obj == null) return;
@@ -498,8 +490,6 @@ namespace StandIn
         }
 
         // ---- scenes ----
-
-        internal static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
 
         internal static void LoadSceneNow(string name)
         {

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Component : Object
     {
         GameObject owner;
-        internal int seq;
         internal bool awoken, started, enabledNotified;
 
         internal void Attach(GameObject go) => owner = go;
@@ -70,7 +69,7 @@ namespace UnityEngine
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitingOn;
         internal float waitUntil;
-        internal bool realtime, finished;
+        internal bool finished;
     }
 
     public sealed class WaitForSeconds : YieldInstruction
