@@ -1,13 +1,11 @@
-// Stand-in for UnityEngine.Random (Unity engine): the engine's random numbers, backed by a System.Random that tests can seed.
+// Stand-in for UnityEngine.Random (Unity engine): the engine's random numbers, backed by a System.Random.
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random rng = new System.Random();
-
-        internal static void InitState(int seed) => rng = new System.Random(seed);
+        static readonly System.Random rng = new System.Random();
 
         // 0..1 with both ends included, in 2^24 even steps.
         public static float value => rng.Next(0, 0x1000001) / (float)0x1000000;

@@ -32,8 +32,6 @@ namespace UnityEngine
             }
         }
 
-        internal int childCount => children.Count;
-
         public Vector3 localPosition
         {
             get => localPos;
