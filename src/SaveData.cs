@@ -250,6 +250,10 @@ public class SaveData : MonoBehaviour
             stageManager.heatID_1 = data.heatID_1;
             stageManager.heatID_2 = data.heatID_2;
             stageManager.heatID_3 = data.heatID_3;
+            foreach (Commander c in commanders)
+            {
+                c.isHeat = c.id == data.heatID_1 || c.id == data.heatID_2 || c.id == data.heatID_3;
+            }
 
             // 恢复装备数据
             gearManager.allGear = data.allGear.ConvertAll(g => g.ToGear());

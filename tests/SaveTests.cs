@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Example;
+using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -32,7 +33,7 @@ public class SaveTests
     const string Progress = "{\"commanderInfos\":[{\"id\":2,\"isNew\":false,\"gearID_1\":250101001},{\"id\":1,\"isNew\":false}]," +
                             "\"masteryLevel\":2,\"masteryEXP\":30,\"achievements\":[{\"id\":1,\"currentProgress\":1,\"isCompleted\":true}]," +
                             "\"currentStageID\":103,\"maxCompleteStageID\":102,\"currentOGRE\":33,\"fragmentCount\":7," +
-                            "\"heatID_1\":4,\"heatID_2\":15,\"heatID_3\":22,\"allGear\":[" + Gear + "]}";
+                            "\"heatID_1\":1,\"heatID_2\":15,\"heatID_3\":22,\"allGear\":[" + Gear + "]}";
 
     static void AssertProgressLoaded()
     {
@@ -49,7 +50,9 @@ public class SaveTests
         Assert.Equal(103, StageManager.instance.currentChosenStage.id);
         Assert.Equal(33, StageManager.instance.currentOGRE);
         Assert.Equal(7, GearManager.instance.fragmentCount);
-        Assert.Equal((4, 15, 22), (StageManager.instance.heatID_1, StageManager.instance.heatID_2, StageManager.instance.heatID_3));
+        Assert.Equal((1, 15, 22), (StageManager.instance.heatID_1, StageManager.instance.heatID_2, StageManager.instance.heatID_3));
+        Assert.Equal(new[] { 1, 15, 22 }, SaveData.instance.commanders.Where(c => c.isHeat).Select(c => c.id));
+        Assert.True(CommanderSelection.instance.buttons.Find(b => b.commander.id == 1).outline_Heat.activeSelf);
     }
 
     [Fact]
@@ -66,6 +69,13 @@ public class SaveTests
         Assert.True(File.Exists(SavePath()));
         Relaunch();
         AssertProgressLoaded();
+
+        // A win with heat commander 1 gives its 2 fragments.
+        CommanderSelection.instance.SetCommander(SaveData.instance.GetCommanderByID(1));
+        Game.ToGameScene();
+        GameManager.Instance.enemyBase.TakeDamage(GameManager.Instance.enemyBase.currentHP);
+        Engine.Step(Game.FrameTime);
+        Assert.Equal(9, GearManager.instance.fragmentCount);
     }
 
     [Fact]
