@@ -111,7 +111,7 @@ namespace StandIn
         /// <summary>Forgets every object, scene and pending work (tests start from nothing).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
+            foreach (GameObject go in objects.ToArray()) DestroyTree(go, false);
             objects.Clear();
             components.Clear();
             coroutines.Clear();
@@ -446,11 +446,12 @@ namespace StandIn
             else obj.destroyed = true;
         }
 
-        static void DestroyTree(GameObject go)
+        // The engine's lists are swept once, for the whole tree (a scene holds thousands of objects).
+        static void DestroyTree(GameObject go, bool top = true)
         {
             if (go.destroyed) return;
             bool live = go.IsLive;
-            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
+            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject, false);
             foreach (Component c in go.components.ToArray())
             {
                 if (live && c.enabledNotified)
@@ -464,7 +465,8 @@ namespace StandIn
             }
             go.transform.parent?.children.Remove(go.transform);
             go.destroyed = true;
-            objects.Remove(go);
+            if (!top) return;
+            objects.RemoveAll(x => x.destroyed);
             components.RemoveAll(x => x.destroyed);
         }
 
