@@ -231,17 +231,35 @@ public class LevelRelicWhimTests
     public void ARelicGivesItsRewardBuildingsAndWhimOneAppliesTheWholeOffer()
     {
         TestGame.Match();
-        RelicManager.instance.ExecuteRelicEffect(new Relic { id = 9999, nameKey = "R", descKey = "D", raceID = new[] { 1 }, rewardBuilding = RelicManager.instance.commander_1_3, rewardBuildingCount = 2 });
-        Assert.Equal(2, RewardCardManager.Instance.rewardCards.Count(c => c.gameObject.activeSelf));
+        // Relic 159 (human, as commander 2): two free Barracks. The pool is cut to relics 1-4 and 159.
+        foreach (Relic r in RelicManager.instance.allRelics.Where(r => r.id > 4 && r.id != 159)) r.raceID = new[] { 9 };
+        LevelManager.instance.AddNewRelic();
+        for (int i = 0; i < 50 && !Offer().Contains(159); i++) RelicManager.instance.RandomRelics();
+        ChooseRelicPanel panel = OpenRelicPanel();
+        ChooseRelicBtn pick = new[] { panel.btn1, panel.btn2, panel.btn3 }.First(b => b.relic.id == 159);
+        Building barracks = Prefabs.Get<Building>("Building/HumanCommon/Barracks");
+        pick.OnPointerEnter();
+        Assert.True(pick.card.gameObject.activeSelf);
+        Assert.Same(barracks, pick.card.building);
+        Game.Click(pick.GetComponent<Button>());
+        Card[] cards = RewardCardManager.Instance.rewardCards.Where(c => c.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { barracks.nameKey, barracks.nameKey }, cards.Select(c => c.building.nameKey));
+        int gold = GoldManager.Instance.currentGold;
+        Engine.Step(Game.FrameTime);
+        Game.Click(cards[0].GetComponent<Button>());
+        BoardInput.Click(BoardInput.Cell(3, 2));
+        Assert.Equal(barracks.nameKey, BoardInput.Cell(3, 2).currentCellBuilding.nameKey);
+        Assert.Equal(gold, GoldManager.Instance.currentGold);
 
+        foreach (Relic r in RelicManager.instance.allRelics) r.raceID = new[] { 1 };
         StageManager.instance.currentChosenStage.whimID = new[] { 1 };
         LevelManager.instance.AddNewRelic();
-        ChooseRelicPanel panel = OpenRelicPanel();
+        panel = OpenRelicPanel();
         int[] offer = Offer();
         Game.Click(panel.btn3.GetComponent<Button>());
         // All three apply, whichever was clicked (relic 151, if offered, draws three more of its own).
         int[] active = RelicManager.instance.activeRelics.Select(r => r.id).ToArray();
-        Assert.Equal(9999, active[0]);
+        Assert.Equal(159, active[0]);
         Assert.True(active.Length >= 4);
         Assert.All(offer, id => Assert.Contains(id, active));
     }
@@ -268,18 +286,32 @@ public class LevelRelicWhimTests
         Assert.True(GoldManager.Instance.currentGold - gold >= 10 * empty, gold + " -> " + GoldManager.Instance.currentGold + ", empty cells " + empty);
     }
 
-    [Fact]
-    public void TheChosenStagesWhimsAreActiveAndShownInTheMatch()
+    static void AssertWhimShown(StageManager stages)
     {
-        TestGame.Start();
-        string dir = Path.Combine(Application.persistentDataPath, "SaveData");
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "PlayerData.json"), "{\"commanderInfos\":[],\"achievements\":[],\"maxCompleteStageID\":304}");
-        Game.ToChooseCommander();
+        int whim = stages.currentChosenStage.whimID[0];
+        Assert.NotEqual(0, whim);
+        Assert.Contains(LanguageDynamic.CombineText("WhimName_" + whim), stages.currentWhimText.text);
+        Assert.Contains(LanguageDynamic.CombineText("WhimDesc_" + whim), stages.WhimTipText.text);
+    }
+
+    [Fact]
+    public void EveryBrutalPlusStageShowsItsWhimAndTheChosenStagesWhimsAreActiveAndShownInTheMatch()
+    {
+        SavedGame.ChooseCommander(d => d.maxCompleteStageID = 10049);
         StageManager stages = StageManager.instance;
-        Game.Click(stages.buttontipManager_DifficultyBtn_2.GetComponent<Button>());
-        Game.Click(stages.buttontipManager_chapterBtn_2.GetComponent<Button>());
-        Assert.Equal(202, stages.currentChosenStage.id);
+        Game.Click(GameObject.Find("MainCanvas/DifficultyButton_4").GetComponent<Button>());
+        for (int id = 10050; id > 10001; id--)
+        {
+            Assert.Equal(id, stages.currentChosenStage.id);
+            AssertWhimShown(stages);
+            Game.Click(stages.Button_minus_1);
+        }
+        AssertWhimShown(stages);
+        Game.Click(stages.Button_plus_10);
+        Game.Click(stages.Button_minus_1);
+        Game.Click(stages.Button_minus_1);
+        Assert.Equal(10009, stages.currentChosenStage.id);
+        AssertWhimShown(stages);
         Game.ToGameScene();
 
         stages = StageManager.instance;
@@ -292,10 +324,23 @@ public class LevelRelicWhimTests
     }
 
     [Fact]
-    public void AStageWithoutWhimsHidesTheWhimPanel()
+    public void StagesPickedByDifficultyAndChapterHaveNoWhimAndHideTheWhimPanel()
     {
-        TestGame.Match();
-        Assert.Equal(101, StageManager.instance.currentChosenStage.id);
+        SavedGame.ChooseCommander(d => d.maxCompleteStageID = 304);
+        StageManager stages = StageManager.instance;
+        foreach (Button difficulty in new[] { GameObject.Find("MainCanvas/DifficultyButton_1").GetComponent<Button>(),
+                     stages.buttontipManager_DifficultyBtn_2.GetComponent<Button>(), stages.buttontipManager_DifficultyBtn_3.GetComponent<Button>() })
+        {
+            Game.Click(difficulty);
+            foreach (Button chapter in new[] { GameObject.Find("MainCanvas/ChapterButton_1").GetComponent<Button>(), stages.buttontipManager_chapterBtn_2.GetComponent<Button>(),
+                         stages.buttontipManager_chapterBtn_3.GetComponent<Button>(), stages.buttontipManager_chapterBtn_4.GetComponent<Button>() })
+            {
+                Game.Click(chapter);
+                Assert.Equal(new[] { 0 }, stages.currentChosenStage.whimID);
+            }
+        }
+        Assert.Equal(304, stages.currentChosenStage.id);
+        Game.ToGameScene();
         Assert.False(StageManager.instance.whimEffectGroup.gameObject.activeSelf);
     }
 
@@ -337,5 +382,11 @@ public class LevelRelicWhimTests
         Assert.Equal(new[] { 2 }, RelicManager.instance.activeRelics.Select(r => r.id));
         Assert.Equal(gold + 2000, GoldManager.Instance.currentGold);
         Assert.False(GameManager.Instance.isGameEnd);
+
+        // Every number names the relic of that id, past the reward relics 128, 129, 159 and 174 too.
+        Assert.Equal(Enumerable.Range(1, RelicManager.instance.allRelics.Count), RelicManager.instance.allRelics.Select(r => r.id));
+        GM("174");
+        Assert.Equal(174, RelicManager.instance.activeRelics.Last().id);
+        Assert.Equal(2, RewardCardManager.Instance.rewardCards.Count(c => c.gameObject.activeSelf));
     }
 }
