@@ -1,7 +1,7 @@
 // Builds ChooseCommander: the save and the managers it feeds (achievements, masteries, gear, forge,
 // stages), the commander buttons (one per commander of Table/Commander, in three race groups), the
 // commander info panel with its four building cards, the loading screen, the start, back and codex
-// buttons (the codex with a display button per commander), the race tabs, and the stage, gear and
+// buttons (the codex with a display button per commander and the building, unit and relic cards), the race tabs, and the stage, gear and
 // forge buttons. Objects are made in the order their Awake and Start need (JOBS.md §1.4).
 using System.Collections.Generic;
 using UnityEngine;
@@ -47,6 +47,7 @@ namespace Example
             kit.Button("BackButton").onClick.AddListener(selection.GoToStartScene);
             kit.Button("CodexButton").onClick.AddListener(selection.OpenCodexUI);
             selection.codexUI.SetActive(false);
+            kit.Codex(selection.codexUI);
             Blanks.Child<UnityEngine.UI.Button>(selection.codexUI.transform, "CloseButton").onClick.AddListener(() => selection.codexUI.SetActive(false));
             kit.Button("RaceButton_1").onClick.AddListener(selection.buttonRace_1);
             kit.Button("RaceButton_2").onClick.AddListener(selection.buttonRace_2);

@@ -1,7 +1,7 @@
 // Builds GameScene, the match: the managers of JOBS.md §1.4 made in the order their Awake and Start
 // need (save → achievements, masteries, gear → stage → units before buildings → relics, level,
 // commander → cells → the rest), the four maps (a grid of cells, two mines, an enemy base and four
-// towers each; the stage's map is shown by GameMapManager), the shop, reward and relic cards, the
+// towers each; the stage's map is shown by GameMapManager), the shop, reward, relic and codex cards, the
 // enemy spawn area on the right, and the UI placeholders.
 using System.Collections.Generic;
 using NavMeshPlus.Components;
@@ -35,6 +35,8 @@ namespace Example
             gearUI.gearCardPrefab = Prefabs.Get("GearCard");
             gearUI.gearManager = gear;
             gear.masteryManager = masteries;
+            foreach (GearCard slot in new[] { gearUI.gameSceneGearIcon_Reward2, gearUI.gameSceneGearIcon_Reward3, gearUI.gameSceneGearIcon_Reward4, gearUI.gameSceneGearIcon_Reward5 })
+                slot.gameObject.SetActive(false);   // the win screen shows a slot per reward
             StageManager stages = kit.Manager<StageManager>();
             GameMapManager map = kit.Manager<GameMapManager>();
             GoldManager goldManager = kit.Manager<GoldManager>();
@@ -79,7 +81,10 @@ namespace Example
             commanders.commanderList = ChooseCommanderScene.Commanders();
             commanders.cellManager = cellManager;
             commanders.package = package;
-            kit.Button("SkillButton").onClick.AddListener(commanders.UseCommanderSkill);   // the skill icon's button (the E key's twin)
+            Button skillButton = kit.Button("SkillButton");
+            skillButton.onClick.AddListener(commanders.UseCommanderSkill);   // the skill icon's button (the E key's twin)
+            skillButton.gameObject.AddComponent<ButtonTipManager>().tooltipPrefab = commanders.tipGroup;   // its tip shows on hover
+            commanders.tipGroup.SetActive(false);
 
             units.navMeshManager = nav;
             units.portalManager = portal;
@@ -127,6 +132,7 @@ namespace Example
             game.pauseUI.SetActive(false);
             game.menuUI.SetActive(false);
             game.codexUI.SetActive(false);
+            kit.Codex(game.codexUI);
             Blanks.Child<Button>(game.menuUI.transform, "CodexButton").onClick.AddListener(game.ShowCodexUI);
             Blanks.Child<Button>(game.menuUI.transform, "SettingsButton").onClick.AddListener(game.OpenSettings);
             Blanks.Child<Button>(game.menuUI.transform, "TutorialButton").onClick.AddListener(game.ShowTurorial);
@@ -143,6 +149,7 @@ namespace Example
                 Blanks.Fill(button, button.transform);
                 button.gameObject.AddComponent<Button>().onClick.AddListener(button.OnClick);
                 parts.XswitchButtons.Add(button);
+                button.gameObject.SetActive(false);   // shown when a dwarf cell of its column opens
             }
             for (int y = 1; y <= Rows; y++)
             {

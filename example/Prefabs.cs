@@ -34,7 +34,8 @@ namespace Example
             PrefabList.Configure();
         }
 
-        static IEnumerable<string[]> Rows(string table)
+        /// <summary>The data rows of a table in src/Resources, split into cells.</summary>
+        public static IEnumerable<string[]> Rows(string table)
         {
             string[] lines = Resources.Load<TextAsset>(table).text.Split('\n');
             for (int i = 1; i < lines.Length; i++)
@@ -145,6 +146,8 @@ namespace Example
             Wire(Child<Button>(buttons, "Button1_stop"), interaction, "TurnToShutDown");
             Wire(Child<Button>(buttons, "Button2_run"), interaction, "TurnToRunning");
             Wire(Child<Button>(buttons, "Button2_over"), interaction, "TurnToOverdrive");
+            foreach (string switchButton in new[] { "Button1_run", "Button1_stop", "Button2_run", "Button2_over" })
+                buttons.Find(switchButton).gameObject.SetActive(false);   // Building.Start shows the switches of dwarf buildings
             Blanks.Fill(main, root.transform, true);
             return root;
         }

@@ -109,6 +109,7 @@ public class BuildingInteractionTests
         TestGame.Match(Dwarf);
         Building camp = At(1, 4);
         Cell cell = BoardInput.Cell(1, 4);
+        Assert.False(CanvasButton(camp, "Button1_run").gameObject.activeSelf);
         BoardInput.Click(cell, 1);
         AssertShutDown(camp);
         Assert.True(cell.buildingType_7_shutdown.activeSelf);
@@ -128,6 +129,8 @@ public class BuildingInteractionTests
         TestGame.Match();
         Building house = At(1, 3);
         float speed = house.realProduceSpeed;
+        Assert.DoesNotContain(new[] { "Button1_run", "Button1_stop", "Button2_run", "Button2_over" }, n => house.transform.Find("ButtonCanvas/" + n).gameObject.activeSelf);
+        Assert.DoesNotContain(PartsManager.instance.XswitchButtons, b => b.gameObject.activeSelf);
         BoardInput.Click(BoardInput.Cell(1, 3), 1);
         BoardInput.Click(BoardInput.Cell(1, 3), 2);
         Assert.True(house.isRunning && !house.isShutdown && !house.isOverdrive);
@@ -170,6 +173,8 @@ public class BuildingInteractionTests
         TestGame.Match(Dwarf);
         Button column1 = PartsManager.instance.XswitchButtons.First(b => b.x == 1).GetComponent<Button>();
         Button row4 = PartsManager.instance.switchButtons.GetComponentsInChildren<Dwalf_SwitchButton>().First(b => b.y == 4).GetComponent<Button>();
+        Assert.Equal(CellManager.Instance.cells.Where(c => c.isOpen).Select(c => c.lineX).Distinct().OrderBy(x => x),
+                     PartsManager.instance.XswitchButtons.Where(b => b.gameObject.activeSelf).Select(b => b.x));
 
         Game.Click(column1);
         AssertShutDown(At(1, 4));

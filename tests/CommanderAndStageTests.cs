@@ -7,6 +7,7 @@ using System.Linq;
 using Example;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -135,6 +136,42 @@ public class CommanderAndStageTests
         Assert.Equal(10013, stages.currentChosenStage.id);
     }
 
+    static void Hover(Component card, Func<GameObject> tip)
+    {
+        ((IPointerEnterHandler)card).OnPointerEnter(new PointerEventData(EventSystem.current));
+        Assert.True(tip().activeSelf);
+        ((IPointerExitHandler)card).OnPointerExit(new PointerEventData(EventSystem.current));
+        Assert.False(tip().activeSelf);
+    }
+
+    // The codex's cards fill themselves from their building, unit or relic, and hovering shows their tips.
+    static void AssertCodexCards(GameObject codex)
+    {
+        Engine.Step(Game.FrameTime);
+        Card[] buildings = codex.GetComponentsInChildren<Card>();
+        UnitCard[] units = codex.GetComponentsInChildren<UnitCard>();
+        RelicCard[] relics = codex.GetComponentsInChildren<RelicCard>();
+        Assert.Contains(buildings, c => c.building == Prefabs.Get<Building>("House"));
+        Assert.Contains(buildings, c => c.building == Prefabs.Get<Building>("Commander_22_Station"));
+        Assert.All(buildings, c => Assert.True(c.isDisplayCard));
+        Assert.Equal(83, units.Length);
+        Assert.Equal(183, relics.Length);
+
+        Card house = buildings.First(c => c.building.nameKey == "BuildingName_1");
+        Assert.Equal(LanguageDynamic.CombineText("BuildingName_1"), house.cardNameText.text);
+        UnitCard golem = units.First(c => c.unit.name == "Elf_Golem");
+        Assert.Equal(LanguageDynamic.CombineText(golem.unit.nameKey), golem.cardName.text);
+        Assert.EndsWith(golem.unit.maxHP.ToString(), golem.HP.text);
+        Assert.Contains(golem.unit.basicAtk.ToString(), golem.ATK.text);
+        RelicCard relic159 = relics.First(c => c.relic.id == 159);
+        Assert.StartsWith(LanguageDynamic.CombineText("RelicDesc_159"), relic159.descText.text);
+        Assert.EndsWith("×2", relic159.descText.text);
+
+        foreach (Card card in new[] { house, buildings[^1] }) Hover(card, () => card.cardTipsUI);
+        foreach (UnitCard card in new[] { golem, units[0] }) Hover(card, () => card.cardTipsUI);
+        foreach (RelicCard card in new[] { relic159, relics[0] }) Hover(card, () => card.cardTipsUI);
+    }
+
     [Fact]
     public void CodexOpensFromCommanderSelectAndFromTheMatchMenuWhereItPausesAndEscCloses()
     {
@@ -143,6 +180,7 @@ public class CommanderAndStageTests
         Assert.False(selection.codexUI.activeSelf);
         Game.Click(Ui("CodexButton"));
         Assert.True(selection.codexUI.activeSelf);
+        AssertCodexCards(selection.codexUI);
         Game.Click(selection.codexUI.transform.Find("Commander_15").GetComponent<Button>());
         Assert.Equal(LanguageDynamic.CombineText("CommanderName_15"), selection.commanderInfo.nameText.text);
         Assert.Equal(2, selection.currentChosenCommander.id);       // viewing selects nothing
@@ -156,6 +194,7 @@ public class CommanderAndStageTests
         Assert.True(game.codexUI.activeSelf);
         Assert.False(game.menuUI.activeSelf);
         Assert.Equal(0f, Time.timeScale);
+        AssertCodexCards(game.codexUI);
         Engine.PressKey(KeyCode.Escape);
         Engine.Step(Game.FrameTime);
         Assert.False(game.codexUI.activeSelf);

@@ -94,6 +94,14 @@ public class CommanderSkillTests
         Vector3 target = new Vector3(4f, 6f, 0f);
         Unit enemy = TestGame.Spawn("Elf_Golem", target, true);
         Current.skillcurrentCount = 1;
+        GameObject tip = CommanderManager.instance.tipGroup;
+        Assert.False(tip.activeSelf);
+        SkillButton.GetComponent<ButtonTipManager>().OnPointerEnter(null);
+        Engine.Step(Game.FrameTime);
+        Assert.True(tip.activeSelf);
+        Assert.Contains("1/", CommanderManager.instance.skillDescText.text);   // the charges, filled while shown
+        SkillButton.GetComponent<ButtonTipManager>().OnPointerExit(null);
+        Assert.False(tip.activeSelf);
 
         Game.Click(SkillButton);
         GameObject marker = Hand.currentSkillPreCast;

@@ -145,6 +145,7 @@ public class MatchFlowTests
         Assert.Equal(0f, Time.timeScale);
         Gear reward = Assert.Single(GearManager.instance.allGear);
         Assert.Same(reward, GearUIManager.instance.gameSceneGearIcon_Reward1.gear);
+        Assert.False(GearUIManager.instance.gameSceneGearIcon_Reward2.gameObject.activeSelf);   // one gear, one slot
         Assert.Equal(101, StageManager.instance.maxCompleteStageID);
         Assert.True(AchievementManager.instance.GetAchievementByID(1).isCompleted);
         Assert.Equal(0, StageManager.instance.heatID_1);
