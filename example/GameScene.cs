@@ -1,8 +1,8 @@
 // Builds GameScene, the match: the managers of JOBS.md §1.4 made in the order their Awake and Start
 // need (save → achievements, masteries, gear → stage → units before buildings → relics, level,
 // commander → cells → the rest), the four maps (a grid of cells, two mines, an enemy base and four
-// towers each; the stage's map is shown by GameMapManager), the shop, reward, relic and codex cards, the
-// enemy spawn area on the right, and the UI placeholders.
+// towers each; the stage's map is shown by GameMapManager), the shop, reward, relic and codex cards,
+// the enemy spawn area on the right, and the UI placeholders.
 using System.Collections.Generic;
 using NavMeshPlus.Components;
 using UnityEngine;
