@@ -2,7 +2,8 @@
 // stages), the commander buttons (one per commander of Table/Commander, in three race groups), the
 // commander info panel with its four building cards, the loading screen, the start, back and codex
 // buttons (the codex with a display button per commander and the building, unit and relic cards),
-// the race tabs, and the stage, gear and forge buttons. Objects are made in the order their Awake and Start need (JOBS.md §1.4).
+// the race tabs, and the stage, gear and forge buttons. Objects are made in the order their Awake
+// and Start need (JOBS.md §1.4).
 using System.Collections.Generic;
 using UnityEngine;
 
