@@ -7,7 +7,6 @@ using System.Linq;
 using Example;
 using StandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -138,9 +137,9 @@ public class CommanderAndStageTests
 
     static void Hover(Component card, Func<GameObject> tip)
     {
-        ((IPointerEnterHandler)card).OnPointerEnter(new PointerEventData(EventSystem.current));
+        TutorialTipsCameraTests.Enter(card);
         Assert.True(tip().activeSelf);
-        ((IPointerExitHandler)card).OnPointerExit(new PointerEventData(EventSystem.current));
+        TutorialTipsCameraTests.Exit(card);
         Assert.False(tip().activeSelf);
     }
 

@@ -13,9 +13,9 @@ public class TutorialTipsCameraTests
 {
     static void Click(GameObject go) => Game.Click(go.GetComponent<Button>());
 
-    static void Enter(Component c) => ((IPointerEnterHandler)c).OnPointerEnter(new PointerEventData(EventSystem.current));
+    internal static void Enter(Component c) => ((IPointerEnterHandler)c).OnPointerEnter(new PointerEventData(EventSystem.current));
 
-    static void Exit(Component c) => ((IPointerExitHandler)c).OnPointerExit(new PointerEventData(EventSystem.current));
+    internal static void Exit(Component c) => ((IPointerExitHandler)c).OnPointerExit(new PointerEventData(EventSystem.current));
 
     // From ChooseCommander into a match with this commander through the start button, the tutorial left as it opens.
     static void EnterMatch(int commanderId)
