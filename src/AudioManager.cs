@@ -380,7 +380,8 @@ public class AudioManager : MonoBehaviour
             tempSource.Play();
 
             // 自动清理协程
-            StartCoroutine(DestroyAudioSourceWhenFinished(tempSource, clip.length));
+            // A lower pitch plays the clip for longer than its length.
+            StartCoroutine(DestroyAudioSourceWhenFinished(tempSource, clip.length / tempSource.pitch));
         }
     }
 

@@ -11,19 +11,19 @@ public class BlackMarket : Building
     {
         // 获取包括自身和所有附近建筑的碰撞体
         Collider2D[] hitColliders = Physics2D.OverlapBoxAll(this.transform.position, new Vector2(4, 4), 0f);
+        int gold = battleCryGold;
         
         foreach (var col in hitColliders)
         {
             Barn barn = col.GetComponent<Barn>();
             if (barn != null && barn.buildingState == BuildingState.Enable)
             {
-                // battleCryGold is never reset, so barn bonuses stay in it and grow with each
-                // battle cry.
-                battleCryGold += barnPrefab.additionGold;
+                // The barn bonuses go into this battle cry's gold only, not into battleCryGold.
+                gold += barnPrefab.additionGold;
             }
         }
-        GoldManager.Instance.AddGold(battleCryGold,true);
-        ProduceNumberController.instance.SpawnProduceGoldNumber(battleCryGold, this.transform.position);
+        GoldManager.Instance.AddGold(gold,true);
+        ProduceNumberController.instance.SpawnProduceGoldNumber(gold, this.transform.position);
     }
 
     protected override void BuildingSpecialAwake()

@@ -649,14 +649,14 @@ public class Building : MonoBehaviour
                         //放置奖励建筑
                         if (relicManager.relic_150_Ready == true)
                         {
-                            for (i = 0; i < 6; i++)
+                            for (int j = 0; j < 6; j++)
                             {
                                 RewardCardManager.Instance.AddRewardBuilding(this, 1);
                             }
 
                             if (relicManager.CheckRelicActive(11))
                             {
-                                for (i = 0; i < 6; i++)
+                                for (int j = 0; j < 6; j++)
                                 {
                                     RewardCardManager.Instance.AddRewardBuilding(this, 1);
                                 }
@@ -871,7 +871,7 @@ public class Building : MonoBehaviour
                 {
                     if (building.isShutdown == false)
                     {
-                        return;
+                        continue;
                     }
                     unit.maxHP += 20;
                     unit.currentHP += 20;
@@ -880,7 +880,7 @@ public class Building : MonoBehaviour
                 {
                     if (building.isShutdown == false)
                     {
-                        return;
+                        continue;
                     }
                     unit.currentAtk += unit.basicAtk * 0.2f;
                 }
@@ -888,7 +888,7 @@ public class Building : MonoBehaviour
                 {
                     if (building.isShutdown == false)
                     {
-                        return;
+                        continue;
                     }
                     unit.armour += 4f;
                 }

@@ -100,6 +100,9 @@ public class Bullet_Blast : MonoBehaviour
                     {
                         if (!(unit.fly && groundOnly))
                         {
+                            // The multipliers below raise damage for this unit only; it is restored
+                            // after the hit.
+                            float blastDamage = damage;
                             if (parentUnit != null)
                             {
                                 if (parentUnit.GetComponent<Catapult>())
@@ -127,9 +130,6 @@ public class Bullet_Blast : MonoBehaviour
 
                             if (buildingDamageBonus > 0 && collider.GetComponent<Building>() != null)
                             {
-                                // damage is a field, so multipliers here and in the relic methods
-                                // compound for every later unit in the same blast: with bonus 1,
-                                // two buildings take 2x then 4x.
                                 damage += damage * buildingDamageBonus;
                             }
 
@@ -151,6 +151,7 @@ public class Bullet_Blast : MonoBehaviour
                                     unit.TakeDamage(1f);
                                 }
                             }
+                            damage = blastDamage;
 
                             if (unit.currentHP <= 0f)
                             {
@@ -307,8 +308,7 @@ public class Bullet_Blast : MonoBehaviour
 
         if (times != 0 && targetUnit != null)
         {
-            // Heals by the blast damage times the number of active sources; this runs before any
-            // buff in this pass, but after buffs from earlier enemies in the loop.
+            // Heals by the blast damage times the number of active sources, before any buff.
             targetUnit.RecoverHP(damage * times, isaffectedByRelic: true, showHPVFX: true);
         }
 

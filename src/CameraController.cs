@@ -106,6 +106,8 @@ public class CameraController : MonoBehaviour
             // 检查鼠标是否悬停在UI上
             if (EventSystem.current.IsPointerOverGameObject())
             {
+                // Kept current over the interface, so a drag that leaves it starts from here.
+                previousMousePosition = Input.mousePosition;
                 return;
             }
 

@@ -123,6 +123,8 @@ public class Cavalier : Unit
                     {
                         isCharging = false;
                         moveSpeed = basicMoveSpeed;
+                        navMeshAgent.speed = moveSpeed;
+                        effect.SetActive(false);
                         currentAtk = noChargeAtk;
                         Attack();
                     }

@@ -181,10 +181,9 @@ public class CellManager : MonoBehaviour
                     openCell.SetOpen();
                     wontOpenCellList.Remove(openCell);
                 }
-
-                // After the last cell opens, the same pass already deals the relic damage; each
-                // later pass deals it again.
-                if (wontOpenCellList.Count <= 0)
+                // As in the ordered branch, relic 161 deals its damage only for a request that
+                // finds no cell left to open.
+                else
                 {
                     if (RelicManager.instance.CheckRelicActive(161))
                     {

@@ -26,6 +26,11 @@ public class Commander_24 : Commander
             CommanderManager.instance.hackTime.text = LanguageDynamic.CombineText("Main_HackTime") + Mathf.RoundToInt(hackTime).ToString();
 
             hackTime -= Time.deltaTime;
+            // The countdown hides once the hack has run out.
+            if (hackTime <= 0)
+            {
+                CommanderManager.instance.hackTime.gameObject.SetActive(false);
+            }
         }
     }
 

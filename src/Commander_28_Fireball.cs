@@ -32,7 +32,7 @@ public class Commander_28_Fireball : MonoBehaviour
 
     void PlayerFlySound()
     {
-        if (blastAudio != null)
+        if (flyAudio != null)
         {
             
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);

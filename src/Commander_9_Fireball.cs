@@ -27,7 +27,7 @@ public class Commander_9_Fireball : MonoBehaviour
     }
     void PlayerFlySound()
     {
-        if (blastAudio != null)
+        if (flyAudio != null)
         {
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);
         }

@@ -26,11 +26,11 @@ public class Crystal_2 : Building
                     {
                         building.specialDescText = LanguageDynamic.CombineText("BuildingSpecialDesc_24") + "\n" +
                                                    LanguageDynamic.CombineText("BuildingSpecialDesc_15_0") + "<color=#83FF86>" +
-                                                   (commander.currentScale - commander.basicSacle) + "%</color>";
+                                                   (Mathf.RoundToInt(commander.scaleBonus * 100f)) + "%</color>";
                     }
                     else
                     {
-                        // The fallback shows scaleBonus as a percent: 0.15 is shown as 15%.
+                        // Both branches show scaleBonus as a percent: 0.15 is shown as 15%.
                         building.specialDescText = LanguageDynamic.CombineText("BuildingSpecialDesc_15_0") + "<color=#83FF86>" +
                                                    (Mathf.RoundToInt(commander.scaleBonus * 100f)) + "%</color>";
                     }

@@ -100,6 +100,7 @@ public class EnemyAlertButton : MonoBehaviour, IPointerEnterHandler
             if (showAlert) {
                 alertText.text = LanguageDynamic.CombineText("EnemyAlert_Fly");
                 alertTextGO.SetActive(true);
+                alertExistTimer = 0f;
             }
         }
 
@@ -116,6 +117,7 @@ public class EnemyAlertButton : MonoBehaviour, IPointerEnterHandler
             if (showAlert) {
                 alertText.text = LanguageDynamic.CombineText("EnemyAlert_Armor");
                 alertTextGO.SetActive(true);
+                alertExistTimer = 0f;
             }
         }
     }

@@ -30,7 +30,7 @@ public class EnvironmentFireBall : MonoBehaviour
 
     void PlayerFlySound()
     {
-        if (blastAudio != null)
+        if (flyAudio != null)
         {
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);
         }

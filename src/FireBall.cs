@@ -49,7 +49,7 @@ public class FireBall : MonoBehaviour
     }
     void PlayerFlySound()
     {
-        if (blastAudio != null)
+        if (flyAudio != null)
         {
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);
         }

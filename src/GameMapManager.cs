@@ -144,16 +144,17 @@ public class GameMapManager : MonoBehaviour
         enemyBuildingGroup_2.SetActive(false);
         enemyBuildingGroup_3.SetActive(false);
         enemyBuildingGroup_4.SetActive(false);
+        // The previous map's base and towers leave the unit list before this map's are added.
+        UnitManager.instance.allUnitListIncludingBuildings.Remove(gameManager.enemyBase);
+        UnitManager.instance.allUnitListIncludingBuildings.RemoveAll(gameManager.enemyTower.Contains);
         if (mapID == 1)
         {
             enemyBuildingGroup_1.SetActive(true);
             gameManager.enemyBase = enemyBase_1;
-            // The old list is emptied before the field is reassigned. If it was the list shared
-            // with a previous map, that list is emptied as well.
-            gameManager.enemyTower.Clear();
+            // The field points at the map's own list, which stays whole for a later call.
             gameManager.enemyTower = enemyTowerList_1;
 
-            // Registers the base and towers as units. Calling this twice appends duplicates.
+            // Registers the base and towers as units.
             UnitManager.instance.allUnitListIncludingBuildings.Add(gameManager.enemyBase);
             UnitManager.instance.allUnitListIncludingBuildings.AddRange(gameManager.enemyTower);
 
@@ -162,7 +163,6 @@ public class GameMapManager : MonoBehaviour
         {
             enemyBuildingGroup_2.SetActive(true);
             gameManager.enemyBase = enemyBase_2;
-            gameManager.enemyTower.Clear();
             gameManager.enemyTower = enemyTowerList_2;
 
             UnitManager.instance.allUnitListIncludingBuildings.Add(gameManager.enemyBase);
@@ -172,7 +172,6 @@ public class GameMapManager : MonoBehaviour
         {
             enemyBuildingGroup_3.SetActive(true);
             gameManager.enemyBase = enemyBase_3;
-            gameManager.enemyTower.Clear();
             gameManager.enemyTower = enemyTowerList_3;
 
             UnitManager.instance.allUnitListIncludingBuildings.Add(gameManager.enemyBase);
@@ -182,7 +181,6 @@ public class GameMapManager : MonoBehaviour
         {
             enemyBuildingGroup_4.SetActive(true);
             gameManager.enemyBase = enemyBase_4;
-            gameManager.enemyTower.Clear();
             gameManager.enemyTower = enemyTowerList_4;
 
             UnitManager.instance.allUnitListIncludingBuildings.Add(gameManager.enemyBase);

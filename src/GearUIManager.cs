@@ -90,6 +90,8 @@ public class GearUIManager : MonoBehaviour
             Destroy(item);
         }
         spawnedCards.Clear();
+        // The chosen card was destroyed above; the loop below chooses again.
+        currentChosenGearCard = null;
         List<Gear> gearlist = new List<Gear>();
         if (currentChosenType == 1)
         {
@@ -174,8 +176,7 @@ public class GearUIManager : MonoBehaviour
             StartCoroutine(ScrollToSelectedCard(cardIndex_forStorage, 2));
         }
 
-        // currentChosenGearCard may still point at a card destroyed above if nothing was
-        // reselected.
+        // currentChosenGearCard is null when nothing was reselected.
         UpdateFavoriteText(currentChosenGearCard);
         UpdateEquipButtons();
     }
@@ -213,7 +214,8 @@ public class GearUIManager : MonoBehaviour
         }
         else if (scrollRect.horizontal)
         {
-            scrollRect.horizontalNormalizedPosition = targetNormalizedPosition;
+            // Horizontally 0 is the left edge, so the index is not reversed.
+            scrollRect.horizontalNormalizedPosition = 1f - targetNormalizedPosition;
         }
     }
 

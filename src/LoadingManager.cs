@@ -21,7 +21,8 @@ public class LoadingManager : MonoBehaviour
             if (_instance == null)
             {
                 // Reuses an instance already in the scene; only when none exists is a persistent
-                // object created, and that one has no UI references assigned.
+                // object created, and that one has no UI references assigned, so it loads without
+                // showing a loading screen.
                 _instance = FindObjectOfType<LoadingManager>();
                 if (_instance == null)
                 {
@@ -44,7 +45,7 @@ public class LoadingManager : MonoBehaviour
     private IEnumerator LoadSceneAsync(string sceneName)
     {
         // 显示加载界面
-        loadingScreen.SetActive(true);
+        if (loadingScreen != null) loadingScreen.SetActive(true);
 
         AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
         // Activation is held back so the ring can fill; Unity stops reporting progress at 0.9
@@ -57,10 +58,10 @@ public class LoadingManager : MonoBehaviour
             float progress = Mathf.Clamp01(operation.progress / 0.9f);
             // Progress is divided by 0.9 so the ring reaches full at the activation threshold,
             // e.g. 0.45 shows as half filled.
-            progressRing.fillAmount = progress;
+            if (progressRing != null) progressRing.fillAmount = progress;
 
             // 更新文字
-            loadingText.text = "Loading... ";
+            if (loadingText != null) loadingText.text = "Loading... ";
 
             // 当场景加载完成 90%
             if (operation.progress >= 0.9f)
@@ -73,6 +74,6 @@ public class LoadingManager : MonoBehaviour
         }
 
         // 隐藏加载界面
-        loadingScreen.SetActive(false);
+        if (loadingScreen != null) loadingScreen.SetActive(false);
     }
 }

@@ -230,18 +230,17 @@ public class Mine : MonoBehaviour
                 }
             }
 
-            // Nothing is granted when the player already owns every common building of the race.
-            if (availableBuildings.Count == 0)
+            // Nothing is granted when the player already owns every common building of the race;
+            // the point's other flags still give their rewards.
+            if (availableBuildings.Count != 0)
             {
-                return;
-            }
+                int i = Random.Range(0, availableBuildings.Count);
+                Building selectedBuilding = availableBuildings[i];
 
-            int i = Random.Range(0, availableBuildings.Count);
-            Building selectedBuilding = availableBuildings[i];
-            
-            if (selectedBuilding != null)
-            {
-                RewardCardManager.Instance.AddRewardBuilding(selectedBuilding);
+                if (selectedBuilding != null)
+                {
+                    RewardCardManager.Instance.AddRewardBuilding(selectedBuilding);
+                }
             }
         }
 

@@ -53,7 +53,7 @@ public class RelicCard : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         }
         descText.text = tipsString;
 
-        RectTransform rectTransform = descText.gameObject.GetComponentInParent<RectTransform>();
+        RectTransform rectTransform = descText.transform.parent.GetComponent<RectTransform>();
         if (rectTransform != null)
         {
             // Toggling the parent off and on makes it re-lay out around the new description text.

@@ -368,7 +368,8 @@ void SortRelicList(List<Relic> relicList)
         List<Relic> selectionPool = eligibleRelics.Count >= relicCountToRandom ? eligibleRelics : possibleRelics;
 
         // 从选择池中随机选择遗物
-        for (int i = 0; i < Mathf.Min(relicCountToRandom, selectionPool.Count); i++)
+        // The count is taken once, before the loop shrinks the pool.
+        for (int i = 0, count = Mathf.Min(relicCountToRandom, selectionPool.Count); i < count; i++)
         {
             // The int overload of Random.Range excludes the upper bound, so the index is always
             // valid.

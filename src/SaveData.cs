@@ -224,6 +224,7 @@ public class SaveData : MonoBehaviour
                 Commander c = commanders.Find(c => c.id == info.id);
                 if (c != null)
                 {
+                    c.isUnlock = info.isUnlock;
                     c.isNew = info.isNew;
 
                     // 恢复关联的装备
@@ -254,9 +255,6 @@ public class SaveData : MonoBehaviour
             {
                 c.isHeat = c.id == data.heatID_1 || c.id == data.heatID_2 || c.id == data.heatID_3;
             }
-
-            // 恢复装备数据
-            gearManager.allGear = data.allGear.ConvertAll(g => g.ToGear());
         }
         catch (Exception e)
         {

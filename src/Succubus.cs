@@ -14,8 +14,7 @@ public class Succubus : Unit
             int level = 0;
             if (RelicManager.instance.CheckRelicActive(80))
             {
-                // Relic 80 clears the unit's own stealHealth, but FireBullet always sets bullet
-                // lifesteal.
+                // Relic 80 clears the unit's own stealHealth, and with it the bullets' lifesteal.
                 stealHealth = false;
                 specialDescKey = null;
                 level = level + 1;
@@ -55,7 +54,7 @@ public class Succubus : Unit
                 bullet.faction = faction;
                 bullet.atk = currentAtk;
                 bullet.antiArmour = antiArmour;
-                bullet.stealHP = true;
+                bullet.stealHP = stealHealth;
                 bullet.parentUnit = this;
                 bullet.SetTargetPosition(target.position);
             }

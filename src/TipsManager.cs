@@ -134,11 +134,9 @@ public class TipsManager : MonoBehaviour
                 }
                 else
                 {
-                    // 确保不会覆盖已显示的 UnitTips
-                    if (!buildingTips.activeSelf)
-                    {
-                        spawnUnitTips(unit);
-                    }
+                    // The building panel closes as the unit's opens, as when moving onto a building.
+                    buildingTips?.SetActive(false);
+                    spawnUnitTips(unit);
                 }
             }
 
@@ -648,9 +646,7 @@ public class TipsManager : MonoBehaviour
 
         mineProduceTime.text = LanguageDynamic.CombineText("BuildingTips_ProduceTime") + mine.produceTime.ToString("0.##") + "s";
 
-        // Flags are applied in order, and later matches overwrite the name and description. Spring
-        // does not change the production row's visibility, so it inherits the state left from the
-        // last mine shown.
+        // Flags are applied in order, and later matches overwrite the name and description.
         if (mine.isMine)
         {
             mineProduction.gameObject.SetActive(true);
@@ -662,6 +658,7 @@ public class TipsManager : MonoBehaviour
 
         if (mine.isSpring)
         {
+            mineProduction.gameObject.SetActive(true);
             mineName.text = LanguageDynamic.CombineText("Mine_Name_2");
             mineProduction.text = LanguageDynamic.CombineText("BuildingTips_Production") + LanguageDynamic.CombineText("Mine_Production_2");
 

@@ -81,8 +81,8 @@ public class TutorialManager : MonoBehaviour
         Invoke("Pause", 0.1f);
     }
     /// <summary>
-    /// Shows page 1 of 4 with only the next button. This is the only place totalPage is set, so the
-    /// counter reads "/0" until a race is chosen.
+    /// Shows page 1 of 4, with its counter, and only the next button. This is the only place
+    /// totalPage is set.
     /// </summary>
     public void ResetPage()
     {
@@ -95,6 +95,7 @@ public class TutorialManager : MonoBehaviour
         nextBtn.SetActive(true);
         backBtn.SetActive(false);
         closeBtn.SetActive(false);
+        UpdateUI();
     }
 
     void Pause()

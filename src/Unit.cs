@@ -62,7 +62,7 @@ public class Unit : MonoBehaviour
     [HideInInspector] public UnityEngine.UI.Image healthSliderColor;
     [HideInInspector] public Transform firePoint;
 
-    private Transform firePointDefaultPosition;
+    private Vector3? firePointDefaultPosition;
 
     [HideInInspector] public Transform target;
     [HideInInspector] public UnityEngine.AI.NavMeshAgent navMeshAgent;
@@ -108,7 +108,7 @@ public class Unit : MonoBehaviour
 
             if (firePoint != null)
             {
-                firePointDefaultPosition = firePoint;
+                firePointDefaultPosition = firePoint.localPosition;
             }
 
             material = sprite.material;
@@ -895,7 +895,7 @@ public class Unit : MonoBehaviour
                 sprite.flipX = false;
                 if (firePointDefaultPosition != null)
                 {
-                    firePoint.localPosition = firePointDefaultPosition.localPosition;
+                    firePoint.localPosition = firePointDefaultPosition.Value;
                 }
             }
             else if (moveDirection.x < 0)
@@ -905,7 +905,7 @@ public class Unit : MonoBehaviour
                 {
                     // When facing left, the fire point's x is mirrored to the negative side, and y
                     // and z are kept.
-                    firePoint.localPosition = new Vector3(Mathf.Abs(firePointDefaultPosition.localPosition.x) * -1, firePointDefaultPosition.localPosition.y, firePointDefaultPosition.localPosition.z);
+                    firePoint.localPosition = new Vector3(Mathf.Abs(firePointDefaultPosition.Value.x) * -1, firePointDefaultPosition.Value.y, firePointDefaultPosition.Value.z);
                 }
             }
         }
@@ -996,7 +996,12 @@ public class Unit : MonoBehaviour
 
     private void DealDamage()
     {
-        
+        // A unit killed during its windup deals no damage.
+        if (currentHP <= 0)
+        {
+            return;
+        }
+
         if (!UnitSpecialDealDamage()) //if (bool property is true, miss the attack)
         {
             return;
@@ -1122,14 +1127,12 @@ public class Unit : MonoBehaviour
                 // attackBlind sets a minimum distance: targets closer than it are skipped.
                 if (distance < nearestDistance && distance > attackBlind && FlyGroundAvailable(unit))
                 {
-                    nearestDistance = distance;
-                    nearestTarget = unit;
-
+                    // A target this unit may not take is skipped, so it does not shorten the search.
                     if (buildingOnly)
                     {
                         if (!unit.GetComponent<Building>())
                         {
-                            nearestTarget = null;
+                            continue;
                         }
                     }
 
@@ -1137,9 +1140,12 @@ public class Unit : MonoBehaviour
                     {
                         if (unit.GetComponent<Building>())
                         {
-                            nearestTarget = null;
+                            continue;
                         }
                     }
+
+                    nearestDistance = distance;
+                    nearestTarget = unit;
                 }
             }
 
@@ -1177,14 +1183,12 @@ public class Unit : MonoBehaviour
                     float distance = Vector2.Distance(transform.position, t.transform.position);
                     if (distance < nearestDistance && distance > attackBlind && FlyGroundAvailable(t))
                     {
-                        nearestDistance = distance;
-                        nearestTarget = t;
-
+                        // A target this unit may not take is skipped, so it does not shorten the search.
                         if (buildingOnly)
                         {
                             if (!t.GetComponent<Building>())
                             {
-                                nearestTarget = null;
+                                continue;
                             }
                         }
 
@@ -1192,9 +1196,12 @@ public class Unit : MonoBehaviour
                         {
                             if (t.GetComponent<Building>())
                             {
-                                nearestTarget = null;
+                                continue;
                             }
                         }
+
+                        nearestDistance = distance;
+                        nearestTarget = t;
                     }
                 }
             }
@@ -1225,14 +1232,12 @@ public class Unit : MonoBehaviour
                 float distance = Vector2.Distance(transform.position, unit.transform.position);
                 if (distance < nearestDistance && distance > attackBlind && FlyGroundAvailable(unit))
                 {
-                    nearestDistance = distance;
-                    nearestTarget = unit;
-
+                    // A target this unit may not take is skipped, so it does not shorten the search.
                     if (buildingOnly)
                     {
                         if (!unit.GetComponent<Building>())
                         {
-                            nearestTarget = null;
+                            continue;
                         }
                     }
 
@@ -1240,9 +1245,12 @@ public class Unit : MonoBehaviour
                     {
                         if (unit.GetComponent<Building>())
                         {
-                            nearestTarget = null;
+                            continue;
                         }
                     }
+
+                    nearestDistance = distance;
+                    nearestTarget = unit;
                 }
             }
         }

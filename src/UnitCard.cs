@@ -225,6 +225,8 @@ public class UnitCard : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             // Early in battle the tooltip opens but the card does not grow or come to the front.
             if(GameManager.Instance.gameTimer <= 0.1)
             {
+                // Saved here too, as ResetCard restores it on exit.
+                originalSiblingIndex = transform.GetSiblingIndex();
                 return;
             }
 

@@ -413,8 +413,8 @@ public class UnitManager : MonoBehaviour
 
     public void TemptUnit(Unit unit)
     {
-        // Range(0, 100) yields 0–99 and the test is <=, so a rate of 10 succeeds 11 times in 100.
-        if(UnityEngine.Random.Range(0, 100) <= temptationRate_current)
+        // Range(0, 100) yields 0–99 and the test is <, so a rate of 10 succeeds 10 times in 100.
+        if(UnityEngine.Random.Range(0, 100) < temptationRate_current)
         {
             // Spawns a copy on the army side, then kills and destroys the enemy original.
             SpawnArmyUnit(unit, unit.transform.position);
