@@ -224,7 +224,6 @@ public class SaveData : MonoBehaviour
                 Commander c = commanders.Find(c => c.id == info.id);
                 if (c != null)
                 {
-                    c.isUnlock = info.isUnlock;
                     c.isNew = info.isNew;
 
                     // 恢复关联的装备

@@ -105,4 +105,52 @@ public class CombatTests
         Assert.True(damage.gameObject.activeSelf);
         Assert.Equal("5", damage.text);
     }
+
+    [Fact]
+    public void ABlastGivesEachBuildingItCoversTheSameBonusDamage()
+    {
+        TestGame.Match();
+        Unit first = BoardInput.Cell(1, 3).currentCellBuilding.GetComponent<Unit>();
+        Unit second = BoardInput.Cell(1, 4).currentCellBuilding.GetComponent<Unit>();
+        Bullet_Blast blast = Object.Instantiate(Prefabs.Get<Bullet_Blast>("Blast"), (first.transform.position + second.transform.position) / 2f, Quaternion.identity);
+        blast.faction = Faction.Enemy;
+        blast.buildingDamageBonus = 1f;              // as commander 25's missile gives its bomb a bonus
+        TestGame.Run(blast.harmTime + 0.1f);
+        Assert.Equal(2f * blast.damage, first.maxHP - first.currentHP);
+        Assert.Equal(2f * blast.damage, second.maxHP - second.currentHP);
+    }
+
+    [Fact]
+    public void ACavalierChargeThatEndsShortOfTripleSpeedDropsBackToItsBaseSpeed()
+    {
+        TestGame.Match();
+        Cavalier cavalier = (Cavalier)TestGame.Spawn("Cavalier", new Vector3(-20f, -4f, 0f), false);
+        Unit golem = TestGame.Spawn("Elf_Golem", new Vector3(-15f, -4f, 0f), true);
+        Assert.True(Example.Game.RunUntil(() => cavalier.effect.activeSelf, 2f));   // charging
+        Assert.True(Example.Game.RunUntil(() => golem.currentHP < golem.maxHP, 5f));
+        Assert.Equal(2f, cavalier.moveSpeed);
+        Assert.Equal(2f, cavalier.navMeshAgent.speed);
+    }
+
+    [Fact]
+    public void AUnitOnlyAttackerPassesACloserBuildingForAFartherUnitAndItsFirePointTurnsWithItsTarget()
+    {
+        TestGame.Match();
+        Building building = BoardInput.Cell(1, 3).currentCellBuilding;
+        Unit hand = TestGame.Spawn("Commander_4_Hand", building.transform.position + new Vector3(0f, -2f, 0f), true);
+        Unit soldier = TestGame.Spawn("Soldier", building.transform.position + new Vector3(0f, -5f, 0f), false);
+        TestGame.Run(0.2f);
+        Assert.Same(soldier.transform, hand.target);
+
+        // A fire point in front of the unit, as a drawn prefab has, mirrors to the side it faces.
+        Prefabs.Get<Unit>("Army/Archer").transform.Find("FirePoint").localPosition = new Vector3(0.3f, 0.2f, 0f);
+        Unit archer = TestGame.Spawn("Archer", new Vector3(0f, 8f, 0f), false);
+        Unit left = TestGame.Spawn("Elf_Golem", new Vector3(-3f, 8f, 0f), true), right = TestGame.Spawn("Elf_Golem", new Vector3(3f, 8f, 0f), true);
+        archer.target = left.transform;
+        archer.FlipSprite();
+        Assert.Equal(new Vector3(-0.3f, 0.2f, 0f), archer.firePoint.localPosition);
+        archer.target = right.transform;
+        archer.FlipSprite();
+        Assert.Equal(new Vector3(0.3f, 0.2f, 0f), archer.firePoint.localPosition);
+    }
 }

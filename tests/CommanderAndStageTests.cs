@@ -97,6 +97,18 @@ public class CommanderAndStageTests
         Assert.Equal(stage.enemyBase_HP, GameManager.Instance.enemyBase.maxHP);
         Assert.Equal(stage.enemyTower_1_HP, GameManager.Instance.enemyTower[0].maxHP);
         Assert.Equal(99999, StageManager.instance.GetRandomEnemyGroupID());   // whim 3 sends its own group
+
+        // Set again, to another map and back: each map keeps its towers, and the unit list holds
+        // this map's base and towers once and none of the other map's.
+        GameMapManager map = GameObject.FindObjectOfType<GameMapManager>();
+        map.SetGameMap(1);
+        map.SetGameMap(3);
+        List<Unit> units = UnitManager.instance.allUnitListIncludingBuildings;
+        Assert.Equal(map.enemyTowerList_3, GameManager.Instance.enemyTower);
+        Assert.Equal(4, map.enemyTowerList_3.Count);
+        Assert.Equal(units.Distinct(), units);
+        Assert.DoesNotContain(map.enemyBase_1, units);
+        Assert.All(map.enemyTowerList_3.Append(map.enemyBase_3), u => Assert.Contains(u, units));
     }
 
     [Fact]

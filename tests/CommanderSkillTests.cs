@@ -207,4 +207,18 @@ public class CommanderSkillTests
         Assert.True(Game.RunUntil(() => c.GetTotalCooldownBonus() > 1.5f, 1.1f));
         Assert.Equal(2f, c.GetTotalCooldownBonus(), 1);
     }
+
+    [Fact]
+    public void Commander5OpensRandomClosedCellsAndRelic161HitsTheEnemyBaseOnlyForACellNotFound()
+    {
+        Match(5);
+        RelicManager.instance.ExecuteRelicEffect(RelicManager.instance.GetRelicById(161));
+        CellManager cells = CellManager.Instance;
+        cells.OpenCells(cells.cells.Count(c => !c.isOpen) - 1);
+        Unit enemyBase = GameManager.Instance.enemyBase;
+        float hp = enemyBase.currentHP;
+        cells.OpenCells(2);                          // the last closed cell, then one not found
+        Assert.All(cells.cells, c => Assert.True(c.isOpen));
+        Assert.Equal(hp - 300f, enemyBase.currentHP);
+    }
 }

@@ -225,6 +225,19 @@ public class LevelRelicWhimTests
         foreach (Relic r in relics.allRelics.Where(r => r.id > 6)) r.raceID = new[] { 9 };
         relics.RandomRelics();
         Assert.Equal(new[] { 1, 1, 1 }, Offer());
+
+        // A pool of four gives three at random. A short draw would leave the filler the least shown
+        // relic, here each pool's first, which the draw may already hold. Each round a fresh pool.
+        Relic[] candidates = relics.allRelics.Where(r => r.id > 3 && r.id != onGear.id && !r.blockCommanderID.Contains(commander.id)
+                                                         && r.shopLevels.Contains(LevelManager.instance.currentLevel)).ToArray();
+        for (int round = 0; round < 10; round++)
+        {
+            Relic[] pool = candidates.Skip(4 * round).Take(4).ToArray();
+            foreach (Relic r in relics.allRelics) r.raceID = new[] { pool.Contains(r) ? commander.race : 9 };
+            relics.appearedRelics.AddRange(pool.Skip(1));
+            relics.RandomRelics();
+            Assert.Equal(3, Offer().Distinct().Count());
+        }
     }
 
     [Fact]
@@ -269,6 +282,15 @@ public class LevelRelicWhimTests
     {
         TestGame.Match();
         RelicManager relics = RelicManager.instance;
+        // Relic 80: an army succubus's bolts steal no health.
+        relics.ExecuteRelicEffect(relics.GetRelicById(80));
+        Unit succubus = TestGame.Spawn("Succubus", new Vector3(0f, 8f, 0f), false);
+        Unit golem = TestGame.Spawn("Elf_Golem", new Vector3(3f, 8f, 0f), true);
+        Engine.Step(Game.FrameTime);
+        succubus.currentHP = 10f;
+        Assert.True(Game.RunUntil(() => golem.currentHP < golem.maxHP, 3f));
+        Assert.Equal(10f, succubus.currentHP);
+
         // Relic 155: a reroll costs a fixed 500 and no longer doubles.
         relics.ExecuteRelicEffect(relics.GetRelicById(155));
         GoldManager.Instance.AddGold(1000, showText: false);

@@ -47,6 +47,12 @@ public class MenuAndSettingsTests
         Game.Click(GameObject.Find("MainCanvas/BackButton").GetComponent<Button>());
         Engine.Step(Game.FrameTime);
         Assert.Equal("StartScene", Game.ActiveScene);
+
+        // A scene without a loading screen loads through the instance that Instance makes.
+        Object.Destroy(Object.FindObjectOfType<LoadingManager>().gameObject);
+        Engine.Step(Game.FrameTime);
+        LoadingManager.Instance.LoadScene("ChooseCommander");
+        Assert.True(Game.RunUntil(() => Game.ActiveScene == "ChooseCommander"));
     }
 
     [Fact]

@@ -33,6 +33,19 @@ public class ProductionTests
         return cell.currentCellBuilding;
     }
 
+    /// <summary>A reward card of <paramref name="name"/>, placed free on cell (x, y).</summary>
+    static Building Reward(string name, int x, int y)
+    {
+        RewardCardManager.Instance.AddRewardBuilding(Prefabs.Get<Building>(name));
+        Engine.Step(Game.FrameTime);
+        Game.Click(RewardCardManager.Instance.rewardCards[0].GetComponent<Button>());
+        BoardInput.Click(BoardInput.Cell(x, y));
+        return BoardInput.Cell(x, y).currentCellBuilding;
+    }
+
+    static string[] GoldPopUps(Building at) => ProduceNumberController.instance.numberCanvas.GetComponentsInChildren<TextMeshProUGUI>()
+        .Where(t => t.gameObject.activeSelf && t.transform.position.x == at.transform.position.x).Select(t => t.text).ToArray();
+
     /// <summary>Brings <paramref name="building"/> to the frame where its progress reaches 100.</summary>
     static void FinishCycle(Building building)
     {
@@ -62,11 +75,9 @@ public class ProductionTests
             return false;
         }, 6f));
         Assert.Equal(gold + house.basicGoldProduction, Gold);
-        TMP_Text popUp = ProduceNumberController.instance.numberCanvas.GetComponentsInChildren<TextMeshProUGUI>()
-            .Single(t => t.gameObject.activeSelf && t.transform.position.x == house.transform.position.x);
-        Assert.Equal("<color=#FFFA5E>+10</color><sprite=0>", popUp.text);
+        Assert.Equal(new[] { "<color=#FFFA5E>+10</color><sprite=0>" }, GoldPopUps(house));
         TestGame.Run(1.1f);
-        Assert.False(popUp.gameObject.activeSelf);
+        Assert.Empty(GoldPopUps(house));
     }
 
     [Fact]
@@ -112,6 +123,27 @@ public class ProductionTests
         int open = CellManager.Instance.cells.Count(c => c.isOpen);
         FinishCycle(monument);
         Assert.Equal(open + 1, CellManager.Instance.cells.Count(c => c.isOpen));
+    }
+
+    [Fact]
+    public void EachBattleCryOfABlackMarketPaysItsGoldAndTheBonusOfEachEnabledBarnBesideIt()
+    {
+        TestGame.Match();
+        RelicManager.instance.ExecuteRelicEffect(RelicManager.instance.GetRelicById(11));   // two battle cries
+        Reward("Barn", 2, 2);
+        Building market = Reward("BlackMarket", 2, 3);
+        Assert.Equal(new[] { "<color=#FFFA5E>+305</color><sprite=0>", "<color=#FFFA5E>+305</color><sprite=0>" }, GoldPopUps(market));
+    }
+
+    [Fact]
+    public void Commander2sCrystalGrowsTheCommanderAndEveryCrystalShowsTheTotalBonusAsAPercent()
+    {
+        TestGame.Match(2);
+        Building crystal = Reward("Crystal_2", 2, 3);
+        FinishCycle(crystal);
+        Commander_2 commander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        Assert.Equal(1f + 0.05f * 0.56f, commander.currentScale, 4);
+        Assert.EndsWith("<color=#83FF86>5%</color>", crystal.specialDescText);
     }
 
     [Fact]

@@ -44,6 +44,7 @@ public class SaveTests
         Assert.False(SaveData.instance.GetCommanderByID(1).isNew);
         Assert.True(AchievementManager.instance.GetAchievementByID(1).isCompleted);
         Gear gear = Assert.Single(GearManager.instance.allGear);
+        Assert.Same(gear, c2.currentGear_1);
         Assert.Equal((1, 3, 2, 40, true), (gear.gearType, gear.iconID, gear.masteryLevel_1, gear.gearScore, gear.isFavorite));
         Assert.Equal((2, 30), (MasteryManager.instance.currentLevel, MasteryManager.instance.currentEXP));
         Assert.Equal(102, StageManager.instance.maxCompleteStageID);

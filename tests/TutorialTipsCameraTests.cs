@@ -148,6 +148,10 @@ public class TutorialTipsCameraTests
         Assert.True(tips.unitTips.activeSelf);
         Assert.Equal(string.IsNullOrWhiteSpace(soldier.nameKey) ? soldier.unitName : LanguageDynamic.CombineText(soldier.nameKey) + "\n————————", tips.unitName.text);
         Assert.StartsWith(LanguageDynamic.CombineText("UnitTips_HP") + Mathf.RoundToInt(soldier.currentHP) + "/", tips.HP.text);
+        MouseAt(well.transform.position);            // from a building straight onto a unit
+        MouseAt(soldier.transform.position);
+        Assert.True(tips.unitTips.activeSelf);
+        Assert.False(tips.buildingTips.activeSelf);
 
         Engine.SetAxis("Mouse ScrollWheel", -1f);   // zoom out to see the mine
         Engine.Step(Game.FrameTime);
