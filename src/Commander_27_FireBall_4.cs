@@ -15,14 +15,14 @@ public class Commander_27_FireBall_4 : MonoBehaviour
     {
         lifeTimer = 0f;
         // Scale follows Commander_27; with any other commander the prefab scale stands.
-        if (CommanderManager.instance.currentCommander.GetComponent<Commander_27>() != null)
+        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
+        if (commander != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
             
-            Vector3 g = transform.localScale;
-            g.x = blueFire.currentScale;
-            g.y = blueFire.currentScale;
-            transform.localScale = g;
+            Vector3 scale = transform.localScale;
+            scale.x = commander.currentScale;
+            scale.y = commander.currentScale;
+            transform.localScale = scale;
             
             
             Debug.Log(transform.localScale);
@@ -50,10 +50,10 @@ public class Commander_27_FireBall_4 : MonoBehaviour
                 
             }
         }
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {

@@ -35,14 +35,14 @@ public class Commander_27_FireBall_5 : MonoBehaviour
     private void Awake()
     {
         
-        if (CommanderManager.instance.currentCommander.GetComponent<Commander_27>() != null)
+        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
+        if (commander != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
             
-            Vector3 g = transform.localScale;
-            g.x = blueFire.currentScale;
-            g.y = blueFire.currentScale;
-            transform.localScale = g;
+            Vector3 scale = transform.localScale;
+            scale.x = commander.currentScale;
+            scale.y = commander.currentScale;
+            transform.localScale = scale;
             
             
             Debug.Log(transform.localScale);
