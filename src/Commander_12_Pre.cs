@@ -15,10 +15,9 @@ public class Commander_12_Pre : MonoBehaviour
 
     private void Awake()
     {
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
             // The cursor takes the same size as the commander's currentScale so the aim matches
             // the blast area; z is left as is.
             var newScale = transform.localScale;

@@ -21,19 +21,18 @@ public class Commander_15_FireBall : MonoBehaviour
     {
         lifeTimer = 0f;
         // The lookup result is never used, so nothing here depends on the commander type.
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
         }
     }
 
     void Start()
     {
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {

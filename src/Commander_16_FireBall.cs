@@ -22,10 +22,9 @@ public class Commander_16_FireBall : MonoBehaviour
     void Awake()
     {
         lifeTimer = 0f;
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
         }
     }
 
@@ -52,10 +51,10 @@ public class Commander_16_FireBall : MonoBehaviour
             }
         }
 
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {
