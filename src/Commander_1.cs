@@ -80,8 +80,8 @@ public class Commander_1:Commander
         if (Random.Range(0, 100) <= currentDoubleProb || isNew)
         {
             // Add an amount equal to current gold, which doubles it.
-            int num = GoldManager.Instance.currentGold;
-            GoldManager.Instance.AddGold(num, true);
+            int goldWon = GoldManager.Instance.currentGold;
+            GoldManager.Instance.AddGold(goldWon, true);
             ShowWinUI();
             if (AudioManager.Instance != null)
             {
@@ -102,8 +102,8 @@ public class Commander_1:Commander
         else
         {
             // Integer division rounds down, so 7 gold loses 3.
-            int num = GoldManager.Instance.currentGold / 2;
-            GoldManager.Instance.SubGold(num, true);
+            int goldLost = GoldManager.Instance.currentGold / 2;
+            GoldManager.Instance.SubGold(goldLost, true);
             ShowLoseUI();
             if (AudioManager.Instance != null)
             {

@@ -29,8 +29,8 @@ public class Commander_1_1 : Building
         Collider2D[] colliders = Physics2D.OverlapBoxAll(this.transform.position, new Vector2(4, 4), 0f);
         foreach (Collider2D collider in colliders)
         {
-            var temp = collider.GetComponent<Barn>();
-            if (temp != null && temp.buildingState == BuildingState.Enable)
+            var barn = collider.GetComponent<Barn>();
+            if (barn != null && barn.buildingState == BuildingState.Enable)
             {
                 // The bonus comes from the prefab's value, so every enabled barn adds the same
                 // amount.

@@ -12,7 +12,7 @@ public class Commander_1_4: Building
         atk = Mathf.RoundToInt(cost / 200);
         GoldManager.Instance.SubGold(cost, true);
 
-        GoldNova temp = Instantiate(nova, this.transform.position, Quaternion.identity);
-        temp.atk = atk;
+        GoldNova spawnedNova = Instantiate(nova, this.transform.position, Quaternion.identity);
+        spawnedNova.atk = atk;
     }
 }
