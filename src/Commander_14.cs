@@ -24,19 +24,19 @@ public class Commander_14 : Commander
     protected override void CommanderSpecialSkill()
     {
         #region
-        List<Building> tempList = new List<Building>();
-        int i = 0;
+        List<Building> highRowBuildings = new List<Building>();
+        int lowRowCount = 0;
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-            // Buildings on rows 0 to 1 are only counted in i. Only buildings above row 1 can be
+            // Buildings on rows 0 to 1 are only counted in lowRowCount. Only buildings above row 1 can be
             // sacrificed.
             if (building.currentCell.lineY <= 1)
             {
-                i++; continue;
+                lowRowCount++; continue;
             }
             if (building.currentCell.lineY > 1)
             {
-                tempList.Add(building); continue;
+                highRowBuildings.Add(building); continue;
             }
         }
         #endregion
@@ -44,14 +44,14 @@ public class Commander_14 : Commander
         #region 灵活校验
 
         // 情况1：当前建筑列表数量不足5个 → 提示报错
-        if (tempList.Count < 5)
+        if (highRowBuildings.Count < 5)
         {
             AudioManager.Instance.PlayErrorSound();
             return;
         }
 
         // 情况2：当前建筑数量正好是5个且没有其他建筑 → 提示报错
-        if (tempList.Count == 5 && i == 0)
+        if (highRowBuildings.Count == 5 && lowRowCount == 0)
         {
             AudioManager.Instance.PlayErrorSound();
             return;
@@ -61,14 +61,14 @@ public class Commander_14 : Commander
         // 下面才是真正执行开启逻辑：备选=所有lineY>1格子
 
         List<Building> selected = new List<Building>();
-        List<Building> availableBuilding = new List<Building>(tempList);
+        List<Building> availableBuilding = new List<Building>(highRowBuildings);
 
         // 随机挑5个出来
-        for (int i2 = 0; i2 < 5 && availableBuilding.Count > 0; i2++)
+        for (int i = 0; i < 5 && availableBuilding.Count > 0; i++)
         {
             int r = Random.Range(0, availableBuilding.Count);
-            Building pickCell = availableBuilding[r];
-            selected.Add(pickCell);
+            Building pickedBuilding = availableBuilding[r];
+            selected.Add(pickedBuilding);
             availableBuilding.RemoveAt(r);
         }
 

@@ -22,31 +22,31 @@ public class Commander_16_Monkey : Unit
     {
         if (target != null)
         {
-            Unit startUnit = null;
-            Collider2D[] surUnits = Physics2D.OverlapBoxAll(transform.position, new Vector2(5f, 5f), 0f);
-            foreach (var surUnit in surUnits)
+            Unit healthiestUnit = null;
+            Collider2D[] nearbyColliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(5f, 5f), 0f);
+            foreach (var nearbyCollider in nearbyColliders)
             {
-                Unit sUnit = surUnit.GetComponent<Unit>();
+                Unit nearbyUnit = nearbyCollider.GetComponent<Unit>();
                 // The box includes enemies and the monkey itself, since faction is not checked.
-                if (sUnit != null && !sUnit.isBuilding && sUnit.currentHP > 0f && !sUnit.fly && sUnit.nameKey != "UnitName_64" && !sUnit.isLuggage)
+                if (nearbyUnit != null && !nearbyUnit.isBuilding && nearbyUnit.currentHP > 0f && !nearbyUnit.fly && nearbyUnit.nameKey != "UnitName_64" && !nearbyUnit.isLuggage)
                 {
-                    if (startUnit == null)
+                    if (healthiestUnit == null)
                     {
-                        startUnit = sUnit;
+                        healthiestUnit = nearbyUnit;
                     }
                     else
                     {
-                        if (sUnit.currentHP >= startUnit.currentHP)
+                        if (nearbyUnit.currentHP >= healthiestUnit.currentHP)
                         {
-                            startUnit = sUnit;
+                            healthiestUnit = nearbyUnit;
                         }
                     }
                 }
             }
 
-            if (startUnit != null)
+            if (healthiestUnit != null)
             {
-                UnitManager.instance.SpawnArmyUnitWithoutBonus(startUnit, transform.position);
+                UnitManager.instance.SpawnArmyUnitWithoutBonus(healthiestUnit, transform.position);
                 Instantiate(effect, transform.position, Quaternion.identity);
 
                 Die();

@@ -27,20 +27,20 @@ public class Commander_19_Statue : Building
             return;
         }
 
-        Building rb = buildingsInRow[0];
+        Building rightmostBuilding = buildingsInRow[0];
 
         // Picks the building with the largest lineX in the line; on ties the earlier one in the
         // list wins.
         foreach (Building building in buildingsInRow)
         {
-            if (building.currentCell.lineX > rb.currentCell.lineX)
+            if (building.currentCell.lineX > rightmostBuilding.currentCell.lineX)
             {
-                rb = building;
+                rightmostBuilding = building;
             }
         }
 
-        rb.soulLimit += addLimit;
-        rb.UpdateSoulText();
+        rightmostBuilding.soulLimit += addLimit;
+        rightmostBuilding.UpdateSoulText();
     }
 
     protected override void BuildingSpecialSell()

@@ -19,20 +19,20 @@ public class Commander_19_Treasure : Building
     /// </summary>
     protected override void BuildingSpecialSurge()
     {
-        int buildingCount = 0;
+        int fullBuildingCount = 0;
         foreach (Building building in buildingManager.buildingList)
         {
             if (building.currentSoul >= building.soulLimit)
             {
-                buildingCount++;
+                fullBuildingCount++;
             }
         }
 
         // No gold and no floating number when no building is full.
-        if (buildingCount > 0)
+        if (fullBuildingCount > 0)
         {
-            GoldManager.Instance.AddGold(buildingCount * goldPerBuilding, true);
-            ProduceNumberController.instance.SpawnProduceGoldNumber(buildingCount * goldPerBuilding, this.transform.position);
+            GoldManager.Instance.AddGold(fullBuildingCount * goldPerBuilding, true);
+            ProduceNumberController.instance.SpawnProduceGoldNumber(fullBuildingCount * goldPerBuilding, this.transform.position);
         }
     }
 
