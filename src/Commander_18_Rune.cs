@@ -35,7 +35,7 @@ public class Commander_18_Rune : Building
         int randomIndex = Random.Range(0, combinedList.Count);
         Unit selectedUnit = combinedList[randomIndex];
 
-        GameObject waveInstance = Instantiate(wave, selectedUnit.transform.position, Quaternion.identity);
+        Instantiate(wave, selectedUnit.transform.position, Quaternion.identity);
     }
 
     protected override void BuildingSpecialSell()

@@ -10,13 +10,13 @@ public class Commander_21_Turret : Unit
         checkTimer = 0;
         // Commander_21 bonuses apply only when the current commander has that component; HP is
         // rebuilt from the base value and then filled.
-        Commander_21 C21 = commanderManager.currentCommander.GetComponent<Commander_21>();
+        Commander_21 commander = commanderManager.currentCommander.GetComponent<Commander_21>();
 
-        if (C21 != null)
+        if (commander != null)
         {
-            attackRange += C21.rangeBonus;
-            currentAtk = basicAtk + C21.atkBonus;
-            maxHP = basicHP + C21.hpBonus;
+            attackRange += commander.rangeBonus;
+            currentAtk = basicAtk + commander.atkBonus;
+            maxHP = basicHP + commander.hpBonus;
             currentHP = maxHP;
         }
     }
@@ -30,17 +30,17 @@ public class Commander_21_Turret : Unit
         {
             checkTimer = 0f;
 
-            int repairedBuilding = 0;
+            int repairBuildingCount = 0;
             foreach (var building in BuildingManager.instance.buildingList)
             {
                 if (building != null && building.nameKey == "BuildingName_101" && building.isShutdown == true)
                 {
-                    repairedBuilding += 1;
+                    repairBuildingCount += 1;
                 }
             }    
             // Armour is armourPerRepairBuilding times the number of shut-down BuildingName_101
             // buildings, e.g. 3 × 2 = 6.
-            armour = armourPerRepairBuilding * repairedBuilding;
+            armour = armourPerRepairBuilding * repairBuildingCount;
         }
 
         if (target == null)

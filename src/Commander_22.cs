@@ -40,17 +40,17 @@ public class Commander_22 : Commander
             recordTimer = 0f;
 
 
-            ValueGroup valueGroup1;
-            valueGroup1 = new ValueGroup();
+            ValueGroup record;
+            record = new ValueGroup();
 
             // Records are keyed by whole seconds, rounded up from the game timer.
-            valueGroup1.time = Mathf.CeilToInt(GameManager.Instance.gameTimer);
-            valueGroup1.partValue = PartsManager.instance.currentPartsAmount;
-            valueGroup1.partlimitValue = PartsManager.instance.currentPartsLimit;
+            record.time = Mathf.CeilToInt(GameManager.Instance.gameTimer);
+            record.partValue = PartsManager.instance.currentPartsAmount;
+            record.partlimitValue = PartsManager.instance.currentPartsLimit;
 
             // One record is added every second and none are removed, so the list grows for the
             // whole match.
-            list.Add(valueGroup1);
+            valueRecords.Add(record);
 
             if (GameManager.Instance.gameTimer > 60)
             {
@@ -58,7 +58,7 @@ public class Commander_22 : Commander
                 // example because a tick was skipped, the previous target is kept.
                 int targetTime = Mathf.CeilToInt(GameManager.Instance.gameTimer) - 60;
 
-                foreach (var item in list)
+                foreach (var item in valueRecords)
                 {
                     if (item.time == targetTime)
                     {
@@ -104,7 +104,7 @@ public class Commander_22 : Commander
         PartsManager.instance.currentPartsLimit = targetPartsLimitValue;
     }
 
-     List<ValueGroup> list = new List<ValueGroup>();
+     List<ValueGroup> valueRecords = new List<ValueGroup>();
 
     public class ValueGroup
     {
