@@ -238,8 +238,7 @@ public class CommanderSelection : MonoBehaviour
             {
                 if (button.commander.id == 2)
                 {
-                    Commander commander = button.commander;
-                    SetCommander(commander);
+                    SetCommander(button.commander);
                 }
             }
         }
@@ -266,8 +265,7 @@ public class CommanderSelection : MonoBehaviour
             {
                 if (button.commander.id == 11)
                 {
-                    Commander commander = button.commander;
-                    SetCommander(commander);
+                    SetCommander(button.commander);
                 }
             }
         }
@@ -290,8 +288,7 @@ public class CommanderSelection : MonoBehaviour
             {
                 if (button.commander.id == 21)
                 {
-                    Commander commander = button.commander;
-                    SetCommander(commander);
+                    SetCommander(button.commander);
                 }
             }
         }
