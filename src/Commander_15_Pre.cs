@@ -42,27 +42,27 @@ public class Commander_15_Pre : MonoBehaviour
             Instantiate(fireBallPrefab, transform.position, Quaternion.identity);
 
 
-            // 在校门位置附近生成5个小鬼随从
-            Vector3 schoolGatePosition = transform.position;
+            // 在点击位置附近生成5个小鬼随从
+            Vector3 clickPosition = transform.position;
             float spawnRadius = 2f;
 
             // Each imp lands at a random point within 2 units of the click, so spawns may overlap.
             for (int i = 0; i < 5; i++)
             {
                 Vector2 randomCircle = UnityEngine.Random.insideUnitCircle * spawnRadius;
-                Vector3 spawnPosition = schoolGatePosition + new Vector3(randomCircle.x, randomCircle.y, 0);
+                Vector3 spawnPosition = clickPosition + new Vector3(randomCircle.x, randomCircle.y, 0);
 
                 UnitManager.instance.SpawnArmyUnit(imp, spawnPosition);
                 Instantiate(effect, spawnPosition, Quaternion.identity);
             }
 
-            // 在校门位置附近按当前关卡生成恶魔仆从
+            // 在点击位置附近按当前关卡生成恶魔仆从
             int currentLevel = LevelManager.instance.currentLevel;
             // The lemure count grows with the level: level 3 gives 30, level 0 gives none.
             for (int i = 0; i < 10 * currentLevel; i++)
             {
                 Vector2 randomCircle = UnityEngine.Random.insideUnitCircle * spawnRadius;
-                Vector3 spawnPosition = schoolGatePosition + new Vector3(randomCircle.x, randomCircle.y, 0);
+                Vector3 spawnPosition = clickPosition + new Vector3(randomCircle.x, randomCircle.y, 0);
 
                 UnitManager.instance.SpawnArmyUnit(lemure, spawnPosition);
                 Instantiate(effect, spawnPosition, Quaternion.identity);
