@@ -44,15 +44,15 @@ public class Commander_18_Pool : Building
         }
         else
         {
-            HashSet<int> selectedElements = new HashSet<int>();
+            HashSet<int> usedIndices = new HashSet<int>();
             // Draws distinct indices until five are picked; the second bound stops the loop if the
             // pool runs out, e.g. 7 candidates give 5 unique picks.
-            while (selectedUnits.Count < 5 && selectedElements.Count < antiArmourUnits.Count)
+            while (selectedUnits.Count < 5 && usedIndices.Count < antiArmourUnits.Count)
             {
                 int randomIndex = Random.Range(0, antiArmourUnits.Count);
-                if (!selectedElements.Contains(randomIndex))
+                if (!usedIndices.Contains(randomIndex))
                 {
-                    selectedElements.Add(randomIndex);
+                    usedIndices.Add(randomIndex);
                     selectedUnits.Add(antiArmourUnits[randomIndex]);
                 }
             }
