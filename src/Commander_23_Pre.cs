@@ -15,10 +15,9 @@ public class Commander_23_Pre : MonoBehaviour
 
     private void Awake()
     {
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
             var newScale = transform.localScale;
             newScale.x = loadedCommander.currentScale;
             newScale.y = loadedCommander.currentScale;

@@ -20,10 +20,9 @@ public class Commander_27_FireBall_1 : MonoBehaviour
     void Awake()
     {
         lifeTimer = 0f;
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
             // The scale is set in Awake, before Start reads the collider bounds, so the hit radius
             // follows currentScale.
             var newScale = transform.localScale;

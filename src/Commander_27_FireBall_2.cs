@@ -21,10 +21,9 @@ public class Commander_27_FireBall_2 : MonoBehaviour
     void Awake()
     {
         lifeTimer = 0f;
-        var t = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
-        if(t != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
+        if(loadedCommander != null)
         {
-            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
             // Scaling in Awake comes before Start reads bounds, so the hit radius follows
             // currentScale.
             var newScale = transform.localScale;

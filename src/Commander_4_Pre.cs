@@ -13,13 +13,13 @@ public class Commander_4_Pre : MonoBehaviour
 
     private void Awake()
     {
-        if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if (loadedCommander != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-            Vector3 g = transform.localScale;
-            g.x = blueFire.currentScale;
-            g.y = blueFire.currentScale;
-            transform.localScale = g;
+            Vector3 newScale = transform.localScale;
+            newScale.x = loadedCommander.currentScale;
+            newScale.y = loadedCommander.currentScale;
+            transform.localScale = newScale;
         }
     }
 
