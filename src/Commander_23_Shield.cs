@@ -37,10 +37,10 @@ public class Commander_23_Shield : MonoBehaviour
             }
         }
 
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {

@@ -55,10 +55,10 @@ public class Commander_27_FireBall_1 : MonoBehaviour
             }
         }
 
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {

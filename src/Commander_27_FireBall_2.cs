@@ -52,10 +52,10 @@ public class Commander_27_FireBall_2 : MonoBehaviour
             }
         }
 
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {

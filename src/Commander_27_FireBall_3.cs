@@ -54,10 +54,10 @@ public class Commander_27_FireBall_3 : MonoBehaviour
             }
         }
 
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    private void PlayerFlySound()
+    private void PlayFlySound()
     {
         if(flyAudio != null)
         {

@@ -25,12 +25,12 @@ public class Commander_28_Fireball : MonoBehaviour
     private void Awake()
     {
        
-        PlayerFlySound();
+        PlayFlySound();
         // Blast sound plays 0.1 s before the damage.
-        Invoke("PlayerBlastSound", harmTime - 0.1f);
+        Invoke("PlayBlastSound", harmTime - 0.1f);
     }
 
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {
@@ -40,7 +40,7 @@ public class Commander_28_Fireball : MonoBehaviour
     }
     
 
-    void PlayerBlastSound()
+    void PlayBlastSound()
     {
       
         if (blastAudio != null)

@@ -58,10 +58,10 @@ public class Commander_4_FireBall : MonoBehaviour
                 killCount++;
             }
         }
-        PlayerFlySound();
+        PlayFlySound();
     }
 
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {

@@ -27,7 +27,7 @@ public class Commander_7_FireBall : MonoBehaviour
 
     void Start()
     {
-        void PlayerFlySound()
+        void PlayFlySound()
         {
             if (flyAudio != null)
             {
@@ -36,7 +36,7 @@ public class Commander_7_FireBall : MonoBehaviour
         }
         
         
-        PlayerFlySound();
+        PlayFlySound();
         float totalHP =0f;
         Collider2D[] hitColliders = Physics2D.OverlapCircleAll(harmCollider.transform.position, harmCollider.bounds.extents.x);
         foreach (Collider2D hitCollider in hitColliders)

@@ -36,11 +36,11 @@ public class Commander_8_FireBall : MonoBehaviour
                 unit.RecoverHP(unit.maxHP, false);
             }
         }
-        PlayerFlySound();
+        PlayFlySound();
     }
 
    
-    void PlayerFlySound()
+    void PlayFlySound()
     {
        
         if (flyAudio != null)

@@ -21,18 +21,18 @@ public class Commander_9_Fireball : MonoBehaviour
 
     private void Awake()
     {
-        PlayerFlySound();
+        PlayFlySound();
         // Blast sound is timed 0.1 s before the hit lands.
-        Invoke("PlayerBlastSound", harmTime - 0.1f);
+        Invoke("PlayBlastSound", harmTime - 0.1f);
     }
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);
         }
     }
-    void PlayerBlastSound()
+    void PlayBlastSound()
     {
         if (blastAudio != null)
         {
