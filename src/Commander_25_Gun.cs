@@ -40,18 +40,18 @@ public class Commander_25_Gun : Building
 
 
             // ATK is recounted after each shot, so a new value only applies from the next bullet.
-            int num = 0;
+            int laserCount = 0;
             foreach (Building building in GetBuildingsInColumn())
             {
                 if (building != null && building.nameKey == "BuildingName_174")
                 {
-                    num++;
+                    laserCount++;
                 }
             }
             
             // Each "BuildingName_174" in the column adds 40% of base atk, rounded, e.g. atk 10
             // with 2 gives 18.
-            currentATK = atk + Mathf.RoundToInt(num * 0.4f * atk);
+            currentATK = atk + Mathf.RoundToInt(laserCount * 0.4f * atk);
         }
     }
 

@@ -36,7 +36,7 @@ public class Commander_4_DeathAltar : Building
         {
             // A neighbour produces only if a full batch of five skeletons was found; skeletons
             // killed in a failed batch stay dead.
-            if(KillaSkeleton())
+            if(TryKillFiveSkeletons())
                 building.Produce();
         }
     }
@@ -44,7 +44,7 @@ public class Commander_4_DeathAltar : Building
     /// <summary>
     /// Kills up to five skeleton archers or warriors and returns true only when five were killed.
     /// </summary>
-    private bool KillaSkeleton()
+    private bool TryKillFiveSkeletons()
     {
         int count = 0;
 

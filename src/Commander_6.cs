@@ -16,7 +16,7 @@ public class Commander_6 : Commander
     public TextMeshProUGUI killText;
     public TextMeshProUGUI timeText;
     public AudioClip skillSound;
-    string kill;
+    string killLabel;
 
     public CommanderManager commanderManager;
 
@@ -32,7 +32,7 @@ public class Commander_6 : Commander
         killText = commanderManager.killText_6;
         timeText = commanderManager.timeText_6;
         effect = commanderManager.skillEffect_6;
-        kill = LanguageDynamic.CombineText ("Commander_6_Kill");
+        killLabel = LanguageDynamic.CombineText ("Commander_6_Kill");
         commanderManager.killCount_6 = 0;
         killText.gameObject.SetActive(true);
         timeText.gameObject.SetActive(false);
@@ -44,7 +44,7 @@ public class Commander_6 : Commander
     protected override void CommanderSpecialUpdate()
     {
         // Rebuilt every frame so the kill count shows at once however it is changed.
-        killText.text = kill + " " + commanderManager.killCount_6.ToString() + "/" + commanderManager.needKillCount_6.ToString();
+        killText.text = killLabel + " " + commanderManager.killCount_6.ToString() + "/" + commanderManager.needKillCount_6.ToString();
         if(buffRemaingTime > 0)
         {
             hasBuff = true;

@@ -8,8 +8,8 @@ public class Commander_6_Village : Building
     public float speedReducePerArmy;
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int armyUnitList = UnitManager.instance.armyUnitList.Count;
-        AddProductionSpeedBonusFromBuildings(this,-armyUnitList * speedReducePerArmy);
+        int armyCount = UnitManager.instance.armyUnitList.Count;
+        AddProductionSpeedBonusFromBuildings(this,-armyCount * speedReducePerArmy);
     }
 
     protected override void BuildingSpecialProduce()

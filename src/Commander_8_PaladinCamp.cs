@@ -8,7 +8,7 @@ public class Commander_8_PaladinCamp : Building
     public float speedBonusPerLevel1Building;
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int level1Building = 0;
+        int level1BuildingCount = 0;
         foreach (var building in buildingManager.buildingList)
         {
             // Null entries in the list are skipped.
@@ -16,10 +16,10 @@ public class Commander_8_PaladinCamp : Building
                 continue;
             if (building.rare == 1)
             {
-                level1Building += 1;
+                level1BuildingCount += 1;
             }
         }
-        AddProductionSpeedBonusFromBuildings(this,level1Building * speedBonusPerLevel1Building);
+        AddProductionSpeedBonusFromBuildings(this,level1BuildingCount * speedBonusPerLevel1Building);
 
     }
 

@@ -10,11 +10,11 @@ public class Commander_8_Poorhouse : Building
     public float speedReducePer100Gold;
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int PerCount = 0;
+        int goldHundreds = 0;
         // Integer division: 250 gold gives 2, so every started hundred below a full one counts for
         // nothing.
-        PerCount = GoldManager.Instance.currentGold / 100;
-        AddProductionSpeedBonusFromBuildings(this,-PerCount * speedReducePer100Gold);
+        goldHundreds = GoldManager.Instance.currentGold / 100;
+        AddProductionSpeedBonusFromBuildings(this,-goldHundreds * speedReducePer100Gold);
     }
 
     protected override void BuildingSpecialProductionRefresh()
