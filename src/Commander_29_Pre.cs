@@ -84,7 +84,7 @@ public class Commander_29_Pre : MonoBehaviour
                     if (effect != null)
                     {
                         
-                        GameObject fx = Instantiate(effect, closestBuilding.transform.position, Quaternion.identity);
+                        Instantiate(effect, closestBuilding.transform.position, Quaternion.identity);
                     }
                     // Skill use is recorded only on a boost; a miss still destroys the marker and
                     // the spell is lost.

@@ -19,8 +19,7 @@ public class Commander_30_Package : Building
         {
             GoldManager.Instance.SubGold(currentInputCost);
             //随机杀死队列里一个兵
-            List<Building> randomBuildingList = new List<Building>();
-            randomBuildingList = GetBuildingsInColumn();
+            List<Building> randomBuildingList = GetBuildingsInColumn();
             // It leaves itself out of the pick; with no other building the gold is still spent for
             // nothing.
             randomBuildingList.Remove(this);

@@ -15,8 +15,8 @@ public class Commander_4_SkeletonWarrior : Unit
             int count = comm4.NecroSpireCount;
             // Each spire adds half of base HP, rounded up: 3 spires on 25 base HP add ceil(37.5) =
             // 38.
-            maxHP += Mathf.CeilToInt((float)count * basicHP / 2);
-            currentHP += Mathf.CeilToInt((float)count * basicHP / 2);
+            maxHP += Mathf.CeilToInt(count * basicHP / 2);
+            currentHP += Mathf.CeilToInt(count * basicHP / 2);
         }
     }
 
