@@ -63,9 +63,9 @@ public class Commander_28_Fireball : MonoBehaviour
 
             foreach (Collider2D hitCollider in hitColliders)
             {
-                if (hitCollider.GetComponent<Unit>()) 
+                Unit unit = hitCollider.GetComponent<Unit>();
+                if (unit) 
                 {
-                    Unit unit = hitCollider.GetComponent<Unit>();
                     
                     // Enemy buildings are hit too, as no isBuilding check is made.
                     if (unit.faction == Faction.Enemy)

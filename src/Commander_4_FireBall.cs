@@ -38,20 +38,18 @@ public class Commander_4_FireBall : MonoBehaviour
 
         foreach (Collider2D hitCollider in hitColliders)
         {
-            if (hitCollider.GetComponent<Commander_4_SkeletonWarrior>())
+            Commander_4_SkeletonWarrior skeletonWarrior = hitCollider.GetComponent<Commander_4_SkeletonWarrior>();
+            if (skeletonWarrior)
             {
-                Commander_4_SkeletonWarrior skeletonWarrior = hitCollider.GetComponent<Commander_4_SkeletonWarrior>();
-
                 // Damage equal to current HP kills the skeleton outright, whatever its HP.
                 skeletonWarrior.TakeDamage(skeletonWarrior.currentHP, true, true, false);
 
                 killCount++;
             }
 
-            if (hitCollider.GetComponent<Commander_4_SkeletonArcher>())
+            Commander_4_SkeletonArcher skeletonArcher = hitCollider.GetComponent<Commander_4_SkeletonArcher>();
+            if (skeletonArcher)
             {
-                Commander_4_SkeletonArcher skeletonArcher = hitCollider.GetComponent<Commander_4_SkeletonArcher>();
-
                 skeletonArcher.TakeDamage(skeletonArcher.currentHP, true, true, false);
 
                 // A collider carrying both skeleton components would be counted twice.

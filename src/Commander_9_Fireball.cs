@@ -54,10 +54,9 @@ public class Commander_9_Fireball : MonoBehaviour
 
             foreach (Collider2D hitCollider in hitColliders)
             {
-                if (hitCollider.GetComponent<Unit>())
+                Unit unit = hitCollider.GetComponent<Unit>();
+                if (unit)
                 {
-                    Unit unit = hitCollider.GetComponent<Unit>();
-
                     // No isBuilding check here, so enemy buildings also take damage.
                     if (unit.faction == Faction.Enemy)
                     {
