@@ -23,12 +23,12 @@ public class EnvironmentFireBall : MonoBehaviour
 
     private void Awake()
     {
-        PlayerFlySound();
+        PlayFlySound();
         // Blast sound is scheduled 0.1 s before the damage.
-        Invoke("PlayerBlastSound", harmTime - 0.1f);
+        Invoke("PlayBlastSound", harmTime - 0.1f);
     }
 
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {
@@ -37,7 +37,7 @@ public class EnvironmentFireBall : MonoBehaviour
     }
     
 
-    void PlayerBlastSound()
+    void PlayBlastSound()
     {
         if (blastAudio != null)
         {

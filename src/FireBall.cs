@@ -27,34 +27,34 @@ public class FireBall : MonoBehaviour
     {
         // Damage, kill gold and scale come from Commander_2 only; with any other commander the
         // prefab's serialized values stand.
-        if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
+        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if (commander != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
 
-            damage = blueFire.currentAtk;
-            killGold = blueFire.killGold;
+            damage = commander.currentAtk;
+            killGold = commander.killGold;
 
-            Vector3 g = transform.localScale;
-            g.x = blueFire.currentScale;
-            g.y = blueFire.currentScale;
-            transform.localScale = g;
+            Vector3 scale = transform.localScale;
+            scale.x = commander.currentScale;
+            scale.y = commander.currentScale;
+            transform.localScale = scale;
             
             
             Debug.Log(transform.localScale);
         }
-        PlayerFlySound();
+        PlayFlySound();
         // The blast sound is scheduled 0.1 s before the hit, so with harmTime 0.5 it plays at 0.4
         // s.
-        Invoke("PlayerBlastSound", harmTime - 0.1f);
+        Invoke("PlayBlastSound", harmTime - 0.1f);
     }
-    void PlayerFlySound()
+    void PlayFlySound()
     {
         if (flyAudio != null)
         {
             AudioManager.Instance.PlaySFXWithDistanceWithoutLimit(flyAudio, transform.position);
         }
     }
-    void PlayerBlastSound()
+    void PlayBlastSound()
     {
         if (blastAudio != null)
         {

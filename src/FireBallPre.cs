@@ -14,13 +14,13 @@ public class FireBallPre : MonoBehaviour
 
     private void Awake()
     {
-        if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
+        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if (commander != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-            Vector3 g = transform.localScale;
-            g.x = blueFire.currentScale;
-            g.y = blueFire.currentScale;
-            transform.localScale = g;
+            Vector3 scale = transform.localScale;
+            scale.x = commander.currentScale;
+            scale.y = commander.currentScale;
+            transform.localScale = scale;
         }
     }
 
