@@ -51,7 +51,7 @@ public class ArcherCamp : Building
    protected override void BuildingSpecialProductionSpeedBonus()
    {
       // Any nonzero count gives a flat 0.6 bonus, whatever the number of adjacent buildings.
-      int adjacentBuildingNum = CalculateAdjacentBuildingsByType(3);
+      int adjacentBuildingNum = CalculateAdjacentBuildingsByType(BuildingType.Rune);
       if (adjacentBuildingNum != 0)
       {
          AddProductionSpeedBonusFromBuildings(this, 1f * 0.6f);

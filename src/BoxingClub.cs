@@ -58,7 +58,7 @@ public class BoxingClub : Building
     
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int adjacentBuildingNum = CalculateAdjacentBuildingsByType(2);
+        int adjacentBuildingNum = CalculateAdjacentBuildingsByType(BuildingType.Stone);
         if (adjacentBuildingNum != 0)
         {
             // Unlike ArcherCamp, this bonus scales with the count: 0.1 for each adjacent building.

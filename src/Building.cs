@@ -696,7 +696,7 @@ public class Building : MonoBehaviour
         if (!isStartBuilding)
         {
             // CheckBuildingType also counts relic-granted types, so a relic can set this flag too.
-            if (CheckBuildingType(1))
+            if (CheckBuildingType(BuildingType.Light))
             {
                 buildingManager.hasUsedEconomyBuildings = true;
             }
@@ -922,7 +922,7 @@ public class Building : MonoBehaviour
         CheckNecroSpire();
         CheckCastle();
         // Fertilizer bonuses apply only to type-5 buildings.
-        if (buildingType == 5)
+        if (buildingType == BuildingType.Cloak)
         {
             CheckFertilizer();
         }
@@ -1090,7 +1090,7 @@ public class Building : MonoBehaviour
     public void CheckMarket()
     {
         // Town centres boost only buildings that count as type 1 or type 3.
-        if (!CheckBuildingType(1) && !CheckBuildingType(3))
+        if (!CheckBuildingType(BuildingType.Light) && !CheckBuildingType(BuildingType.Rune))
         {
             return;
         }
@@ -1199,7 +1199,7 @@ public class Building : MonoBehaviour
         if (relicManager.CheckRelicActive(43))
         {
                 // Relic 43 gives −30% to buildings counting as type 1 and +30% to all others.
-                if (CheckBuildingType(1))
+                if (CheckBuildingType(BuildingType.Light))
                 {
                     AddProductionSpeedBonusFromRelics(43, -0.3f);
                 }
@@ -1340,16 +1340,16 @@ public class Building : MonoBehaviour
         //遗物的return true
         if (relicManager.CheckRelicActive(163))
         {
-            if (buildingType == 2 && Value == 3)
+            if (buildingType == BuildingType.Stone && Value == BuildingType.Rune)
             {
                 return true;
             }
         }
         if (relicManager.CheckRelicActive(167))
         {
-            if (buildingType == 1)
+            if (buildingType == BuildingType.Light)
             {
-                if (Value == 2 || Value == 3)
+                if (Value == BuildingType.Stone || Value == BuildingType.Rune)
                 {
                     return true;
                 }
@@ -1459,23 +1459,23 @@ public class Building : MonoBehaviour
         {
             switch (buildingType)
             {
-                case 1:
+                case BuildingType.Light:
                     Color customColor;
                     // Type 4 and unknown types keep the prefab's fill colour.
                     ColorUtility.TryParseHtmlString("#FFF25E", out customColor);
                     progressBarFill.color = customColor;
                     break;
-                case 2:
+                case BuildingType.Stone:
                     ColorUtility.TryParseHtmlString("#5E9FFF", out customColor);
                     progressBarFill.color = customColor;
                     break;
-                case 3:
+                case BuildingType.Rune:
                     ColorUtility.TryParseHtmlString("#B97BFF", out customColor);
                     progressBarFill.color = customColor;
                     break;
-                case 4:
+                case BuildingType.Factory:
                     break;
-                case 5:
+                case BuildingType.Cloak:
                     ColorUtility.TryParseHtmlString("#83FF86", out customColor);
                     progressBarFill.color = customColor;
                     break;

@@ -51,7 +51,7 @@ public class CavalierCamp : Building
     /// </summary>
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int adjacentHouses = CalculateAdjacentBuildingsByType(1);
+        int adjacentHouses = CalculateAdjacentBuildingsByType(BuildingType.Light);
         if (adjacentHouses != 0)
         {
             AddProductionSpeedBonusFromBuildings(this, 0.3f * adjacentHouses);

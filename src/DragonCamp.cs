@@ -11,10 +11,10 @@ public class DragonCamp : Building
     protected override void BuildingSpecialProductionSpeedBonus()
     {
         // Speed rises by 0.1 for each same-row building of type 1; three give 0.3.
-        int nikoCount = CalculateSameLineBuildingsByType(1);
-        if (nikoCount != 0)
+        int lightCount = CalculateSameLineBuildingsByType(BuildingType.Light);
+        if (lightCount != 0)
         {
-            AddProductionSpeedBonusFromBuildings(this, 0.1f * nikoCount);
+            AddProductionSpeedBonusFromBuildings(this, 0.1f * lightCount);
         }
     }
 }

@@ -12,7 +12,7 @@ public class Factory : Building
 
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int factroyNumber = CalculateSameLineBuildingsByType((int)BuildingType.Factory);
+        int factroyNumber = CalculateSameLineBuildingsByType(BuildingType.Factory);
         if(factroyNumber != 0)
         {
             // Each Factory in line adds 0.1, so 3 Factories give +0.3.
