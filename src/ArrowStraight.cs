@@ -76,18 +76,18 @@ public class ArrowStraight : Bullet
                     {
                         // Each active source adds one extra atk: with atk 10 and both active,
                         // damage goes from 10 to 30.
-                        int num = 0;
+                        int sourceCount = 0;
                         bool _105active = RelicManager.instance.CheckRelicActive(105);
                         bool _105activeMastery = MasteryManager.instance.CheckRelicActive(105);
                         if (_105active)
                         {
-                            num += 1;
+                            sourceCount += 1;
                         }
                         if (_105activeMastery)
                         {
-                            num += 1;
+                            sourceCount += 1;
                         }
-                        damage += atk * num;
+                        damage += atk * sourceCount;
                     }
                 }
 

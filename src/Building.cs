@@ -770,14 +770,14 @@ public class Building : MonoBehaviour
         // 如果列表中有Crypt则调用方法
         if (hasCrypt)
         {
-            Unit unit= CheckCrypt();
-            if (unit != null)
+            Unit cryptUnit= CheckCrypt();
+            if (cryptUnit != null)
             {
                 // 获取生成单位的位置
                 Vector3 spawnPosition = transform.position + Vector3.right * UnityEngine.Random.Range(0.4f, 0.5f) + Vector3.up * UnityEngine.Random.Range(-0.3f, 0.3f);
 
                 // 生成单位
-                Unit unitInstance = Instantiate(unit, spawnPosition, Quaternion.identity);
+                Unit unitInstance = Instantiate(cryptUnit, spawnPosition, Quaternion.identity);
                 UnitInitialize(unitInstance);
                 return;
             }
@@ -796,14 +796,14 @@ public class Building : MonoBehaviour
 
         if(hasRaiderCamp)
         {
-            Unit unit2 = CheckRaider();
-            if (unit2 != null)
+            Unit raiderUnit = CheckRaider();
+            if (raiderUnit != null)
             {
                 // 获取生成单位的位置
                 Vector3 spawnPosition = transform.position + Vector3.right * UnityEngine.Random.Range(0.4f, 0.5f) + Vector3.up * UnityEngine.Random.Range(-0.3f, 0.3f);
 
                 // 生成单位
-                Unit unitInstance = Instantiate(unit2, spawnPosition, Quaternion.identity);
+                Unit unitInstance = Instantiate(raiderUnit, spawnPosition, Quaternion.identity);
                 UnitInitialize(unitInstance);
                 return;
             }

@@ -266,7 +266,7 @@ public class Bullet_Blast : MonoBehaviour
     {
         if (faction == Faction.Army)
         {
-            float i = scaleAdjustToArea;
+            float areaScale = scaleAdjustToArea;
             int times = 0;
             if (RelicManager.instance.CheckRelicActive(61))
             {
@@ -280,14 +280,14 @@ public class Bullet_Blast : MonoBehaviour
             if (times == 1)
             {
                 // The area scale is replaced, not multiplied: one source gives 1.58, two give 2.
-                i = 1.58f;
+                areaScale = 1.58f;
             }
             if (times == 2)
             {
-                i = 2;
+                areaScale = 2;
             }
 
-            scaleAdjustToArea = i;
+            scaleAdjustToArea = areaScale;
         }
     }
 

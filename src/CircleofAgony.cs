@@ -17,16 +17,16 @@ public class CircleofAgony : Building
         float thisAtkPercent = atkPercent;
         if (relicManager.CheckRelicActive(118))
         {
-            int num = 0;
+            int circleCount = 0;
             foreach (Building building in buildingManager.buildingList)
             {
                 if (building.GetComponent<CircleofAgony>())
                 {
-                    num += 1;
+                    circleCount += 1;
                 }
             }
 
-            if (num == 1)
+            if (circleCount == 1)
             {
                 // With atkPercent 0.1 a lone circle adds 0.3.
                 thisAtkPercent += atkPercent * 2;

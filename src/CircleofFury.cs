@@ -17,16 +17,16 @@ public class CircleofFury : Building
         float thisHpPercent = hpPercent;
         if (relicManager.CheckRelicActive(117))
         {
-            int num = 0;
+            int circleCount = 0;
             foreach (Building building in buildingManager.buildingList)
             {
                 if (building.GetComponent<CircleofFury>())
                 {
-                    num += 1;
+                    circleCount += 1;
                 }
             }
 
-            if (num == 1)
+            if (circleCount == 1)
             {
                 // With hpPercent 0.1 a lone circle adds 0.3.
                 thisHpPercent += hpPercent * 2;

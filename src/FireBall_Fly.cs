@@ -35,20 +35,20 @@ public class FireBall_Fly : Bullet
         // harmFriend and pierceCount are not checked here; every enemy contact ends the fireball.
         if (enemyUnit != null && enemyUnit.faction != faction)
         {
-            Bullet_Blast obj = Instantiate(blastPrefab, transform.position, Quaternion.identity);
+            Bullet_Blast blast = Instantiate(blastPrefab, transform.position, Quaternion.identity);
             if (parentUnit == null)
             {
                 Debug.LogWarning("飞行物没有传入父单位！");
             }
             else
             {
-                obj.parentUnit = parentUnit;
+                blast.parentUnit = parentUnit;
             }
-            obj.faction = this.faction;
-            obj.antiArmour = this.antiArmour;
+            blast.faction = this.faction;
+            blast.antiArmour = this.antiArmour;
             // buildingDamageBonus is not copied, so the blast uses its own default.
-            obj.damage = this.atk;
-            obj.gameObject.transform.localScale *= scaleAdjustToBlast;
+            blast.damage = this.atk;
+            blast.gameObject.transform.localScale *= scaleAdjustToBlast;
             Destroy(gameObject);
         }
     }
