@@ -1404,9 +1404,9 @@ public class Building : MonoBehaviour
         int result = 0;
 
         // A 40×1 strip through the centre counts enabled buildings in the same row.
-        Collider2D[] adjacentColliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(40f, 1f), 0f);
+        Collider2D[] lineColliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(40f, 1f), 0f);
 
-        foreach (Collider2D collider in adjacentColliders)
+        foreach (Collider2D collider in lineColliders)
         {
             Building building = collider.GetComponent<Building>();
             if (building != null && building.buildingState == BuildingState.Enable && building != this)
