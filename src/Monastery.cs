@@ -11,11 +11,11 @@ public class Monastery : Building
     }
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int monasteryNumber = CalculateAdjacentBuildingsByType((int)BuildingType.Factory);
-        if(monasteryNumber != 0)
+        int factoryNumber = CalculateAdjacentBuildingsByType(BuildingType.Factory);
+        if(factoryNumber != 0)
         {
             // Each counted neighbour adds 0.2, so two neighbours give +0.4.
-            AddProductionSpeedBonusFromBuildings(this,0.2f * monasteryNumber);
+            AddProductionSpeedBonusFromBuildings(this,0.2f * factoryNumber);
         }
     }
 }

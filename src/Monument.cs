@@ -34,10 +34,10 @@ public class Monument : Building
     protected override void BuildingSpecialProductionSpeedBonus()
     {
         // Each adjacent Monument adds 0.1 to production speed.
-        int monasteryNumber = CalculateAdjacentBuildingsByType((int)BuildingType.Monument);
-        if(monasteryNumber != 0)
+        int monumentNumber = CalculateAdjacentBuildingsByType(BuildingType.Monument);
+        if(monumentNumber != 0)
         {
-            AddProductionSpeedBonusFromBuildings(this,0.1f * monasteryNumber);
+            AddProductionSpeedBonusFromBuildings(this,0.1f * monumentNumber);
         }
     }
 }

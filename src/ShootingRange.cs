@@ -59,7 +59,7 @@ public class ShootingRange : Building
 
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int factroyNumber = CalculateAdjacentBuildingsByType((int)BuildingType.Factory);
+        int factroyNumber = CalculateAdjacentBuildingsByType(BuildingType.Factory);
         if(factroyNumber != 0)
         {
             // Each adjacent building of the Factory type adds 0.1.
