@@ -24,8 +24,8 @@ public class House : Building
             }
         }
         // The production text shows the same total that Produce pays.
-        int inout = basicGoldProduction + additionalGold;
-        productionText = inout.ToString() + "<sprite=0>";
+        int totalGold = basicGoldProduction + additionalGold;
+        productionText = totalGold.ToString() + "<sprite=0>";
     }
     protected override void BuildingSpecialProduce()
     {

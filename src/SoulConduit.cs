@@ -24,10 +24,10 @@ public class SoulConduit : Building
     {
         // On sale the right neighbour siphons from the left one; both must exist.
         Building leftBuilding = GetLeftBuilding();
-        Building buildingToSell = GetRightBuilding();
-        if (leftBuilding != null && buildingToSell != null)
+        Building rightBuilding = GetRightBuilding();
+        if (leftBuilding != null && rightBuilding != null)
         {
-            buildingToSell.Siphon(leftBuilding);
+            rightBuilding.Siphon(leftBuilding);
         }
     }
 }

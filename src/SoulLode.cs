@@ -12,15 +12,15 @@ public class SoulLode : Building
 
     protected override void BuildingSpecialSurge() // 聚集最右灌魂
     {
-        // An empty list is not caught here, so building[0] needs at least one entry.
-        List<Building> building = GetBuildingsInLine();
-        if (building == null)
+        // An empty list is not caught here, so buildingsInLine[0] needs at least one entry.
+        List<Building> buildingsInLine = GetBuildingsInLine();
+        if (buildingsInLine == null)
         {
             Debug.Log("空的");
             return;
         }
 
-        Building lodeBuilding = building[0];
+        Building rightmostBuilding = buildingsInLine[0];
 
         //遍历所在line的building，找到最右的building
         int addSouls = addSoul;
@@ -28,22 +28,22 @@ public class SoulLode : Building
         // Relic 114 adds 4 per lode in the row, this one included; two lodes add 8.
         if (relicManager.CheckRelicActive(114))
         {
-            foreach (Building building1 in building)
+            foreach (Building lineBuilding in buildingsInLine)
             {
-                if (building1.GetComponent<SoulLode>())
+                if (lineBuilding.GetComponent<SoulLode>())
                 {
                     addSouls += 4;
                 }
             }
         }
         // Pick the building with the highest lineX; on a tie the earliest one is kept.
-        foreach (Building building1 in building)
+        foreach (Building lineBuilding in buildingsInLine)
         {
-            if (building1.currentCell.lineX > lodeBuilding.currentCell.lineX)
+            if (lineBuilding.currentCell.lineX > rightmostBuilding.currentCell.lineX)
             {
-                lodeBuilding = building1;
+                rightmostBuilding = lineBuilding;
             }
         }
-        lodeBuilding.AddSoul(addSouls);
+        rightmostBuilding.AddSoul(addSouls);
     }
 }

@@ -27,22 +27,22 @@ public class SoulWell : Building
         }
         #endregion
 
-        List<Building> building = GetBuildingsInLine();
+        List<Building> buildingsInLine = GetBuildingsInLine();
 
         //添加魂
-        if (building == null)
+        if (buildingsInLine == null)
         {
             Debug.Log("空的");
             return;
         }
 
         // Every building in the line gets the same amount, this one included.
-        foreach (Building building1 in building)
+        foreach (Building lineBuilding in buildingsInLine)
         {
-            if (building1 != null)
+            if (lineBuilding != null)
             {
-                Debug.Log(building1.name);
-                building1.AddSoul(soulMany);
+                Debug.Log(lineBuilding.name);
+                lineBuilding.AddSoul(soulMany);
             }
         }
     }

@@ -21,19 +21,19 @@ public class Tarvern : Building
 
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        int buildingNumber = 0;
+        int adjacentTypeCount = 0;
         // Checks building types 1 to 9 and counts how many different types are adjacent.
         for(int i = 1;i <10;i++)
         {
             if(CalculateAdjacentBuildingsByType(i) != 0)
             {
-                buildingNumber ++;
+                adjacentTypeCount ++;
             }
         }
-        if(buildingNumber != 0)
+        if(adjacentTypeCount != 0)
         {
             // Each distinct adjacent type adds 0.3, so three types give +0.9.
-            AddProductionSpeedBonusFromBuildings(this,0.3f*buildingNumber);
+            AddProductionSpeedBonusFromBuildings(this,0.3f*adjacentTypeCount);
         }
 
     }

@@ -16,12 +16,11 @@ public class WorkerDormitory : Building
     /// </summary>
     protected override void BuildingSpecialProduce()
     {
-        int produce=0;
         if(PartsManager.instance.currentPartsLimit >= currentInputCost)
         {
             PartsManager.instance.SubPartsLimit(currentInputCost,false);
             
-            int totalCellRefundGold = produce;
+            int totalCellRefundGold = 0;
 
             // Each open cell with no building pays 3 gold, so 5 such cells give 15 gold.
             foreach (var cell in cellManager.cells)
