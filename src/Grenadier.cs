@@ -36,21 +36,21 @@ public class Grenadier : Unit
             {
                 if (faction == Faction.Army)
                 {
-                    int rc = 0;
+                    int relicCount = 0;
                     if (relicManager.CheckRelicActive(96))
                     {
-                        rc++;
+                        relicCount++;
                     }
                     if (masteryManager.CheckRelicActive(96))
                     {
-                        rc++;
+                        relicCount++;
                     }
                     // Blast scale from relic and mastery 96: 1.58 with one, 2 with both.
-                    if (rc == 1)
+                    if (relicCount == 1)
                     {
                         scaleAdjust = 1.58f;
                     }
-                    if (rc == 2)
+                    if (relicCount == 2)
                     {
                         scaleAdjust = 2f;
                     }

@@ -95,7 +95,7 @@ public class LivingBomb : Unit
         {
             // Scale multiplier starts from the blast's own area value and is replaced by 1.58 or 2
             // with relic 70.
-            float atk_multiplier = blast.scaleAdjustToArea;
+            float scaleMultiplier = blast.scaleAdjustToArea;
             int level = 0;
 
             if (relicManager.CheckRelicActive(70))
@@ -108,14 +108,14 @@ public class LivingBomb : Unit
             }
             if (level == 1)
             {
-                atk_multiplier = 1.58f;
+                scaleMultiplier = 1.58f;
             }
             if (level == 2)
             {
-                atk_multiplier = 2f;
+                scaleMultiplier = 2f;
             }
 
-            blast.gameObject.transform.localScale = blast.gameObject.transform.localScale * atk_multiplier;
+            blast.gameObject.transform.localScale = blast.gameObject.transform.localScale * scaleMultiplier;
 
         }
         // Die runs before Destroy so death handling happens while the object still exists.

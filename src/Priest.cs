@@ -154,7 +154,7 @@ public class Priest : Unit
                         }
 
                     }
-                    target.GetComponent<Unit>().RecoverHP(currentAtk);
+                    _unit.RecoverHP(currentAtk);
                 }
             }
         }

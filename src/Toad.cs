@@ -73,15 +73,15 @@ public class Toad : Unit
             // Buildings are excluded, so the instant kill only ever applies to units.
             if (target != null && target.gameObject.GetComponent<Building>() == null)
             {
-                Unit unitGet = target.GetComponent<Unit>();
-                if (unitGet != null && unitGet.currentHP > 0)
+                Unit targetUnit = target.GetComponent<Unit>();
+                if (targetUnit != null && targetUnit.currentHP > 0)
                 {
                     // Random.Range(0, 100) returns 0 to 99, so "<= 30" passes 31 times in 100;
                     // with both sources it is 61 in 100.
                     if (Random.Range(0, 100) <= 30 * relicNum)
                     {
-                        float damage = unitGet.currentHP;
-                        unitGet.TakeDamage(damage, true, true, false);
+                        float damage = targetUnit.currentHP;
+                        targetUnit.TakeDamage(damage, true, true, false);
                         // Heals by the HP removed plus current attack, so a kill on a 50 HP target
                         // with 10 attack restores 60.
                         RecoverHP(damage + currentAtk, true, true);

@@ -787,9 +787,9 @@ public class Unit : MonoBehaviour
                         // Only maxHP rises, not currentHP, and the loop stops after one recipient.
                         Collider2D[] colliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(3, 3), 0);
 
-                        foreach (var target in colliders)
+                        foreach (var collider in colliders)
                         {
-                            Unit unit = target.GetComponent<Unit>();
+                            Unit unit = collider.GetComponent<Unit>();
                             if (unit != null)
                             {
                                 if (!unit.isBuilding)

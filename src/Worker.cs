@@ -7,28 +7,28 @@ using UnityEngine;
 /// </summary>
 public class Worker : Unit
 {
-    private float checkTimer_1 = 0;
-    private float checkTimer_2 = 0;
+    private float cooldownCheckTimer = 0;
+    private float atkGrowthTimer = 0;
     /// <summary>
     /// Starts at 10 so the first death can already be prevented.
     /// </summary>
-    private float checkTimer_3 = 10f;
+    private float deathSaveTimer = 10f;
 
     private int workerCount;
 
     protected override void UnitSpecialUpdate()
     {
         SoldierAI();
-        checkTimer_1 = checkTimer_1 + Time.deltaTime;
-        checkTimer_2 = checkTimer_2 + Time.deltaTime;
-        checkTimer_3 = checkTimer_3 + Time.deltaTime;
+        cooldownCheckTimer = cooldownCheckTimer + Time.deltaTime;
+        atkGrowthTimer = atkGrowthTimer + Time.deltaTime;
+        deathSaveTimer = deathSaveTimer + Time.deltaTime;
 
         if (faction != Faction.Army)
         {
             return;
         }
 
-        if (checkTimer_1 >= 1f)
+        if (cooldownCheckTimer >= 1f)
         {
             workerCount = 0;
             if (relicManager.CheckRelicActive(86))
@@ -39,15 +39,16 @@ public class Worker : Unit
             {
                 CheckWorkers();
             }
-            float B = 2f; // 基础CD
+            float baseCooldown = 2f; // 基础CD
             // Count is doubled when both relic and mastery are active. Example: 5 counted workers
-            // gives C = 2, cooldown 1 second; C is capped at 3, so cooldown never drops below 2/3.
-            float C = 1f + Math.Min(workerCount * 0.2f, 2f);
-            attackCooldown = B / C;
-            checkTimer_1 = 0;
+            // gives speedFactor = 2, cooldown 1 second; speedFactor is capped at 3, so cooldown never
+            // drops below 2/3.
+            float speedFactor = 1f + Math.Min(workerCount * 0.2f, 2f);
+            attackCooldown = baseCooldown / speedFactor;
+            cooldownCheckTimer = 0;
         }
 
-        if (checkTimer_2 >= 1f)
+        if (atkGrowthTimer >= 1f)
         {
             if (relicManager.CheckRelicActive(87))
             {
@@ -58,7 +59,7 @@ public class Worker : Unit
             {
                 currentAtk = currentAtk + 1;
             }
-            checkTimer_2 = 0;
+            atkGrowthTimer = 0;
         }
     }
 
@@ -86,13 +87,13 @@ public class Worker : Unit
 
         // Returning false cancels the death and restores full HP; the timer then blocks another
         // save for 10 seconds.
-        if (checkTimer_3 >= 10f)
+        if (deathSaveTimer >= 10f)
         {
             if (relicManager.CheckRelicActive(88) || masteryManager.CheckRelicActive(88))
             {
                 currentHP = maxHP;
                 UpdateHealthBar();
-                checkTimer_3 = 0f;
+                deathSaveTimer = 0f;
                 return false;
             }
         }
