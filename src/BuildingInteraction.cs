@@ -281,7 +281,7 @@ public class BuildingInteraction : MonoBehaviour
         foreach (Button button in buttons)
         {
             // 获取鼠标位置（世界坐标）
-            Vector3 mouseScreenPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             RectTransform rectTransform = button.GetComponent<RectTransform>();
 
@@ -302,7 +302,7 @@ public class BuildingInteraction : MonoBehaviour
                 )
             );
 
-            Vector3 worldMouse = new Vector3(mouseScreenPosition.x, mouseScreenPosition.y, buttonBounds.center.z);
+            Vector3 worldMouse = new Vector3(mouseWorldPosition.x, mouseWorldPosition.y, buttonBounds.center.z);
             // 检查鼠标是否悬停在按钮上
             if (buttonBounds.Contains(worldMouse))
             {

@@ -115,7 +115,7 @@ public class BuildingManager : MonoBehaviour
         // eligible, so fewer than number may produce.
         if (buildingList.Count >= number)
         {
-            List<Building> buildingList2 = new List<Building>();
+            List<Building> producingBuildings = new List<Building>();
 
 
 
@@ -123,26 +123,26 @@ public class BuildingManager : MonoBehaviour
             {
                 if (building.realProduceSpeed > 0)
                 {
-                    buildingList2.Add(building);
+                    producingBuildings.Add(building);
                 }
 
 
             }
 
-            if (buildingList2.Count <= 0)
+            if (producingBuildings.Count <= 0)
             {
 
                 return;
             }
             List<Building> selectedItems = new List<Building>();
 
-            for (int i = 0; i < number && buildingList2.Count > 0; i++)
+            for (int i = 0; i < number && producingBuildings.Count > 0; i++)
             {
-                int randomIndex = UnityEngine.Random.Range(0, buildingList2.Count);
-                Building temp = buildingList2[randomIndex];
+                int randomIndex = UnityEngine.Random.Range(0, producingBuildings.Count);
+                Building temp = producingBuildings[randomIndex];
                 // Drawing without replacement; asking for 3 out of 2 eligible buildings produces
                 // those 2 once each.
-                buildingList2.RemoveAt(randomIndex); // 确保不会重复选择相同的元素
+                producingBuildings.RemoveAt(randomIndex); // 确保不会重复选择相同的元素
                 selectedItems.Add(temp);
             }
 
@@ -161,16 +161,16 @@ public class BuildingManager : MonoBehaviour
     public int CalculateDifferentBuildingCount()
     {
         // Counts distinct nameKeys, so copies of the same building count once.
-        HashSet<string> typeCount = new HashSet<string>();
+        HashSet<string> distinctNameKeys = new HashSet<string>();
 
         foreach (var building in buildingList)
         {
-            typeCount.Add(building.nameKey);
+            distinctNameKeys.Add(building.nameKey);
         }
 
-        Debug.Log("不同建筑种类" + typeCount.Count);
+        Debug.Log("不同建筑种类" + distinctNameKeys.Count);
 
-        return typeCount.Count;
+        return distinctNameKeys.Count;
     }
     public void AddOverdriveBuilding(Building newOverdriveBuilding)
     {
