@@ -172,26 +172,26 @@ public class Card : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             produceTimeText.transform.parent.gameObject.SetActive(true);
         }
         // With basicProduceSpeed 0 this is float division by zero and gives infinity, not an
-        // exception; the text below ignores num in that case. Speed 40 gives 2.5, shown as "2.5";
-        // speed 50 gives exactly 2, shown as "2".
-        float d = 100 / (float)building.basicProduceSpeed;
-        string num;
-        if (d == (int)d)
+        // exception; the text below ignores produceTimeString in that case. Speed 40 gives 2.5,
+        // shown as "2.5"; speed 50 gives exactly 2, shown as "2".
+        float produceTime = 100 / building.basicProduceSpeed;
+        string produceTimeString;
+        if (produceTime == (int)produceTime)
         {
-            int speed = (int)d;
-            num = speed.ToString();
+            int wholeSeconds = (int)produceTime;
+            produceTimeString = wholeSeconds.ToString();
         }
         else
         {
-            num = d.ToString("F1");
+            produceTimeString = produceTime.ToString("F1");
         }
         if (building.race != (int)EntityParty.Hero)
         {
-            produceTimeText.text = building.basicProduceSpeed == 0 ? LanguageDynamic.CombineText("BuildingTips_ProduceTime") : LanguageDynamic.CombineText("BuildingTips_ProduceTime") + num + "s";
+            produceTimeText.text = building.basicProduceSpeed == 0 ? LanguageDynamic.CombineText("BuildingTips_ProduceTime") : LanguageDynamic.CombineText("BuildingTips_ProduceTime") + produceTimeString + "s";
         }
         if (building.race == (int)EntityParty.Hero)
         {
-            produceTimeText.text = building.basicProduceSpeed == 0 ? LanguageDynamic.CombineText("BuildingTips_CraftTime") : LanguageDynamic.CombineText("BuildingTips_CraftTime") + num + "s";
+            produceTimeText.text = building.basicProduceSpeed == 0 ? LanguageDynamic.CombineText("BuildingTips_CraftTime") : LanguageDynamic.CombineText("BuildingTips_CraftTime") + produceTimeString + "s";
         }
         produceSpeedText.text = LanguageDynamic.CombineText("BuildingTips_ProduceSpeed") + building.basicProduceSpeed.ToString();
 
@@ -377,11 +377,11 @@ public class Card : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (currentSceneName != "GameScene") return;
         // 转换状态
         cardState = CardState.WaitingGold;
-        Color orangeColor;
+        Color costColor;
         // If parsing fails the colour is left at default (clear black) rather than keeping the old
         // colour.
-        ColorUtility.TryParseHtmlString("#FF3D5D", out orangeColor); // 赋值给cardBtn.color
-        cardCostText.color = orangeColor;
+        ColorUtility.TryParseHtmlString("#FF3D5D", out costColor); // 赋值给cardBtn.color
+        cardCostText.color = costColor;
     }
 
     // 转换到Ready状态
@@ -390,9 +390,9 @@ public class Card : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (currentSceneName != "GameScene") return;
         // 转换状态
         cardState = CardState.Ready;
-        Color orangeColor;
-        ColorUtility.TryParseHtmlString("#FFFA5E", out orangeColor); // 赋值给cardBtn.color
-        cardCostText.color = orangeColor;
+        Color costColor;
+        ColorUtility.TryParseHtmlString("#FFFA5E", out costColor); // 赋值给cardBtn.color
+        cardCostText.color = costColor;
     }
 
     public void Onclick()

@@ -478,18 +478,18 @@ public class CardShopManager : MonoBehaviour
             {
                 // 如果现在已经可以购买，则设置颜色为可购买颜色并停止检测
                 waitingGold = false;
-                Color fcdb5e;
-                ColorUtility.TryParseHtmlString("#FFFA5E", out fcdb5e);
-                costText.color = fcdb5e;
+                Color affordableColor;
+                ColorUtility.TryParseHtmlString("#FFFA5E", out affordableColor);
+                costText.color = affordableColor;
             }
         }
         // 如果当前购买费用大于玩家金钱数，且 waitingGold 为 false
         else if (GoldManager.Instance.currentGold < currentRefreshCost && (currentRefreshCost > 0) && freeRefreshCount <= 0)
         {
             waitingGold = true;  // 重新启动检测
-            Color fb8781;
-            ColorUtility.TryParseHtmlString("#FF3D5D", out fb8781);
-            costText.color = fb8781;
+            Color unaffordableColor;
+            ColorUtility.TryParseHtmlString("#FF3D5D", out unaffordableColor);
+            costText.color = unaffordableColor;
         }
     }
 
