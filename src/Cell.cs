@@ -130,9 +130,9 @@ public class Cell : MonoBehaviour
         {
             // Keeps the portal two units right of the opened cell in local x. A cell at x 3 puts
             // the portal at x 5.
-            var temp = PortalManager.instance.portalPosition.gameObject.transform.localPosition;
-            temp.x = this.gameObject.transform.localPosition.x + 2;
-            PortalManager.instance.portalPosition.gameObject.transform.localPosition = temp;
+            var portalLocalPosition = PortalManager.instance.portalPosition.gameObject.transform.localPosition;
+            portalLocalPosition.x = this.gameObject.transform.localPosition.x + 2;
+            PortalManager.instance.portalPosition.gameObject.transform.localPosition = portalLocalPosition;
         }
 
     }

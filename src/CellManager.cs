@@ -44,8 +44,8 @@ public class CellManager : MonoBehaviour
         // cells are opened.
         yield return null; // 等待一帧，确保所有 Cell 初始化完成
 
-        int openCell = MasteryManager.instance.GetActiveBasicMasteryEffect(2);
-        OpenCells(openCell);
+        int startOpenCellCount = MasteryManager.instance.GetActiveBasicMasteryEffect(2);
+        OpenCells(startOpenCellCount);
     }
     void Update()
     {
@@ -155,31 +155,31 @@ public class CellManager : MonoBehaviour
         }
         else
         { 
-            List<Cell> wontOpenCellList = new List<Cell>();
+            List<Cell> closedCellList = new List<Cell>();
 
             foreach (var cell in cells)
             {
                 if (!cell.isOpen)
                 {
-                    wontOpenCellList.Add(cell);
+                    closedCellList.Add(cell);
                 }
             }
 
             // The random branch returns here without recounting, and relic 161 gives no damage
             // when no cell was closed to begin with.
-            if (wontOpenCellList.Count <= 0)
+            if (closedCellList.Count <= 0)
             {
                 return;
             }
 
             while (openNumber < number)
             {
-                if (wontOpenCellList.Count > 0)
+                if (closedCellList.Count > 0)
                 {
-                    int index = Random.Range(0, wontOpenCellList.Count);
-                    Cell openCell = wontOpenCellList[index];
+                    int index = Random.Range(0, closedCellList.Count);
+                    Cell openCell = closedCellList[index];
                     openCell.SetOpen();
-                    wontOpenCellList.Remove(openCell);
+                    closedCellList.Remove(openCell);
                 }
                 // As in the ordered branch, relic 161 deals its damage only for a request that
                 // finds no cell left to open.
