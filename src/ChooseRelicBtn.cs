@@ -80,11 +80,11 @@ public class ChooseRelicBtn : MonoBehaviour
 		{
 			return;
 		}
-		if (_buildingPrefabCache.TryGetValue(relic.displayBuildingPath, out var value))
+		if (_buildingPrefabCache.TryGetValue(relic.displayBuildingPath, out var buildingPrefab))
 		{
-			if (value != null)
+			if (buildingPrefab != null)
 			{
-				card.building = value.GetComponent<Building>();
+				card.building = buildingPrefab.GetComponent<Building>();
 				hasBuildingCard = card.building != null;
 			}
 			else
@@ -97,14 +97,14 @@ public class ChooseRelicBtn : MonoBehaviour
 		else
 		{
 			// The path is relative to a Resources folder.
-			value = Resources.Load<GameObject>("Prefabs/Building/" + relic.displayBuildingPath);
-			if (value != null)
+			buildingPrefab = Resources.Load<GameObject>("Prefabs/Building/" + relic.displayBuildingPath);
+			if (buildingPrefab != null)
 			{
-				card.building = value.GetComponent<Building>();
+				card.building = buildingPrefab.GetComponent<Building>();
 				hasBuildingCard = card.building != null;
 				if (hasBuildingCard)
 				{
-					_buildingPrefabCache[relic.displayBuildingPath] = value;
+					_buildingPrefabCache[relic.displayBuildingPath] = buildingPrefab;
 				}
 			}
 			else

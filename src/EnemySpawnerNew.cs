@@ -145,21 +145,21 @@ public class EnemySpawnerNew : MonoBehaviour
 
         float posX;
         // Units with this name key are left out of the front-line estimate.
-        List<Unit> list = unitManager.enemyUnitList.Where(unit => unit.nameKey != "UnitName_26").ToList();
-        if (list.Count >= 3)
+        List<Unit> countedEnemies = unitManager.enemyUnitList.Where(unit => unit.nameKey != "UnitName_26").ToList();
+        if (countedEnemies.Count >= 3)
         {
             // 如果有三个或以上的元素，选 x 坐标最小的三个元素
-            posX = list.OrderBy(unit => unit.transform.position.x).Take(3).Average(unit => unit.transform.position.x);
+            posX = countedEnemies.OrderBy(unit => unit.transform.position.x).Take(3).Average(unit => unit.transform.position.x);
         }
-        else if (list.Count == 2)
+        else if (countedEnemies.Count == 2)
         {
             // 如果只有两个元素，选 x 坐标最小的两个元素
-            posX = list.OrderBy(unit => unit.transform.position.x).Take(2).Average(unit => unit.transform.position.x);
+            posX = countedEnemies.OrderBy(unit => unit.transform.position.x).Take(2).Average(unit => unit.transform.position.x);
         }
-        else if (list.Count == 1)
+        else if (countedEnemies.Count == 1)
         {
             // 如果只有一个元素，选 x 坐标最小的一个元素
-            posX = list[0].transform.position.x;
+            posX = countedEnemies[0].transform.position.x;
         }
         else
         {
@@ -275,7 +275,7 @@ public class EnemySpawnerNew : MonoBehaviour
     private void SpawnWave(WaveToSpawn wave)
     {
 
-        bool spawnFlag=whimManager.CheckWhimActive(16);
+        bool spawnAtRandomPoint=whimManager.CheckWhimActive(16);
 
         // 翻转 unitsToSpawn 列表
         var reversedUnits = new List<UnitsToSpawn>(wave.unitsToSpawn);
@@ -290,12 +290,12 @@ public class EnemySpawnerNew : MonoBehaviour
 
             if (unitPrefab != null)
             {
-                Unit temp;
-                string valueToCheck;
+                Unit prefabUnit;
+                string unitNameKey;
                 for (int i = 0; i < spawnInfo.UnitCount; i++)
                 {
                     Vector3 spawnPoint;
-                    if (spawnFlag == true)
+                    if (spawnAtRandomPoint == true)
                     {
                         spawnPoint=SelectSpawnPoint_Random();
                     }
@@ -327,22 +327,22 @@ public class EnemySpawnerNew : MonoBehaviour
                     hasFirstWaveArrived = true; // 生成一次怪物后隐藏文本
                 }
 
-                temp = unitPrefab.GetComponent<Unit>();
-                valueToCheck = temp.nameKey;
-                if (!spawnedUnitName.Contains(valueToCheck))
+                prefabUnit = unitPrefab.GetComponent<Unit>();
+                unitNameKey = prefabUnit.nameKey;
+                if (!spawnedUnitName.Contains(unitNameKey))
                 {
                     
                     
-                    spawnedUnitName.Add(valueToCheck);
+                    spawnedUnitName.Add(unitNameKey);
                     // Because names are only ever appended, the index equals the order of first
                     // sighting, and each new enemy type claims the next alert button.
-                    int buttonIndex = spawnedUnitName.IndexOf(valueToCheck);
+                    int buttonIndex = spawnedUnitName.IndexOf(unitNameKey);
 
                     // Types beyond the number of alert buttons are recorded but get no icon.
                     if (buttonIndex < enemyAlertButtons.Count)
                     {
                         enemyAlertButtons[buttonIndex].gameObject.SetActive(true);
-                        enemyAlertButtons[buttonIndex].enemyUnit = temp;
+                        enemyAlertButtons[buttonIndex].enemyUnit = prefabUnit;
 
                         // 更新 UI
                         enemyAlertButtons[buttonIndex].ShowUI();

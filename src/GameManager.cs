@@ -512,17 +512,17 @@ public class GameManager : MonoBehaviour
         {
             achievementManager.AddAchievementProgress(5, 1);
         }
-        int count = 0;
+        int openCellCount = 0;
         foreach (var cell in CellManager.Instance.cells)
         {
             if (cell.isOpen)
             {
-                count++;
+                openCellCount++;
             }
         }
 
         // The achievement is given only when every cell counted by maxCellCount is open.
-        if (count == CellManager.Instance.maxCellCount)
+        if (openCellCount == CellManager.Instance.maxCellCount)
         {
 
             achievementManager.AddAchievementProgress(6, 1);
@@ -637,15 +637,15 @@ public class GameManager : MonoBehaviour
 
         // Counts enemy towers still standing at the moment of victory. Destroyed entries can be
         // null, so they are skipped.
-        int count2 = 0;
+        int standingTowerCount = 0;
         foreach (var tower in enemyTower)
         {
             if (tower != null && tower.currentHP > 0)
             {
-                count2++;
+                standingTowerCount++;
             }
         }
-        if (count2 > 0 && currentStage.id >= 10001)
+        if (standingTowerCount > 0 && currentStage.id >= 10001)
         {
             achievementManager.AddAchievementProgress(27, 1);
         }
@@ -938,7 +938,7 @@ public class GameManager : MonoBehaviour
         // Truncates toward zero before adding, so fractional OGRE is discarded.
         StageManager.instance.currentOGRE += (int)baseOGRE;
 
-        OGREtext.text = LanguageDynamic.CombineText("Fail_OGRE_1", (int)baseOGRE) + "\n" + LanguageDynamic.CombineText("Fail_OGRE_2", (int)StageManager.instance.currentOGRE);
+        OGREtext.text = LanguageDynamic.CombineText("Fail_OGRE_1", (int)baseOGRE) + "\n" + LanguageDynamic.CombineText("Fail_OGRE_2", StageManager.instance.currentOGRE);
     }
 
     public void ClearOGRE()
