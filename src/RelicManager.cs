@@ -698,21 +698,21 @@ void SortRelicList(List<Relic> relicList)
         // later also get five times the HP.
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-            Unit temp = building.GetComponent<Unit>();
-            if(temp != null)
+            Unit unit = building.GetComponent<Unit>();
+            if(unit != null)
             {
-                temp.maxHP *= 5;
-                temp.currentHP *= 5;
+                unit.maxHP *= 5;
+                unit.currentHP *= 5;
             }
         }
         
         foreach (Building building in CardShopManager.instance.buildingList)
         {
-            Unit temp = building.GetComponent<Unit>();
-            if(temp != null)
+            Unit unit = building.GetComponent<Unit>();
+            if(unit != null)
             {
-                temp.maxHP *= 5;
-                temp.currentHP *= 5;
+                unit.maxHP *= 5;
+                unit.currentHP *= 5;
             }
         }
     }
@@ -734,15 +734,15 @@ void SortRelicList(List<Relic> relicList)
     public void Relic6()
     {
         // Counts the closed cells so that one OpenCells call opens all of them.
-        int num = 0;
+        int closedCellCount = 0;
         foreach (Cell cell in CellManager.Instance.cells)
         {
             if(cell.isOpen == false)
             {
-                num += 1;
+                closedCellCount += 1;
             }
         }
-        CellManager.Instance.OpenCells(num);
+        CellManager.Instance.OpenCells(closedCellCount);
 
         CardShopManager.instance.refreshUI.SetActive(false);
     }
@@ -757,14 +757,14 @@ void SortRelicList(List<Relic> relicList)
         GoldManager.Instance.AddGold(GoldManager.Instance.currentGold);
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-           Unit temp = building.GetComponent<Unit>();
+           Unit unit = building.GetComponent<Unit>();
            // Units with 2 HP or less are left alone. The others take just enough damage to end at
            // 1 HP.
-           if(temp != null && temp.currentHP > 2)
+           if(unit != null && unit.currentHP > 2)
            {
                 // The two true flags are passed to TakeDamage unchanged, as in the GM base-kill
                 // code.
-                temp.TakeDamage(temp.currentHP - 1, true, true);
+                unit.TakeDamage(unit.currentHP - 1, true, true);
            }
         }
     }
@@ -1198,9 +1198,9 @@ void SortRelicList(List<Relic> relicList)
                 building.sellPrice = building.goldCost / 2;
                 building.sellPriceText.text = "+" + building.sellPrice + "<sprite=0>";
                 
-                if(building.GetComponent<Bank>() != null)
+                Bank bank = building.GetComponent<Bank>();
+                if(bank != null)
                 {
-                    Bank bank = building.GetComponent<Bank>();
                     bank.sellPriceText.text = "+" + (bank.sellPrice + bank.totalDeposit) + "<sprite=0>";
                 }
             }
@@ -1642,11 +1642,11 @@ void SortRelicList(List<Relic> relicList)
     {
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-            VaultofGreed temp = building.GetComponent<VaultofGreed>();
-            if(temp != null)
+            VaultofGreed vault = building.GetComponent<VaultofGreed>();
+            if(vault != null)
             {
                 // Adds 1001 to the soul limit of every placed vault.
-                temp.soulLimit += 1001;
+                vault.soulLimit += 1001;
             }
         }
     }
@@ -1658,20 +1658,20 @@ void SortRelicList(List<Relic> relicList)
     {
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-            SoulConduit temp = building.GetComponent<SoulConduit>();
-            if(temp != null)
+            SoulConduit soulConduit = building.GetComponent<SoulConduit>();
+            if(soulConduit != null)
             {
                 // Both placed buildings and shop templates become free.
-                temp.goldCost = 0;
+                soulConduit.goldCost = 0;
             }
         }
 
         foreach (Building building in CardShopManager.instance.buildingList)
         {
-            SoulConduit temp = building.GetComponent<SoulConduit>();
-            if(temp != null)
+            SoulConduit soulConduit = building.GetComponent<SoulConduit>();
+            if(soulConduit != null)
             {
-                temp.goldCost = 0;
+                soulConduit.goldCost = 0;
             }
         }
     }
@@ -1682,10 +1682,10 @@ void SortRelicList(List<Relic> relicList)
     {
         foreach (Building building in BuildingManager.instance.buildingList)
         {
-            DefiledTree temp = building.GetComponent<DefiledTree>();
-            if(temp != null)
+            DefiledTree defiledTree = building.GetComponent<DefiledTree>();
+            if(defiledTree != null)
             {
-                temp.canSurge = true;
+                defiledTree.canSurge = true;
             }
         }
     }
@@ -1694,20 +1694,20 @@ void SortRelicList(List<Relic> relicList)
     // 吃恶魔建筑的灵魂，转化比例 1 : 2
     public void Relic123()
     {
-        int num = 0;
+        int drainedSouls = 0;
         foreach (Building building in BuildingManager.instance.buildingList)
         {
             if(building != null && building.race == 2)
             {
                 // Only race 2 buildings are drained. Each soul converts to 2 gold. For example, 35
                 // souls give 70 gold.
-                num += building.currentSoul;
+                drainedSouls += building.currentSoul;
                 building.currentSoul = 0;
                 building.UpdateSoulText();
             }
         }
 
-        GoldManager.Instance.AddGold(num * 2);
+        GoldManager.Instance.AddGold(drainedSouls * 2);
     }
 
 // 遗物124：【头脑风暴】初始显示：立即发动五次建筑支援
@@ -1788,14 +1788,14 @@ float timer_relic125;
         {
             if(building != null)
             {
-                TrainingAcademy temp = building.GetComponent<TrainingAcademy>();
-                if(temp != null)
+                TrainingAcademy academy = building.GetComponent<TrainingAcademy>();
+                if(academy != null)
                 {
                     // Input cost and output parts are both doubled on templates and placed
                     // buildings. Templates get a new card key and placed buildings get new text.
-                    temp.basicInputCost += temp.basicInputCost;
-                    temp.produceParts += temp.produceParts;
-                    temp.cardDescKey = "BuildingCardDesc_79_0";
+                    academy.basicInputCost += academy.basicInputCost;
+                    academy.produceParts += academy.produceParts;
+                    academy.cardDescKey = "BuildingCardDesc_79_0";
                 }
             }
         }
@@ -1803,12 +1803,12 @@ float timer_relic125;
         {
             if(building != null)
             {
-                TrainingAcademy temp = building.GetComponent<TrainingAcademy>();
-                if(temp != null)
+                TrainingAcademy academy = building.GetComponent<TrainingAcademy>();
+                if(academy != null)
                 {
-                    temp.basicInputCost += temp.basicInputCost;
-                    temp.produceParts += temp.produceParts;
-                    temp.specialDescText = LanguageDynamic.CombineText("BuildingCardDesc_79_0");
+                    academy.basicInputCost += academy.basicInputCost;
+                    academy.produceParts += academy.produceParts;
+                    academy.specialDescText = LanguageDynamic.CombineText("BuildingCardDesc_79_0");
                 }
             }
         }
@@ -1869,7 +1869,7 @@ float timer_relic125;
             timer_relic138 = 0;
             // Every 20 s this adds 1% of the parts limit, truncated. For example, a limit of 2500
             // gives 25, and a limit under 100 gives 0.
-            PartsManager.instance.AddParts((int)(PartsManager.instance.currentPartsLimit / 100));
+            PartsManager.instance.AddParts(PartsManager.instance.currentPartsLimit / 100);
         } 
     }
 
@@ -2082,16 +2082,16 @@ float timer_relic125;
     // 地图全格子解锁，冒险时间 + 6
     public void Relic176()
     {
-        int num = 0;
+        int closedCellCount = 0;
         foreach (Cell cell in CellManager.Instance.cells)
         {
             if(cell.isOpen == false)
             {
-                num += 1;
+                closedCellCount += 1;
             }
         }
         // Opens every closed cell, then adds 6 to the required time.
-        CellManager.Instance.OpenCells(num);
+        CellManager.Instance.OpenCells(closedCellCount);
         portalManager.requireTime += 6;
     }
 
