@@ -147,22 +147,22 @@ public class GearUIManager : MonoBehaviour
         {
             var gear = gearlist[i];
             var card = Instantiate(gearCardPrefab, contentParent);
-            var script = card.GetComponent<GearCard>();
-            if (script != null)
+            var gearCard = card.GetComponent<GearCard>();
+            if (gearCard != null)
             {
-                script.gear = gear;
-                script.UpdateEquipStatus();
+                gearCard.gear = gear;
+                gearCard.UpdateEquipStatus();
                 if (shouldAutoSelectEquipped && equipedGearID == gear.id) //优先选中已装备的
                 {
-                    currentChosenGearCard = script;
-                    script.isChosen = true;
+                    currentChosenGearCard = gearCard;
+                    gearCard.isChosen = true;
                     cardIndex_forStorage = i;
                 }
                 // 如果是分解后刷新，则选中分解位置的卡片
                 else if (!shouldAutoSelectEquipped && _lastDecomposedIndex != -1 && i == Mathf.Min(_lastDecomposedIndex, gearlist.Count - 1))
                 {
-                    currentChosenGearCard = script;
-                    script.isChosen = true;
+                    currentChosenGearCard = gearCard;
+                    gearCard.isChosen = true;
                     cardIndex_forStorage = i;
                 }
             }

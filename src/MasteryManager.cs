@@ -63,20 +63,20 @@ public class MasteryManager : MonoBehaviour
         HashSet<int> processedRelicMasteries = new HashSet<int>();
 
         // 遍历指挥官装备的圣遗物
-        Gear[] relics = new Gear[] { commander.currentGear_1, commander.currentGear_2, commander.currentGear_3 };
-        foreach (var relic in relics)
+        Gear[] gears = new Gear[] { commander.currentGear_1, commander.currentGear_2, commander.currentGear_3 };
+        foreach (var gear in gears)
         {
-            if (relic == null) continue;
+            if (gear == null) continue;
 
             // 处理普通精通
-            ProcessMasteryLevel(relic.masteryID_1, relic.masteryLevel_1, tempMasteryLevels);
-            ProcessMasteryLevel(relic.masteryID_2, relic.masteryLevel_2, tempMasteryLevels);
-            ProcessMasteryLevel(relic.masteryID_3, relic.masteryLevel_3, tempMasteryLevels);
+            ProcessMasteryLevel(gear.masteryID_1, gear.masteryLevel_1, tempMasteryLevels);
+            ProcessMasteryLevel(gear.masteryID_2, gear.masteryLevel_2, tempMasteryLevels);
+            ProcessMasteryLevel(gear.masteryID_3, gear.masteryLevel_3, tempMasteryLevels);
 
             // 处理遗物精通
-            if (relic.isRelicGear && relic.masteryID_Relic != 0)
+            if (gear.isRelicGear && gear.masteryID_Relic != 0)
             {
-                processedRelicMasteries.Add(relic.masteryID_Relic);
+                processedRelicMasteries.Add(gear.masteryID_Relic);
             }
         }
 
