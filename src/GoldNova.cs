@@ -42,12 +42,12 @@ public class GoldNova : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D other)
 	{
-		Unit component = other.GetComponent<Unit>();
+		Unit unit = other.GetComponent<Unit>();
 		// Trigger enter fires once per contact, so each unit is hit once unless it leaves and
 		// re-enters. Buildings and same-faction units are skipped.
-		if (component != null && !component.isBuilding && component.faction != faction)
+		if (unit != null && !unit.isBuilding && unit.faction != faction)
 		{
-			component.TakeDamage(atk, isharm: true, isCrit: true, canProc: false);
+			unit.TakeDamage(atk, isharm: true, isCrit: true, canProc: false);
 		}
 	}
 }

@@ -45,19 +45,19 @@ public class HealNumberController : MonoBehaviour
 
     public HealNumber GetFromPool()
     {
-        HealNumber targetUnit = null;
+        HealNumber healNumber = null;
 
         if (numberPool.Count == 0)
         {
             // An empty pool grows by creating a new instance under numberCanvas.
-            targetUnit = Instantiate(numberText, numberCanvas);
+            healNumber = Instantiate(numberText, numberCanvas);
         }
         else
         {
-            targetUnit = numberPool[0];
+            healNumber = numberPool[0];
             numberPool.RemoveAt(0);
         }
-        return targetUnit;
+        return healNumber;
     }
 
     public void PlaceInPool(HealNumber numberToPlace)

@@ -216,9 +216,9 @@ public class Mine : MonoBehaviour
             foreach (Building building in commonBuildings)
             {
                 bool found = false;
-                foreach (Building building2 in buildingList)
+                foreach (Building shopBuilding in buildingList)
                 {
-                    if (building.nameKey == building2.nameKey)
+                    if (building.nameKey == shopBuilding.nameKey)
                     {
                         found = true;
                         break;
