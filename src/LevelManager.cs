@@ -131,7 +131,7 @@ public class LevelManager : MonoBehaviour
         if (currentLevel >= maxLevel)
             return;
 
-        WhimManager wd = WhimManager.instance;
+        WhimManager whimManager = WhimManager.instance;
 
         // The timer and flag are reset before UpdateLevelInfo, which only restores the button and
         // cost text when no progress is running.
@@ -148,29 +148,29 @@ public class LevelManager : MonoBehaviour
 
         UpdateLevelInfo();
 
-        if (wd != null && wd.CheckWhimActive(27))
+        if (whimManager != null && whimManager.CheckWhimActive(27))
         {
             // Only levels 2 to 5 spawn anything; other levels add no unit under whim 27.
             if (currentLevel == 2)
             {
-                UnitManager.instance.SpawnEnemyUnit(wd.duck2, wd.duckSpawnPoint.position);
+                UnitManager.instance.SpawnEnemyUnit(whimManager.duck2, whimManager.duckSpawnPoint.position);
             }
             if (currentLevel == 3)
             {
-                UnitManager.instance.SpawnEnemyUnit(wd.duck3, wd.duckSpawnPoint.position);
+                UnitManager.instance.SpawnEnemyUnit(whimManager.duck3, whimManager.duckSpawnPoint.position);
             }
             if (currentLevel == 4)
             {
-                UnitManager.instance.SpawnEnemyUnit(wd.duck4, wd.duckSpawnPoint.position);
+                UnitManager.instance.SpawnEnemyUnit(whimManager.duck4, whimManager.duckSpawnPoint.position);
             }
             if (currentLevel == 5)
             {
-                UnitManager.instance.SpawnEnemyUnit(wd.duck5, wd.duckSpawnPoint.position);
+                UnitManager.instance.SpawnEnemyUnit(whimManager.duck5, whimManager.duckSpawnPoint.position);
             }
         }
 
         // Whim 25 removes the relic choice that each level-up otherwise grants.
-        if ( !(wd != null && wd.CheckWhimActive(25)) )
+        if ( !(whimManager != null && whimManager.CheckWhimActive(25)) )
         {
             AddNewRelic();
         }
@@ -185,9 +185,9 @@ public class LevelManager : MonoBehaviour
         BuildingManager.instance.MaxOverdriveBuildings += 1;
         BuildingManager.instance.UpdateOverdriveText();
 
-        if (wd != null && wd.CheckWhimActive(17))
+        if (whimManager != null && whimManager.CheckWhimActive(17))
         {
-            UnitManager.instance.SpawnArmyUnit(wd.blackDragon, wd.BlackDragonSpawnPoint.position);
+            UnitManager.instance.SpawnArmyUnit(whimManager.blackDragon, whimManager.BlackDragonSpawnPoint.position);
         }
 
 
