@@ -107,9 +107,9 @@ public class UnitManager : MonoBehaviour
 
         if (customUnit != null)
         {
-            Unit NewA = Instantiate(customUnit, spawnPoint, Quaternion.identity);
-            NewA.target = null;
-            UnitInitialize(NewA);
+            Unit newUnit = Instantiate(customUnit, spawnPoint, Quaternion.identity);
+            newUnit.target = null;
+            UnitInitialize(newUnit);
         }
     }
 
@@ -127,11 +127,11 @@ public class UnitManager : MonoBehaviour
 
         if (customUnit != null)
         {
-            Unit NewA = Instantiate(customUnit, spawnPoint, Quaternion.identity);
-            NewA.target = null;
-            NewA.SetFactionArmy();
-            AddToArmyList(NewA);
-            NewA.FlashWhite();
+            Unit newUnit = Instantiate(customUnit, spawnPoint, Quaternion.identity);
+            newUnit.target = null;
+            newUnit.SetFactionArmy();
+            AddToArmyList(newUnit);
+            newUnit.FlashWhite();
         }
     }
 
@@ -146,9 +146,9 @@ public class UnitManager : MonoBehaviour
 
         if (customUnit != null)
         {
-            Unit NewB = Instantiate(customUnit, spawnPoint, Quaternion.identity);
-            NewB.SetFactionEnemy();
-            instance.AddToEnemyList(NewB);
+            Unit newUnit = Instantiate(customUnit, spawnPoint, Quaternion.identity);
+            newUnit.SetFactionEnemy();
+            instance.AddToEnemyList(newUnit);
         }
     }
 
@@ -311,8 +311,8 @@ public class UnitManager : MonoBehaviour
             List<Unit> killList = new List<Unit>();
             for (int i = 0; i < number; i++)
             {
-                int randomUnit = UnityEngine.Random.Range(0, enemyUnitList.Count);
-                Unit selectedUnit = enemyUnitList[randomUnit];
+                int randomIndex = UnityEngine.Random.Range(0, enemyUnitList.Count);
+                Unit selectedUnit = enemyUnitList[randomIndex];
                 RemoveFromEnemyList(selectedUnit);
                 killList.Add(selectedUnit);
             }
@@ -335,8 +335,8 @@ public class UnitManager : MonoBehaviour
             List<Unit> killList = new List<Unit>();
             for (int i = 0; i < number; i++)
             {
-                int randomUnit = UnityEngine.Random.Range(0, armyUnitList.Count);
-                Unit selectedUnit = armyUnitList[randomUnit];
+                int randomIndex = UnityEngine.Random.Range(0, armyUnitList.Count);
+                Unit selectedUnit = armyUnitList[randomIndex];
                 RemoveFromArmyList(selectedUnit);
                 killList.Add(selectedUnit);
             }
@@ -386,12 +386,12 @@ public class UnitManager : MonoBehaviour
 
             if(NewUnit.maxHP >= 600)
             {
-               float bonus =  NewUnit.maxHP / 600;
-               if(bonus >= 3)
+               float scale =  NewUnit.maxHP / 600;
+               if(scale >= 3)
                {
-                   bonus = 3;
+                   scale = 3;
                }
-               NewUnit.gameObject.transform.localScale = Vector3.one * bonus;
+               NewUnit.gameObject.transform.localScale = Vector3.one * scale;
             }
         }
     }
