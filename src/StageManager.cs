@@ -966,20 +966,20 @@ public class StageManager : MonoBehaviour
             whimID3 = currentChosenStage.whimID[2];
         }
         // 必须得有效果1
-        string name1Key1 = "WhimName_" + whimID1.ToString();
+        string nameKey1 = "WhimName_" + whimID1.ToString();
         str = LanguageDynamic.CombineText("ChooseStage_CurrentWhim")
-        + "\n" + LanguageDynamic.CombineText(name1Key1);
+        + "\n" + LanguageDynamic.CombineText(nameKey1);
         if (whimID2 != 0)
         {
-            string name1Key2 = "WhimName_" + whimID2.ToString();
+            string nameKey2 = "WhimName_" + whimID2.ToString();
             str = str
-            + "\n" + LanguageDynamic.CombineText(name1Key2);
+            + "\n" + LanguageDynamic.CombineText(nameKey2);
         }
         if (whimID3 != 0)
         {
-            string name1key3 = "WhimName_" + whimID3.ToString();
+            string nameKey3 = "WhimName_" + whimID3.ToString();
             str = str
-            + "\n" + LanguageDynamic.CombineText(name1key3);
+            + "\n" + LanguageDynamic.CombineText(nameKey3);
         }
         return str;
     }
@@ -1002,25 +1002,25 @@ public class StageManager : MonoBehaviour
             whimID3 = currentChosenStage.whimID[2];
         }
         // 必须得有效果1
-        string name1Key1 = "WhimName_" + whimID1.ToString();
-        string Desc1Key1 = "WhimDesc_" + whimID1.ToString();
-        str = LanguageDynamic.CombineText(name1Key1) + ":"
-        + "\n" + LanguageDynamic.CombineText(Desc1Key1);
+        string nameKey1 = "WhimName_" + whimID1.ToString();
+        string descKey1 = "WhimDesc_" + whimID1.ToString();
+        str = LanguageDynamic.CombineText(nameKey1) + ":"
+        + "\n" + LanguageDynamic.CombineText(descKey1);
         if (whimID2 != 0)
         {
-            string name1Key2 = "WhimName_" + whimID2.ToString();
-            string Desc1Key2 = "WhimDesc_" + whimID2.ToString();
+            string nameKey2 = "WhimName_" + whimID2.ToString();
+            string descKey2 = "WhimDesc_" + whimID2.ToString();
             str = str + "\n"
-            + "\n" + LanguageDynamic.CombineText(name1Key2) + ":"
-            + "\n" + LanguageDynamic.CombineText(Desc1Key2);
+            + "\n" + LanguageDynamic.CombineText(nameKey2) + ":"
+            + "\n" + LanguageDynamic.CombineText(descKey2);
         }
         if (whimID3 != 0)
         {
-            string name1key3 = "WhimName_" + whimID3.ToString();
-            string Desc1Key3 = "WhimDesc_" + whimID3.ToString();
+            string nameKey3 = "WhimName_" + whimID3.ToString();
+            string descKey3 = "WhimDesc_" + whimID3.ToString();
             str = str + "\n"
-            + "\n" + LanguageDynamic.CombineText(name1key3) + ":"
-            + "\n" + LanguageDynamic.CombineText(Desc1Key3);
+            + "\n" + LanguageDynamic.CombineText(nameKey3) + ":"
+            + "\n" + LanguageDynamic.CombineText(descKey3);
         }
         return str;
     }
