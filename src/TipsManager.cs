@@ -287,33 +287,33 @@ public class TipsManager : MonoBehaviour
         // When attackCooldown is 0 this gives infinity, which is shown as-is; cooldown 0.5 gives
         // 2, shown as "2", while cooldown 0.3 gives 3.333…, shown as "3.33".
         float attacksPerSecond = 1f / unit.attackCooldown;
-        string str;
+        string atkSpeedDisplay;
         if (attacksPerSecond == (int)attacksPerSecond)
         {
-            str = ((int)attacksPerSecond).ToString();   // 直接去除尾巴零
+            atkSpeedDisplay = ((int)attacksPerSecond).ToString();   // 直接去除尾巴零
         }
         else
         {
-            str = attacksPerSecond.ToString("0.##");    // 有小数保留两位，自动去尾零
+            atkSpeedDisplay = attacksPerSecond.ToString("0.##");    // 有小数保留两位，自动去尾零
         }
 
-        ATKSpeed.text = LanguageDynamic.CombineText("UnitTips_AtkSpeed") + str;
+        ATKSpeed.text = LanguageDynamic.CombineText("UnitTips_AtkSpeed") + atkSpeedDisplay;
 
         ATKRange.text = LanguageDynamic.CombineText("UnitTips_AtkRange") + unit.attackRange.ToString("0.##") + (unit.melee ? LanguageDynamic.CombineText("UnitTips_Melee") : LanguageDynamic.CombineText("UnitTips_Ranged"));
 
-        string str2;
+        string moveSpeedDisplay;
 
         // Whole speeds drop the decimal point; 2.25 shows as "2.3" with one decimal place.
         if (unit.moveSpeed == (int)unit.moveSpeed)
         {
-            str2 = ((int)unit.moveSpeed).ToString();   // 直接去除尾巴零
+            moveSpeedDisplay = ((int)unit.moveSpeed).ToString();   // 直接去除尾巴零
         }
         else
         {
-            str2 = unit.moveSpeed.ToString("F1");    // 有小数保留一位
+            moveSpeedDisplay = unit.moveSpeed.ToString("F1");    // 有小数保留一位
         }
 
-        MoveSpeed.text = LanguageDynamic.CombineText("UnitTips_MoveSpeed") + str2 + (unit.fly?LanguageDynamic.CombineText("UnitTips_Fly") : "");
+        MoveSpeed.text = LanguageDynamic.CombineText("UnitTips_MoveSpeed") + moveSpeedDisplay + (unit.fly?LanguageDynamic.CombineText("UnitTips_Fly") : "");
 
         //特殊描述用特殊描述key控制，key为空隐藏文本框
         if (string.IsNullOrWhiteSpace(unit.specialDescKey))
