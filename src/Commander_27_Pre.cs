@@ -19,13 +19,13 @@ public class Commander_27_Pre : MonoBehaviour
 
     private void Awake()
     {
-        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
-        if (commander != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_27>();
+        if (loadedCommander != null)
         {
-            Vector3 scale = transform.localScale;
-            scale.x = commander.currentScale;
-            scale.y = commander.currentScale;
-            transform.localScale = scale;
+            Vector3 newScale = transform.localScale;
+            newScale.x = loadedCommander.currentScale;
+            newScale.y = loadedCommander.currentScale;
+            transform.localScale = newScale;
         }
     }
 

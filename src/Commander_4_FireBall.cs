@@ -21,7 +21,7 @@ public class Commander_4_FireBall : MonoBehaviour
     {
         if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
         }
     }
 

@@ -21,7 +21,7 @@ public class Commander_7_FireBall : MonoBehaviour
         lifeTimer = 0f;
         if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
         }
     }
 

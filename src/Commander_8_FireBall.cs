@@ -19,7 +19,7 @@ public class Commander_8_FireBall : MonoBehaviour
         lifeTimer = 0f;
         if (CommanderManager.instance.currentCommander.GetComponent<Commander_2>() != null)
         {
-            var blueFire = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+            var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
         }
     }
 

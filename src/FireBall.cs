@@ -27,17 +27,17 @@ public class FireBall : MonoBehaviour
     {
         // Damage, kill gold and scale come from Commander_2 only; with any other commander the
         // prefab's serialized values stand.
-        var commander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
-        if (commander != null)
+        var loadedCommander = CommanderManager.instance.currentCommander.GetComponent<Commander_2>();
+        if (loadedCommander != null)
         {
 
-            damage = commander.currentAtk;
-            killGold = commander.killGold;
+            damage = loadedCommander.currentAtk;
+            killGold = loadedCommander.killGold;
 
-            Vector3 scale = transform.localScale;
-            scale.x = commander.currentScale;
-            scale.y = commander.currentScale;
-            transform.localScale = scale;
+            Vector3 newScale = transform.localScale;
+            newScale.x = loadedCommander.currentScale;
+            newScale.y = loadedCommander.currentScale;
+            transform.localScale = newScale;
             
             
             Debug.Log(transform.localScale);
