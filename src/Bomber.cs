@@ -19,21 +19,21 @@ public class Bomber : Unit
             Stone_Fly bullet = Instantiate(bulletPrefab, firePoint.position, Quaternion.identity).GetComponent<Stone_Fly>();
             bullet.faction = faction;
 
-            int soloBomberNumber = 0;
+            int sourceCount = 0;
             // Id 78 counts only while the bomber is damaged; each source adds 150% attack, e.g. 10
             // attack becomes 25 with one source and 40 with both.
             if (faction == Faction.Army && currentHP != maxHP)
             {
                 if (RelicManager.instance.CheckRelicActive(78))
                 {
-                    soloBomberNumber += 1;
+                    sourceCount += 1;
                 }
                 if (MasteryManager.instance.CheckRelicActive(78))
                 {
-                    soloBomberNumber += 1;
+                    sourceCount += 1;
                 }
             }
-            bullet.atk = currentAtk + 1.5f * currentAtk * soloBomberNumber;
+            bullet.atk = currentAtk + 1.5f * currentAtk * sourceCount;
 
 
             bullet.antiArmour = antiArmour;

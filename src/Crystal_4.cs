@@ -33,16 +33,16 @@ public class Crystal_4 : Building
     
     protected override void BuildingSpecialProductionSpeedBonus()
     {
-        bool able1 = false;
-        bool able2 = false;
-        bool able3 = false;
-        bool able4 = false;
+        bool hasCrystal1 = false;
+        bool hasCrystal2 = false;
+        bool hasCrystal3 = false;
+        bool hasCrystal4 = false;
         Collider2D[] nearby = Physics2D.OverlapBoxAll(transform.position, new Vector2(4f, 4f), 0);
         foreach (Collider2D collider in nearby)
         {
             Building building = collider.GetComponent<Building>();
             // Only enabled buildings other than itself count, so a second Crystal_4 is needed to
-            // set able4.
+            // set hasCrystal4.
             if (building != null && building.buildingState == BuildingState.Enable && building != this)
             {
                 Crystal_1 crystal1 = collider.GetComponent<Crystal_1>();
@@ -51,24 +51,24 @@ public class Crystal_4 : Building
                 Crystal_4 crystal4 = collider.GetComponent<Crystal_4>();
                 if (crystal1!=null)
                 {
-                    able1 = true;
+                    hasCrystal1 = true;
                 }
                 if (crystal2!=null)
                 {
-                    able2 = true;
+                    hasCrystal2 = true;
                 }
                 if (crystal3!=null)
                 {
-                    able3 = true;
+                    hasCrystal3 = true;
                 }
                 if (crystal4!=null)
                 {
-                    able4 = true;
+                    hasCrystal4 = true;
                 }
             }
         }
 
-        if (able1 && able2 && able3 && able4)
+        if (hasCrystal1 && hasCrystal2 && hasCrystal3 && hasCrystal4)
         {
             // A bonus of 1 is added only when all four kinds were found together.
             AddProductionSpeedBonusFromBuildings(this,1);
